@@ -1,0 +1,81 @@
+using strange.extensions.dispatcher.eventdispatcher.api;
+using strange.extensions.mediation.impl;
+
+public class GuidePanelMediator : EventMediator
+{
+    [Inject]
+    public GuidePanelView view { get; set; }
+
+    private bool StartCheckHarvest = false;
+
+    public override void OnRegister()
+    {
+        view.Init();
+        // These view event names are plain strings, so they must match the strings dispatched in
+        // GuidePanelView exactly.
+        view.eventDispatcher.AddListener("GuidePanelView_StartHarvestStateCheck", SetCheckState);
+        view.eventDispatcher.AddListener("GuidePanelView_SetGuideStep", SetGuideStep);
+        view.eventDispatcher.AddListener(AudioType.ButtonSound, PlayBtnSound);
+        dispatcher.AddListener(FarmEventType.FarmlandInfoUpdated, OnFarmlandInfoUpdated);
+        dispatcher.AddListener(FarmEventType.HallGuidePanelSpecialTag, GrowComplete);
+    }
+
+    private void GrowComplete()
+    {
+        view.GuideStep4();
+        // Clears the static PlantView.SendGrowFinish flag after advancing to step 4.
+        PlantView.SendGrowFinish = false;
+    }
+
+    private void PlayBtnSound()
+    {
+        dispatcher.Dispatch(FarmEventType.AudioPlayBtnSound);
+    }
+
+    private void OnFarmlandInfoUpdated(IEvent data)
+    {
+        Farmland farmlandInfo = (Farmland)data.data;
+
+        // Only the plot with id 1 moves the tutorial forward; updates for every other plot are
+        // ignored.
+        if (farmlandInfo.id != 1)
+            return;
+
+        // stateCode 3 shows step 3 and stateCode 6 shows step 4. stateCode 2 shows step 5, but
+        // only after SetCheckState has run.
+        if (farmlandInfo.stateCode == 3)
+        {
+            view.GuideStep3();
+        }
+        else if (farmlandInfo.stateCode == 6)
+        {
+            view.GuideStep4();
+        }
+        else if (farmlandInfo.stateCode == 2 && StartCheckHarvest)
+        {
+            view.GuideStep5();
+        }
+    }
+
+    private void SetGuideStep(IEvent data)
+    {
+        // The payload must be a boxed int; any other type throws on unboxing.
+        int step = (int)data.data;
+        dispatcher.Dispatch(FarmEventType.GuideSetGuideStep, step);
+    }
+
+    private void SetCheckState()
+    {
+        // This flag is never set back to false, so once enabled, every later stateCode 2 update on
+        // plot 1 calls GuideStep5.
+        StartCheckHarvest = true;
+    }
+
+    private void OnDestroy()
+    {
+        // Removes the two context listeners added in OnRegister so that updates no longer reach
+        // this mediator after it is destroyed.
+        dispatcher.RemoveListener(FarmEventType.FarmlandInfoUpdated, OnFarmlandInfoUpdated);
+        dispatcher.RemoveListener(FarmEventType.HallGuidePanelSpecialTag, GrowComplete);
+    }
+}

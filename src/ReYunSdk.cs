@@ -1,0 +1,142 @@
+using UnityEngine;
+using Zalrevik;
+
+/// <summary>
+/// Binds the ReYun key and channel settings by name; these are the same keys SdkManager reads.
+/// </summary>
+[ConfigurationProperties]
+public class ReYunProperties
+{
+    [Value("social.re-yun.app-key")]
+    public string AppKey;
+    
+    [Value("social.re-yun.channel-id")]
+    public string ChannelId;
+
+    public override string ToString()
+    {
+        return ObjectUtils.ToStringReflection(this);
+    }
+}
+
+public class ReYunSdk : SdkLike
+{
+    
+    /// <summary>
+    /// Returns null on every platform except Android, so callers elsewhere get no context.
+    /// </summary>
+    public static AndroidJavaObject getApplicationContext()
+    {
+        if (Application.platform == RuntimePlatform.Android)
+        {
+            using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+            {
+                using (AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
+                {
+                    return currentActivity.Call<AndroidJavaObject>("getApplicationContext");
+                }
+            }
+        }
+        return null;
+    }
+    /// <summary>
+    /// Leaves through IsRealPhonePlatform on editor and desktop, so every call below is a no-op
+    /// there.
+    /// </summary>
+    public void init(string appKey, string channelId)
+    {
+        if (!IsRealPhonePlatform())
+        {
+            return;
+        }
+        using (AndroidJavaClass uyClass = new AndroidJavaClass("com.reyun.tracking.sdk.Tracking"))
+        {
+            // On iPhone the platform check passes but the context is null and the Java class is
+            // Android-only.
+            uyClass.CallStatic("initWithKeyAndChannelId", getApplicationContext(), appKey, channelId);
+        }
+    }
+    
+    public void register(string account)
+    {
+        if (!IsRealPhonePlatform())
+        {
+            return;
+        }
+        using (AndroidJavaClass uyClass = new AndroidJavaClass("com.reyun.tracking.sdk.Tracking"))
+        {
+            uyClass.CallStatic("setRegisterWithAccountID", account);
+        }
+    }
+    public void login(string account)
+    {
+        if (!IsRealPhonePlatform())
+        {
+            return;
+        }
+        using (AndroidJavaClass uyClass = new AndroidJavaClass("com.reyun.tracking.sdk.Tracking"))
+        {
+            uyClass.CallStatic("setLoginSuccessBusiness", account);
+        }
+    }
+    public void setDD(string ryTID, string hbType, float hbAmount)
+    {
+        if (!IsRealPhonePlatform())
+        {
+            return;
+        }
+        using (AndroidJavaClass uyClass = new AndroidJavaClass("com.reyun.tracking.sdk.Tracking"))
+        {
+            uyClass.CallStatic("setOrder", ryTID, hbType, hbAmount);
+        }
+    }
+    public void setEvent(string eventName)
+    {
+        if (!IsRealPhonePlatform())
+        {
+            return;
+        }
+        using (AndroidJavaClass uyClass = new AndroidJavaClass("com.reyun.tracking.sdk.Tracking"))
+        {
+            uyClass.CallStatic("setEvent", eventName, null);
+        }
+    }
+    
+    /// <summary>
+    /// Returns null when the platform check fails and whatever the native call gives otherwise.
+    /// </summary>
+    public string getDeviceId()
+    {
+        if (!IsRealPhonePlatform())
+        {
+            return null;
+        }
+        string deviceId = "unknown";
+        using (AndroidJavaClass uyClass = new AndroidJavaClass("com.reyun.tracking.sdk.Tracking"))
+        {
+            deviceId = uyClass.CallStatic<string>("getDeviceId");
+        }
+        return deviceId;
+    }
+
+    public void setPrintLog(bool print)
+    {
+        if (!IsRealPhonePlatform())
+        {
+            return;
+        }
+        using (AndroidJavaClass uyClass = new AndroidJavaClass("com.reyun.tracking.sdk.Tracking"))
+        {
+            // The native call returns a bool, which is ignored here.
+            uyClass.CallStatic<bool>("setDebugMode", print);
+        }
+    }
+    
+    /// <summary>
+    /// True for both Android and iPhone, so Android-only JNI code can still be reached on iPhone.
+    /// </summary>
+    private bool IsRealPhonePlatform()
+    {
+        return Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer;
+    }
+}

@@ -1,0 +1,5 @@
+using strange.extensions.dispatcher.eventdispatcher.impl;
+
+public class SimpleMessageSender : BasedMessageSender
+{
+}

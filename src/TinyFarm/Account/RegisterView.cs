@@ -1,0 +1,10 @@
+namespace TinyFarm.Account
+{
+    /// <summary>
+    /// Declares no members, so instances carry no state.
+    /// </summary>
+    public class RegisterView
+    {
+
+    }
+}

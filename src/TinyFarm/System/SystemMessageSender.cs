@@ -1,0 +1,27 @@
+namespace TinyFarm.System
+{
+    public class SystemMessageSender : BasedMessageSender
+    {
+        /// <summary>
+        /// 发送测试用ping包
+        /// </summary>
+        public void CsSystemKeepAlive(string clientTimeMillis, string pingTimeMillis)
+        {
+            CsSystemKeepAlive csSystemKeepAlive = new CsSystemKeepAlive();
+            csSystemKeepAlive.clientTimeMillis = clientTimeMillis;
+            csSystemKeepAlive.pingTimeMillis = pingTimeMillis;
+            SendMessage(csSystemKeepAlive);
+        }
+
+        /// <summary>
+        /// Each report carries exactly one key/value pair.
+        /// </summary>
+        public void CsSystemClientReport(string key, string value)
+        {
+            CsSystemClientReport cms = new CsSystemClientReport();
+            cms.key = key;
+            cms.value = value;
+            SendMessage(cms);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Zalrevik
+{
+    /// <summary>
+    /// Holds no members.
+    /// </summary>
+    public class DeviceId
+    {
+    }
+}
