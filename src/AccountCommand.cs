@@ -1,7 +1,6 @@
 using UnityEngine;
 using strange.extensions.command.impl;
 using strange.extensions.context.api;
-using strange.extensions.dispatcher.api;
 using strange.extensions.dispatcher.eventdispatcher.api;
 
 /// <summary>

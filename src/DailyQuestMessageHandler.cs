@@ -1,9 +1,7 @@
 using strange.extensions.command.impl;
 using strange.extensions.context.api;
 using strange.extensions.dispatcher.eventdispatcher.api;
-using protocol.request_message;
 using UnityEngine;
-using re;
 using System.Collections.Generic;
 
 /// <summary>

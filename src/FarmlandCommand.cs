@@ -1,9 +1,6 @@
 using UnityEngine;
 using strange.extensions.command.impl;
-using strange.extensions.mediation.api;
-using Selbevan;
 using strange.extensions.dispatcher.eventdispatcher.api;
-using strange.extensions.promise.api;
 
 /// <summary>
 /// Long-lived command that routes farm plot UI events to the server sender; each handler unpacks

@@ -1,5 +1,4 @@
 using UnityEngine;
-using strange.extensions.mediation.api;
 
 /// <summary>
 /// Builds client-to-server plot requests; plots are identified by definition id.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using strange.extensions.mediation.impl;
-using GameSdk.FarmLand;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using UnityEngine.UI;
 

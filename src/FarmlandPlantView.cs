@@ -4,9 +4,6 @@ using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.context.api;
 using strange.extensions.context.impl;
 using strange.extensions.command.impl;
-using strange.extensions.dispatcher.api;
-using strange.extensions.command.api;
-using GameSdk.FarmLand;
 using UnityEngine.UI;
 
 /// <summary>

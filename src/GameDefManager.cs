@@ -6,7 +6,6 @@ using System.Text;
 using LitJson;
 using Zalrevik;
 using strange.extensions.context.api;
-using strange.extensions.dispatcher.api;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.dispatcher.eventdispatcher.impl;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using strange.extensions.dispatcher.api;
 
 
 public class GovernInfoPanelView : TinyFarmInfoPanelBaseView

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using strange.extensions.dispatcher.api;
 
 public class GrowingSpeedUPInfoPanelView : TinyFarmInfoPanelBaseView
 {

@@ -1,6 +1,5 @@
 using strange.extensions.command.impl;
 using strange.extensions.context.api;
-using strange.extensions.dispatcher.api;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using UnityEngine;
 

@@ -1,6 +1,4 @@
 using UnityEngine;
-using strange.extensions.signal.impl;
-using strange.extensions.dispatcher.api;
 
 /// <summary>
 /// Builds the outgoing lobby requests. Most go out through SendMessage, while the global speed-up

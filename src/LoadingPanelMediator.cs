@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.mediation.impl;
-using TinyFarm.Helper;
 using UnityEngine;
 
 /// <summary>

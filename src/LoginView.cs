@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using UnityEngine;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using UnityEngine.Events;
-using timer;
 using Object = UnityEngine.Object;
 
 /// <summary>

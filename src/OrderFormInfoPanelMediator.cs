@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Zalrevik;
 using UnityEngine;
 using strange.extensions.context.api;
-using strange.extensions.dispatcher.api;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.mediation.impl;
 

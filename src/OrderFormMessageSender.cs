@@ -1,6 +1,5 @@
 using Zalrevik;
 using strange.extensions.context.api;
-using strange.extensions.dispatcher.api;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.command.impl;
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using strange.extensions.dispatcher.api;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.mediation.impl;
 

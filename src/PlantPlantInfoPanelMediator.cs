@@ -1,5 +1,4 @@
 using strange.extensions.dispatcher.eventdispatcher.api;
-using strange.extensions.mediation.api;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using strange.extensions.mediation.impl;
 using UnityEngine.UI;
 using strange.extensions.dispatcher.eventdispatcher.api;
-using GameSdk.FarmLand;
 
 /// <summary>
 /// One plot's display: keeps local countdowns, shows the notice for the current state and turns

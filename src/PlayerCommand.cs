@@ -1,7 +1,5 @@
 using strange.extensions.command.impl;
 using strange.extensions.dispatcher.eventdispatcher.api;
-using strange.extensions.mediation.api;
-using strange.extensions.signal.impl;
 using UnityEngine;
 
 /// <summary>

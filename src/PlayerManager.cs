@@ -1,10 +1,8 @@
 using LitJson;
 using System;
 using UnityEngine;
-using QFramework;
 using strange.extensions.context.api;
 using strange.extensions.dispatcher.eventdispatcher.api;
-using strange.extensions.injector.api;
 using UnityEngine.Assertions;
 
 // Model，用来保存应用级的数据

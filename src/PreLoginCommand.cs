@@ -1,7 +1,6 @@
 using UnityEngine;
 using strange.extensions.command.impl;
 using strange.extensions.dispatcher.eventdispatcher.api;
-using strange.extensions.dispatcher.api;
 /// <summary>
 /// Feeds game start and the remote options reply into PreLoginManager's state machine.
 /// </summary>

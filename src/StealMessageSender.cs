@@ -1,6 +1,5 @@
 using strange.extensions.dispatcher.eventdispatcher.api;
 using UnityEngine;
-using strange.extensions.injector.api;
 
 /// <summary>
 /// Builds the client-to-server steal messages.

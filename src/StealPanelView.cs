@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using GameProtoCs;
 
 /// <summary>
 /// Panel for raiding other players' crops. Button clicks only dispatch the event names below; data

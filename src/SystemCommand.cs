@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 
-using strange.extensions.command.api;
 using strange.extensions.command.impl;
 using strange.extensions.dispatcher.eventdispatcher.api;
 

@@ -4,7 +4,6 @@ using UnityEngine;
 using strange.extensions.command.impl;
 using strange.extensions.dispatcher.eventdispatcher.api;
 
-using cmd;
 using Zalrevik;
 
 public class SystemMessageHandler : EventCommand

@@ -1,4 +1,3 @@
-using Play800;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using DG.Tweening;
 using strange.extensions.dispatcher.eventdispatcher.api;
-using strange.extensions.mediation.api;
 using strange.extensions.mediation.impl;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using Zalrevik;
-using Zalrevik.Assets;
 using strange.extensions.mediation.impl;
 using UnityEngine;
 using View = strange.extensions.mediation.impl.View;

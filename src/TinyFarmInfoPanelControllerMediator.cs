@@ -1,5 +1,4 @@
 using Zalrevik;
-using Zalrevik.Assets;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.mediation.impl;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using strange.extensions.command.impl;
 using strange.extensions.dispatcher.eventdispatcher.api;
-using strange.extensions.injector.api;
 using UnityEngine;
 
 /// <summary>

@@ -1,9 +1,5 @@
 using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.mediation.impl;
-using TinyFarm.Common.UI;
-using TinyFarm.Dialog;
-using TinyFarm.Farmland;
-using TinyFarm.Plant;
 
 namespace TinyFarm.Audio
 {

@@ -4,10 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using DG.Tweening;
-using StrangeIoC.scripts.impl;
-using strange.extensions.mediation.api;
 using strange.extensions.mediation.impl;
-using TinyFarm.Player;
 
 namespace TinyFarm.Audio
 {

@@ -1,4 +1,3 @@
-using TinyFarm.DailyQuest;
 using UnityEngine;
 
 namespace TinyFarm.Booster

@@ -1,4 +1,3 @@
-using TinyFarm.Cache;
 
 namespace TinyFarm.WareHouse
 {

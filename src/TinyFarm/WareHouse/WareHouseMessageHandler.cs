@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using Zalrevik;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.command.impl;
-using TinyFarm.Cache;
-using TinyFarm.Farmland;
 using strange.extensions.context.api;
 
 namespace TinyFarm.WareHouse

@@ -1,6 +1,5 @@
 using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.mediation.impl;
-using TinyFarm.Jewel;
 using System.Collections.Generic;
 using UnityEngine;
 
