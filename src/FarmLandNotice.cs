@@ -13,7 +13,7 @@ public class FarmLandNotice
 	public static Transform parent;
 	public static string LoadPath = "Prefabs/FarmLandNotice";
 
-	public static void ShowNotice (string notice, Vector3 localPos, System.Action closeCallBack = null)
+	public static void ShowNotice (string notice, Vector3 localPos = default, System.Action closeCallBack = null)
 	{
 
 

@@ -48,7 +48,7 @@ public class LoginMediator : BasedMediator
         bool wechatLogin = false;
 
         // Each mode enables only its own buttons. Any unlisted mode hides both.
-        if (gameOption.loginMode == LoginMode.GUESS_ONLY)
+        if (gameOption.loginMode == LoginMode.GUESS)
         {
             deviceLogin = true;
         }

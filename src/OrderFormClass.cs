@@ -37,6 +37,7 @@ public class OrderFormClass
 
     public enum OrderTag
     {
+        None = 0,
         xinren = 1,
         chuji = 2,
         zhongji = 3,

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using strange.extensions.mediation.impl;
 using UnityEngine.UI;

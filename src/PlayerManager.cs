@@ -3,7 +3,6 @@ using System;
 using UnityEngine;
 using strange.extensions.context.api;
 using strange.extensions.dispatcher.eventdispatcher.api;
-using UnityEngine.Assertions;
 
 // Model，用来保存应用级的数据
 public class PlayerManager

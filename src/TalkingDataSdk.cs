@@ -58,7 +58,7 @@ public class TalkingDataSdk : SdkLike
         {
             TrackEventKeyValue("ADEVENT_" + suffix + "_Rewarded", suffix + "_Rewarded", "adEVENT", "Rewarded");
         }
-        else if (data.ActionType == AdsActionType.Loaded)
+        else if (data.ActionType == AdsActionType.Load)
         {
             TrackEventKeyValue("ADEVENT_" + suffix + "_Load", suffix + "_Load", "adEVENT", "Load");
         } 

@@ -199,7 +199,7 @@ namespace Zalrevik
         /// <summary>
         /// 过滤并收集自定义处理后的新列表
         /// </summary>
-        public static IList<O> Collect<I, O>(IEnumerable inputCollection, TransformerFunc<I, O> transformer)
+        public static IList<O> Collect<I, O>(IEnumerable<I> inputCollection, TransformerFunc<I, O> transformer)
         {
             if (inputCollection == null)
             {
@@ -250,7 +250,7 @@ namespace Zalrevik
             return stringBuilder.ToString();
         }
 
-        public static string ToString(IEnumerable o, string delimiter = ",")
+        public static string ToString(this IEnumerable o, string delimiter = ",")
         {
             if (o == null)
             {
@@ -331,7 +331,7 @@ namespace Zalrevik
         /// <summary>
         /// 将集合source转换为map集合 通过keyGetter定义keyvalueGetter定义value
         /// </summary>
-        public static IDictionary<TKey, TValue> ToMap<TItem, TKey, TValue>(IEnumerable<TItem> source, TransformerFunc<TItem, TKey> keyGetter, TransformerFunc<TItem, TValue> valueGetter)
+        public static IDictionary<TKey, TValue> ToMap<TItem, TKey, TValue>(this IEnumerable<TItem> source, TransformerFunc<TItem, TKey> keyGetter, TransformerFunc<TItem, TValue> valueGetter)
         {
             IDictionary<TKey, TValue> dictionary = new Dictionary<TKey, TValue>();
             foreach (TItem item in source)
@@ -357,7 +357,7 @@ namespace Zalrevik
         /// <summary>
         /// 将一个字典装入另一个字典
         /// </summary>
-        public static void AddAll<TKey, TValue>(IDictionary<TKey, TValue> map, IDictionary<TKey, TValue> elements)
+        public static void AddAll<TKey, TValue>(this IDictionary<TKey, TValue> map, IDictionary<TKey, TValue> elements)
         {
             if (map == null || elements == null)
             {

@@ -1,0 +1,6 @@
+/// <summary>
+/// The demo ads panel (PanelKeys.DemoAds); it adds nothing to Panel.
+/// </summary>
+public class DemoAdsView : Panel
+{
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace Zalrevik
+{
+    /// <summary>
+    /// Property sources in resolution order.
+    /// </summary>
+    public interface PropertySources : IEnumerable<PropertySource>
+    {
+    }
+}

@@ -1,0 +1,4 @@
+namespace Zalrevik
+{
+    public delegate O TransformerFunc<I, O>(I input);
+}

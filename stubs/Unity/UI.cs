@@ -1,0 +1,213 @@
+// Stand-in for Unity's UI, events and event system: plain state and events, no layout and no drawing.
+using System;
+using System.Collections.Generic;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    public abstract class UnityEventBase { }
+
+    [Serializable]
+    public class UnityEvent : UnityEventBase
+    {
+        readonly List<UnityAction> _listeners = new List<UnityAction>();
+
+        public void AddListener(UnityAction call) { _listeners.Add(call); }
+        public void RemoveListener(UnityAction call) { _listeners.Remove(call); }
+        public void RemoveAllListeners() { _listeners.Clear(); }
+
+        public void Invoke()
+        {
+            foreach (var call in _listeners.ToArray()) call();
+        }
+    }
+
+    [Serializable]
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        readonly List<UnityAction<T0>> _listeners = new List<UnityAction<T0>>();
+
+        public void AddListener(UnityAction<T0> call) { _listeners.Add(call); }
+        public void RemoveListener(UnityAction<T0> call) { _listeners.Remove(call); }
+        public void RemoveAllListeners() { _listeners.Clear(); }
+
+        public void Invoke(T0 arg0)
+        {
+            foreach (var call in _listeners.ToArray()) call(arg0);
+        }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class UIBehaviour : MonoBehaviour
+    {
+        public bool IsDestroyed() { return this == null; }
+    }
+
+    public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag, Drop, Scroll, UpdateSelected, Select, Deselect, Move, InitializePotentialDrag, BeginDrag, EndDrag, Submit, Cancel }
+
+    public class BaseEventData
+    {
+        public GameObject selectedObject { get; set; }
+    }
+
+    public class EventTrigger : MonoBehaviour
+    {
+        [Serializable]
+        public class TriggerEvent : UnityEvent<BaseEventData> { }
+
+        [Serializable]
+        public class Entry
+        {
+            public EventTriggerType eventID = EventTriggerType.PointerClick;
+            public TriggerEvent callback = new TriggerEvent();
+        }
+
+        public List<Entry> triggers = new List<Entry>();
+
+        // What a touch of the given kind on this object does.
+        public void Trigger(EventTriggerType type)
+        {
+            foreach (var entry in triggers.ToArray())
+            {
+                if (entry.eventID == type) entry.callback.Invoke(new BaseEventData { selectedObject = gameObject });
+            }
+        }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public enum CanvasUpdate { Prelayout, Layout, PostLayout, PreRender, LatePreRender, MaxUpdateValue }
+
+    public interface ICanvasElement
+    {
+        void Rebuild(CanvasUpdate executing);
+        Transform transform { get; }
+        void LayoutComplete();
+        void GraphicUpdateComplete();
+        bool IsDestroyed();
+    }
+
+    public class Graphic : UIBehaviour
+    {
+        [SerializeField] Color m_Color = Color.white;
+
+        public Color color { get { return m_Color; } set { m_Color = value; } }
+        public bool raycastTarget { get; set; } = true;
+    }
+
+    public class MaskableGraphic : Graphic { }
+
+    public class Image : MaskableGraphic
+    {
+        public enum Type { Simple, Sliced, Tiled, Filled }
+
+        [SerializeField] Sprite m_Sprite;
+        [SerializeField] float m_FillAmount = 1f;
+
+        public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
+        public Sprite overrideSprite { get { return m_Sprite; } set { m_Sprite = value; } }
+        public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
+        public Type type { get; set; }
+        public bool preserveAspect { get; set; }
+
+        public void SetNativeSize() { }
+    }
+
+    public class RawImage : MaskableGraphic
+    {
+        [SerializeField] Texture m_Texture;
+
+        public Texture texture { get { return m_Texture; } set { m_Texture = value; } }
+    }
+
+    public class Text : MaskableGraphic
+    {
+        [SerializeField] string m_Text = "";
+
+        public string text { get { return m_Text; } set { m_Text = value ?? ""; } }
+        public int fontSize { get; set; } = 14;
+    }
+
+    public class Selectable : UIBehaviour
+    {
+        [SerializeField] bool m_Interactable = true;
+
+        public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
+    }
+
+    public class Button : Selectable
+    {
+        [Serializable]
+        public class ButtonClickedEvent : UnityEvent { }
+
+        [SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+
+        public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
+    }
+
+    public class Toggle : Selectable
+    {
+        [Serializable]
+        public class ToggleEvent : UnityEvent<bool> { }
+
+        [SerializeField] bool m_IsOn;
+
+        public ToggleEvent onValueChanged = new ToggleEvent();
+
+        public bool isOn
+        {
+            get { return m_IsOn; }
+            set
+            {
+                if (m_IsOn == value) return;
+                m_IsOn = value;
+                onValueChanged.Invoke(value);
+            }
+        }
+    }
+
+    public class InputField : Selectable
+    {
+        [Serializable]
+        public class OnChangeEvent : UnityEvent<string> { }
+
+        [Serializable]
+        public class SubmitEvent : UnityEvent<string> { }
+
+        [SerializeField] string m_Text = "";
+
+        public OnChangeEvent onValueChanged = new OnChangeEvent();
+        public SubmitEvent onEndEdit = new SubmitEvent();
+
+        public string text
+        {
+            get { return m_Text; }
+            set
+            {
+                m_Text = value ?? "";
+                onValueChanged.Invoke(m_Text);
+            }
+        }
+    }
+
+    public class Shadow : UIBehaviour
+    {
+        [SerializeField] Color m_EffectColor = new Color(0f, 0f, 0f, 0.5f);
+
+        public Color effectColor { get { return m_EffectColor; } set { m_EffectColor = value; } }
+    }
+
+    public class Outline : Shadow { }
+
+    public class CanvasScaler : UIBehaviour
+    {
+        public Vector2 referenceResolution { get; set; } = new Vector2(1080, 1920);
+    }
+}
