@@ -11,7 +11,7 @@ using Object = UnityEngine.Object;
 /// Does Unity's part and no more: loads the root prefab that carries AppContextView and runs frames in real time until
 /// Application.Quit or Ctrl-C. Between frames it reads a player's commands from standard input:
 ///   tree                  the active objects under the root, with each Text's content and each Button/Toggle
-///   click path            clicks the Button or Toggle at that path (as tree prints it)
+///   click path            taps the Button or Toggle at that path (as tree prints it)
 ///   input path text       types the text into the InputField at that path
 ///   wait seconds          lets that much game time pass before the next command
 ///   quit                  ends
@@ -61,10 +61,7 @@ public static class Program
                     Console.Write(text);
                     break;
                 case "click":
-                    var target = Find(rest);
-                    var toggle = target.GetComponent<Toggle>();
-                    if (toggle != null) toggle.isOn = !toggle.isOn;
-                    else target.GetComponent<Button>().onClick.Invoke();
+                    if (!UnityEngine.EventSystems.EventSystem.Click(Find(rest).gameObject)) Console.WriteLine("nothing takes a tap at " + rest);
                     break;
                 case "input":
                     int space = rest.IndexOf(' ');

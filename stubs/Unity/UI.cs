@@ -69,14 +69,30 @@ namespace UnityEngine.EventSystems
         }
 
         public List<Entry> triggers = new List<Entry>();
+    }
 
-        // What a touch of the given kind on this object does.
-        public void Trigger(EventTriggerType type)
+    // Stands in for the touch screen and the event system's raycast: a tap on an object reaches it only while it is
+    // active, enabled, interactable and no CanvasGroup above it lets taps through.
+    public static class EventSystem
+    {
+        public static bool Click(GameObject target)
         {
-            foreach (var entry in triggers.ToArray())
+            for (var t = target.transform; t != null; t = t.parent)
             {
-                if (entry.eventID == type) entry.callback.Invoke(new BaseEventData { selectedObject = gameObject });
+                var group = t.GetComponent<CanvasGroup>();
+                if (group != null && !group.blocksRaycasts) return false;
             }
+            var selectable = target.GetComponent<UnityEngine.UI.Selectable>();
+            if (selectable != null && (!selectable.isActiveAndEnabled || !selectable.IsInteractable())) return false;
+            if (selectable is UnityEngine.UI.Toggle toggle) toggle.isOn = !toggle.isOn;
+            else if (selectable is UnityEngine.UI.Button button) button.onClick.Invoke();
+            var trigger = target.GetComponent<EventTrigger>();
+            if (trigger == null || !target.activeInHierarchy) return selectable != null;
+            foreach (var entry in trigger.triggers.ToArray())
+            {
+                if (entry.eventID == EventTriggerType.PointerClick) entry.callback.Invoke(new BaseEventData { selectedObject = target });
+            }
+            return true;
         }
     }
 }
@@ -140,6 +156,17 @@ namespace UnityEngine.UI
         [SerializeField] bool m_Interactable = true;
 
         public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
+
+        // Interactable, and no CanvasGroup above it turns interaction off.
+        public bool IsInteractable()
+        {
+            for (var t = transform; t != null; t = t.parent)
+            {
+                var group = t.GetComponent<CanvasGroup>();
+                if (group != null && !group.interactable) return false;
+            }
+            return m_Interactable;
+        }
     }
 
     public class Button : Selectable
