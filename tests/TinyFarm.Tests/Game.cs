@@ -58,6 +58,37 @@ public sealed class Game : IDisposable
         Until(() => Panel<LoginView>() != null || Panel<TinyFarmHallView>() != null);
     }
 
+    // This device's player on the server (made on first sign-in, or ahead of it by SignUp).
+    public PlayerState Player
+    {
+        get
+        {
+            lock (Server.Players) return Server.Players.Find(p => p.Connections.Exists(c => c.providerUserId == SystemInfo.deviceUniqueIdentifier));
+        }
+    }
+
+    // Makes this device's guest player on the server before it first signs in, past the novice guide unless asked.
+    public PlayerState SignUp(int guideStep = 100)
+    {
+        lock (Server.Players)
+        {
+            var player = new PlayerState(Server.Players.Count + 1) { GuideStep = guideStep, Nickname = "游客" + (Server.Players.Count + 1) };
+            player.Connections.Add(new PsSocialUserConnection { providerId = "80", providerUserId = SystemInfo.deviceUniqueIdentifier });
+            Server.Players.Add(player);
+            return player;
+        }
+    }
+
+    // Guest login from the login panel, until the hall has loaded.
+    public void EnterHall()
+    {
+        if (Player == null) SignUp();
+        var login = Panel<LoginView>();
+        if (!Find(login, "Agreement").GetComponent<Toggle>().isOn) Click(login, "Agreement");
+        Click(login, "DeviceLogin");
+        Until(() => Panel<TinyFarmHallView>() != null && !Find(Root.transform, "Canvas/UIRoot/LoadingPanel").gameObject.activeSelf);
+    }
+
     public void Dispose()
     {
         Application.logMessageReceived -= OnLog;
