@@ -11,7 +11,7 @@ using Object = UnityEngine.Object;
 /// Does Unity's part and no more: loads the root prefab that carries AppContextView and runs frames in real time until
 /// Application.Quit or Ctrl-C. Between frames it reads a player's commands from standard input:
 ///   tree                  the active objects under the root, with each Text's content and each Button/Toggle
-///   click path            taps the Button or Toggle at that path (as tree prints it)
+///   click path            taps the Button or Toggle at that path (as tree prints it: Name#2 is the second of a name)
 ///   input path text       types the text into the InputField at that path
 ///   wait seconds          lets that much game time pass before the next command
 ///   quit                  ends
@@ -86,19 +86,33 @@ public static class Program
         return 0;
     }
 
+    // A path as tree prints it: names from the root, "Name#2" for the second active sibling of that name.
     static Transform Find(string path)
     {
-        var found = _root.transform.Find(path);
-        if (found == null || !found.gameObject.activeInHierarchy) throw new ArgumentException("no active object at " + path);
+        var found = _root.transform;
+        foreach (var part in path.Split('/'))
+        {
+            int hash = part.LastIndexOf('#');
+            string name = hash < 0 ? part : part.Substring(0, hash);
+            int index = hash < 0 ? 1 : int.Parse(part.Substring(hash + 1));
+            Transform next = null;
+            foreach (Transform child in found)
+            {
+                if (child.gameObject.activeSelf && child.name == name && --index == 0) next = child;
+            }
+            found = next ?? throw new ArgumentException("no active object at " + path);
+        }
         return found;
     }
 
     static void Print(Transform t, string path, StringBuilder text)
     {
+        var seen = new System.Collections.Generic.Dictionary<string, int>();
         foreach (Transform child in t)
         {
             if (!child.gameObject.activeSelf) continue;
-            string childPath = path + child.name;
+            seen[child.name] = seen.TryGetValue(child.name, out var n) ? n + 1 : 1;
+            string childPath = path + child.name + (seen[child.name] > 1 ? "#" + seen[child.name] : "");
             var line = new StringBuilder(childPath);
             var label = child.GetComponent<Text>();
             if (label != null && label.text.Length > 0) line.Append("  \"").Append(label.text.Replace("\n", "\\n")).Append('"');

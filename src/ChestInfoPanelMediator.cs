@@ -22,7 +22,7 @@ public class ChestInfoPanelMediator : TinyFarmInfoPanelBaseMediator
     {
         // The reward request is dispatched only from the ad completion callback, so it is never
         // sent unless that callback runs.
-        adsService.ShowRewarded(EventSource.CarBoxCarReward,
+        adsService.ShowRewarded(EventSource.CarBoxBoxReward,
             () =>
             {
                 dispatcher.Dispatch(FarmEventType.CarBoxRecieveChestRewardRequest);

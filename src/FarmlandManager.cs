@@ -61,16 +61,14 @@ public class FarmlandManager
 	}
 
 	/// <summary>
-	/// Plots are never removed; an unknown definition id adds a new entry.
+	/// Each update puts a new entry in place of the plot's old one, so a plot view still holds the old
+	/// state to compare with; an unknown definition id adds a new entry.
 	/// </summary>
 	private Farmland DoUpdateFarmland(PsFarmland source)
 	{
-		var farmland = GetByDefId (source.farmlandDefId);
-
-		if (farmland == null) {
-			farmland = new Farmland ();
-			_farmlands.Add (farmland);
-		}
+		var farmland = new Farmland ();
+		_farmlands.Remove (GetByDefId (source.farmlandDefId));
+		_farmlands.Add (farmland);
 
 		farmland.id = source.farmlandDefId;
 		farmland.stateCode = source.stateCode;

@@ -119,7 +119,7 @@ public class FarmlandPlantMediator : EventMediator {
     /// <param name="data"></param>
     public void RequestGrowingSpeedUp(IEvent data)
     {
-        dispatcher.Dispatch("TFPlayerCommand_UsingFertilizerEvent", data);
+        dispatcher.Dispatch("TFPlayerCommand_UsingFertilizerEvent", data.data);
 
     }
 

@@ -132,18 +132,8 @@ public class LotteryPanelMediator : EventMediator
         var info = (LotteryInfo)rewardData[1];
         view.temp_info = info;
         view.lotteryReward = reward;
-        // The index into lotteryRewards is a fallback; the wheel slot whose Info child was renamed
-        // to the reward item id wins, because FreshRewardList renames those children when it fills
-        // the wheel.
+        // lotteryRewards is the list the wheel was filled from, in slot order.
         int rewardId = view.lotteryRewards.FindIndex((p) => p.id == reward.id);
-        for (int i = 0; i < view.LotteryRewardParent.childCount; i++)
-        {
-            if (view.LotteryRewardParent.GetChild(i).GetChild(1).gameObject.name == reward.rewardItemId.ToString())
-            {
-                rewardId = i;
-                break;
-            }
-        }
         StartCoroutine(view.PlayLottery(rewardId));
     }
 

@@ -459,9 +459,8 @@ public class LotteryPanelView : Panel
             }
             var child = LotteryRewardParent.Find(needFillCount.ToString());
             LotteryReward item = LotteryInfo.allReward[i];
-            // The wheel's own text decides whether an "x count" suffix is added, so this check
-            // relies on the text already in each slot before it is replaced.
-            if (child.Find("Info").GetComponent<Text>().text.Contains("金币") || child.Find("Info").GetComponent<Text>().text.Contains("加速") || child.Find("Info").GetComponent<Text>().text.Contains("营养"))
+            // Coins, speed-ups and nutrients get an "x count" suffix.
+            if (item.name.Contains("金币") || item.name.Contains("加速") || item.name.Contains("营养"))
             {
                 child.Find("Info").GetComponent<Text>().text = string.Format("{0}x{1}", item.name, item.rewardItemCount);
             }
@@ -469,8 +468,6 @@ public class LotteryPanelView : Panel
             {
                 child.Find("Info").GetComponent<Text>().text = item.name;
             }
-            // Renaming Info to the item id is what LotteryPlaySuccess searches for to find which
-            // slot to land on.
             child.Find("Info").gameObject.name = item.rewardItemId.ToString();
             child.Find("Sprite").GetComponent<Image>().sprite = Resources.Load<Sprite>(item.imagePath);
             child.Find("Sprite").GetComponent<Image>().SetNativeSize();

@@ -123,15 +123,10 @@ public class OrderFormInfoPanelView : TinyFarmInfoPanelBaseView
     }
 
     /// <summary>
-    /// Returns early when notureRewardCount is true, so the panel opens only for orders where it is
-    /// false, and RewardInfoText is therefore always hidden here.
+    /// Shows the amount as returned. RewardInfoText appears only when notureRewardCount is true.
     /// </summary>
     public void ShowRewardPanel(OrderFormClass rewardOrder)
     {
-        if (rewardOrder.notureRewardCount)//非自然奖励数量，自动领取后显示弹框
-        {
-            return;
-        }
         RewardPanel.gameObject.SetActive(true);
         RewardCountText.text = rewardOrder.rewardCount.ToString();
         RewardInfoText.gameObject.SetActive(rewardOrder.notureRewardCount);

@@ -130,7 +130,11 @@ public class PlantView : View
     public void SetData(Farmland data)
     {
         // Compares old and new state before farmland is replaced, so WORK_DONE to IDLE counts as a
-        // harvest and LOCKED to IDLE as an unlock.
+        // harvest, LOCKED to IDLE as an unlock and IDLE to growing as planting.
+        if (farmland.stateCode == (int)FarmlandState.IDLE && data.isWorking)
+        {
+            dispatcher.Dispatch(PlayPlantSound);
+        }
         if (farmland.stateCode == (int)FarmlandState.WORK_DONE && data.stateCode == (int)FarmlandState.IDLE)
         {
             dispatcher.Dispatch(HarvestSuccessAnimation);

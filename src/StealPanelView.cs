@@ -243,6 +243,7 @@ public class StealPanelView : Panel
         }
         NoRecordNotice.gameObject.SetActive(false);
         // 记录倒过来
+        recordList = new List<StealInfoClass>(recordList);
         recordList.Reverse();
         for (int i = 0; i < recordList.Count; i++)
         {

@@ -24,7 +24,7 @@ public class TransportCarInfoPanelMediator : TinyFarmInfoPanelBaseMediator
     {
         // The reward request is sent only from the ad-completion callback, so no reward is claimed
         // unless the callback fires.
-        adsService.ShowRewarded(EventSource.CarBoxBoxReward, () =>
+        adsService.ShowRewarded(EventSource.CarBoxCarReward, () =>
         {
             dispatcher.Dispatch(FarmEventType.CarBoxRecieveCarRewardRequest);
         });

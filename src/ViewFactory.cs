@@ -103,7 +103,8 @@ public class ViewFactory : ViewRegistry {
         }
 
         var view = _views.ContainsKey(name) ? _views[name] : null;
-        if (view == null) {
+        // A view destroyed since it was cached (the guide destroys itself) is made anew.
+        if (view == null || view is Object unityObject && unityObject == null) {
             return null;
         }
 

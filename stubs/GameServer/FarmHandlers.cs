@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using Farm;
 using LitJson;
 using TinyFarm;
@@ -50,6 +51,8 @@ namespace GameServer
             {
                 player = new PlayerState(Players.Count + 1);
                 player.Nickname = (wechat ? "微信用户" : "游客") + player.Id;
+                // A WeChat user comes with a head image, which this server keeps for it.
+                player.ImageUrl = wechat ? Url + "avatar/" + player.Id + ".png" : "";
                 player.Connections.Add(new PsSocialUserConnection { providerId = request.providerId, providerUserId = userId, displayName = player.Nickname, imageUrl = player.ImageUrl });
                 Players.Add(player);
             }
@@ -66,6 +69,23 @@ namespace GameServer
             {
                 ["resultCode"] = player == null ? 1 : ScAccountSignInAccessToken.ResultSuccess, ["accessToken"] = player?.Token, ["userId"] = player?.Id ?? 0
             };
+        }
+
+        // A blank 1x1 picture: the stand-in keeps no art, only each player's avatar address.
+        static readonly byte[] BlankPng = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==");
+
+        /// <summary>GET of a player's image URL: the avatar picture, or 404 for an address no player has.</summary>
+        void Avatar(HttpListenerContext context)
+        {
+            bool found;
+            lock (Players) found = Players.Exists(p => p.ImageUrl == context.Request.Url.AbsoluteUri);
+            context.Response.StatusCode = found ? 200 : 404;
+            if (found)
+            {
+                context.Response.ContentType = "image/png";
+                context.Response.OutputStream.Write(BlankPng, 0, BlankPng.Length);
+            }
+            context.Response.Close();
         }
 
         object ConnectSocial(PlayerState p, JsonData data, List<MessageObj> extra)
@@ -172,8 +192,6 @@ namespace GameServer
             Pay(p, PropId.Coin, CropOf(plot.Id).UnlockPrice);
             plot.Unlocked = true;
             Notify(p, extra);
-            // The whole list too, so the next plot shows its price.
-            Add(extra, FarmMessageType.farmland_getFarmlandList, new ScFarmlandGetList { farmlandList = Farmlands(p) });
             return new ScFarmlandUnlock { farmland = Farmland(p, plot) };
         }
 

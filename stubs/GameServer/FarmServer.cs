@@ -78,9 +78,10 @@ namespace GameServer
                 [FarmMessageType.farmland_speedUp] = SpeedUp,
                 [FarmMessageType.farmland_speedUpAll] = SpeedUpAll,
                 [FarmMessageType.farmland_getSpeedUp] = (p, d, r) => SpeedUpInfo(p),
+                // An empty backpack goes out with no list, as PbBackpack allows.
                 [FarmMessageType.wareHouse_getBag] = (p, d, r) => new ScBackpackGetItemList
                 {
-                    items = p.Backpack.Where(i => i.Value > 0).Select(i => new PsBackpackItem { propDefId = i.Key, number = i.Value }).ToList()
+                    items = p.Backpack.Values.Any(n => n > 0) ? p.Backpack.Where(i => i.Value > 0).Select(i => new PsBackpackItem { propDefId = i.Key, number = i.Value }).ToList() : null
                 },
                 [FarmMessageType.carBox_GetInfo] = (p, d, r) => new ScGetCarBoxInfo { carBoxInfo = CarBox(p) },
                 [FarmMessageType.carBox_receiveCarReward] = ReceiveCar,
@@ -137,6 +138,11 @@ namespace GameServer
 
         void Serve(HttpListenerContext context)
         {
+            if (context.Request.HttpMethod == "GET")
+            {
+                Avatar(context);
+                return;
+            }
             var reply = new List<MessageObj>();
             string token = context.Request.QueryString["accessToken"];
             try

@@ -48,7 +48,7 @@ namespace GameServer
         public bool HasPet;
         public DateTime FoodUntil;
         public int Feeds;
-        internal Random Rng;
+        public Random Rng;
 
         public PlayerState(int id)
         {

@@ -49,12 +49,12 @@ namespace GameServer
 
         public static readonly CheckIn[] CheckIns = { new CheckIn(1, 0.3f, 1), new CheckIn(3, 0.5f, 1), new CheckIn(7, 1f, 1), new CheckIn(15, 5f, 0) };
 
-        /// <summary>The wheel's eight slots: coins, energy and exchange fragments (4001-4006), drawn by Weight.</summary>
+        /// <summary>The wheel's eight slots: two amounts of coins and the exchange fragments (4001-4006), drawn by Weight.</summary>
         public record Slot(int Id, int PropId, int Number, int Weight);
 
         public static readonly Slot[] Slots =
         {
-            new Slot(1, PropId.Coin, 100, 30), new Slot(2, 4001, 1, 20), new Slot(3, PropId.Energy, 2, 20), new Slot(4, 4003, 1, 10),
+            new Slot(1, PropId.Coin, 100, 40), new Slot(2, 4001, 1, 20), new Slot(3, PropId.Coin, 500, 10), new Slot(4, 4003, 1, 10),
             new Slot(5, 4002, 1, 5), new Slot(6, 4004, 1, 8), new Slot(7, 4005, 1, 4), new Slot(8, 4006, 1, 3)
         };
 
@@ -210,7 +210,7 @@ namespace GameServer
             Slot slot = Slots.First(s => (roll -= s.Weight) < 0);
             Give(p, slot.PropId, slot.Number);
             p.Today["draw"] = p.Done("draw") + 1;
-            if (slot.PropId == PropId.Coin || slot.PropId == PropId.Energy)
+            if (slot.PropId == PropId.Coin)
             {
                 Notify(p, extra);
             }

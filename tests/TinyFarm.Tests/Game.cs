@@ -63,7 +63,7 @@ public sealed class Game : IDisposable
     {
         get
         {
-            lock (Server.Players) return Server.Players.Find(p => p.Connections.Exists(c => c.providerUserId == SystemInfo.deviceUniqueIdentifier));
+            lock (Server.Players) return Server.Players.Find(p => p.Connections.Exists(c => c.providerUserId?.StartsWith(SystemInfo.deviceUniqueIdentifier) == true));
         }
     }
 
@@ -73,19 +73,24 @@ public sealed class Game : IDisposable
         lock (Server.Players)
         {
             var player = new PlayerState(Server.Players.Count + 1) { GuideStep = guideStep, Nickname = "游客" + (Server.Players.Count + 1) };
-            player.Connections.Add(new PsSocialUserConnection { providerId = "80", providerUserId = SystemInfo.deviceUniqueIdentifier });
+            // The guest id the game keeps on this device ("<device id>_<millis>" once made).
+            new AccountLocalStorage().deviceGuid = SystemInfo.deviceUniqueIdentifier + "_0";
+            player.Connections.Add(new PsSocialUserConnection { providerId = "80", providerUserId = new AccountLocalStorage().deviceGuid });
             Server.Players.Add(player);
             return player;
         }
     }
 
-    // Guest login from the login panel, until the hall has loaded.
+    // Guest login from the login panel (after a relaunch the saved token signs in), until the hall has loaded.
     public void EnterHall()
     {
         if (Player == null) SignUp();
         var login = Panel<LoginView>();
-        if (!Find(login, "Agreement").GetComponent<Toggle>().isOn) Click(login, "Agreement");
-        Click(login, "DeviceLogin");
+        if (login != null)
+        {
+            if (!Find(login, "Agreement").GetComponent<Toggle>().isOn) Click(login, "Agreement");
+            Click(login, "DeviceLogin");
+        }
         Until(() => Panel<TinyFarmHallView>() != null && !Find(Root.transform, "Canvas/UIRoot/LoadingPanel").gameObject.activeSelf);
     }
 

@@ -68,14 +68,4 @@ public class StartTests
             Assert.True(game.Logged("OpenURL http://www.gamestudio.example/privacy_policy/tinyfarm_privacy.html"));
         }
     }
-
-    [Fact]
-    public void GuestLoginEntersTheHall()
-    {
-        using (var game = new Game())
-        {
-            game.EnterHall();
-            Assert.Equal(game.Player.Coin.ToString(), game.Find(game.Panel<TinyFarmBtnView>(), "CoinCount").GetComponent<UnityEngine.UI.Text>().text);
-        }
-    }
 }

@@ -28,7 +28,7 @@ namespace TinyFarm.WareHouse
         {
             // Each backpack entry becomes one item with its definition and plant sprite looked up
             // by propDefId; entries with count 0 are still included and filtered by the view.
-            IList<WareHouseItem> items = CollectionUtils.Collect<PsBackpackItem, WareHouseItem>(((ScBackpackGetItemList) data.data).items, source =>
+            IList<WareHouseItem> items = CollectionUtils.Collect<PsBackpackItem, WareHouseItem>(((ScBackpackGetItemList) data.data).items ?? new List<PsBackpackItem>(), source =>
             {
                 WareHouseItem item = new WareHouseItem();
                 item.id = source.propDefId;
