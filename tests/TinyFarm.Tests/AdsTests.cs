@@ -11,7 +11,7 @@ public class AdsTests
     public void EachGrantedVideoReachesTheAnalyticsAndTheFifthRegistersWithReYunOnce()
     {
         // With no global speed-up left, each video's reward ends in the notice and the panel stays open.
-        using (var game = PlotTests.Enter(p => { p.Day = Game.Server.Now.Date; p.AllSpeedUps = 0; }))
+        using (var game = Game.InHall(p => { p.Day = Game.Server.Now.Date; p.AllSpeedUps = 0; }))
         {
             game.Click(game.Panel<TinyFarmHallView>(), "DaoCaoRen");
             var panel = game.Panel<GlobalSpeedUPInfoPanelView>();

@@ -81,6 +81,22 @@ public sealed class Game : IDisposable
         }
     }
 
+    // A guest signed up with the given state for today, in the hall.
+    public static Game InHall(Action<PlayerState> setUp = null)
+    {
+        var game = new Game();
+        var player = game.SignUp();
+        lock (Server.Players)
+        {
+            player.Roll(Server.Now);
+            setUp?.Invoke(player);
+        }
+        game.EnterHall();
+        return game;
+    }
+
+    public static string Text(Component under, string path) { return under.transform.Find(path).GetComponent<Text>().text; }
+
     // Guest login from the login panel (after a relaunch the saved token signs in), until the hall has loaded.
     public void EnterHall()
     {

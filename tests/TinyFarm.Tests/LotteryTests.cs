@@ -13,7 +13,6 @@ public class LotteryTests
         public override int Next(int maxValue) => _value;
     }
 
-    static string Text(Game game, Component under, string path) => game.Find(under, path).GetComponent<Text>().text;
 
     static LotteryPanelView Open(Game game)
     {
@@ -29,13 +28,13 @@ public class LotteryTests
         using (var game = new Game())
         {
             var view = Open(game);
-            Assert.Equal("金币x100", Text(game, view, "Wheel/1/2001"));
-            Assert.Equal("0.3元话费碎片", Text(game, view, "Wheel/2/4001"));
-            Assert.Equal("金币x500", Text(game, view, "Wheel/3/2001"));
-            Assert.Equal("平板电脑碎片", Text(game, view, "Wheel/8/4006"));
-            Assert.Equal("0/50", Text(game, view, "Bag/4005/Progress"));
-            Assert.Equal(string.Format(R.strings.lottery_remianCount, 10), Text(game, view, "RemainCount"));
-            Assert.Matches("^恭喜用户 .\\*\\*\\*. 获得[^碎]+$", Text(game, view, "PaoMaDeng/Line1"));
+            Assert.Equal("金币x100", Game.Text(view, "Wheel/1/2001"));
+            Assert.Equal("0.3元话费碎片", Game.Text(view, "Wheel/2/4001"));
+            Assert.Equal("金币x500", Game.Text(view, "Wheel/3/2001"));
+            Assert.Equal("平板电脑碎片", Game.Text(view, "Wheel/8/4006"));
+            Assert.Equal("0/50", Game.Text(view, "Bag/4005/Progress"));
+            Assert.Equal(string.Format(R.strings.lottery_remianCount, 10), Game.Text(view, "RemainCount"));
+            Assert.Matches("^恭喜用户 .\\*\\*\\*. 获得[^碎]+$", Game.Text(view, "PaoMaDeng/Line1"));
         }
     }
 
@@ -59,7 +58,7 @@ public class LotteryTests
             game.Until(() => view.GetRewardPanel.activeSelf);
             // The second of the two coin slots, as the server chose.
             Assert.Equal("3", view.RewardCircle.name);
-            Assert.Equal("金币x500", Text(game, view, "GetRewardPanel/BG/Info"));
+            Assert.Equal("金币x500", Game.Text(view, "GetRewardPanel/BG/Info"));
             Assert.Equal(coins + 500, game.Player.Coin);
             game.Click(view, "GetRewardPanel/BG/Confirm");
             Assert.Same(view.AdDraw, view.ChouJiangBtn.GetComponent<Image>().sprite);
@@ -68,12 +67,12 @@ public class LotteryTests
             game.Click(view, "ChouJiangBtn");
             game.Until(() => view.GetRewardPanel.activeSelf);
             Assert.Equal("2", view.RewardCircle.name);
-            Assert.Equal("1/10", Text(game, view, "GetRewardPanel/BG/Progress"));
+            Assert.Equal("1/10", Game.Text(view, "GetRewardPanel/BG/Progress"));
             Assert.Equal(0, game.Player.FreeDraws);
             Assert.Equal(1, game.Player.Fragments[4001]);
             game.Click(view, "GetRewardPanel/BG/QuitBtn");
-            Assert.Equal("1/10", Text(game, view, "Bag/4001/Progress"));
-            Assert.Equal(string.Format(R.strings.lottery_remianCount, 0), Text(game, view, "RemainCount"));
+            Assert.Equal("1/10", Game.Text(view, "Bag/4001/Progress"));
+            Assert.Equal(string.Format(R.strings.lottery_remianCount, 0), Game.Text(view, "RemainCount"));
 
             game.Click(view, "ChouJiangBtn");
             Assert.Contains(R.strings.lottery_noDrawCount, game.Notices());
@@ -93,7 +92,7 @@ public class LotteryTests
 
             game.Click(view, "Bag/4001");
             game.Until(() => view.ExchangeSuccessPanel.activeSelf);
-            Assert.Equal("0.3", Text(game, view, "ExchangeSuccessPanel/TakeCashSuccessPanel/Count"));
+            Assert.Equal("0.3", Game.Text(view, "ExchangeSuccessPanel/TakeCashSuccessPanel/Count"));
             Assert.Contains(4001, game.Player.Exchanged);
             Assert.True(game.Find(view, "Bag/4001/State").gameObject.activeSelf);
             Assert.False(game.Find(view, "Bag/4001/ExchangeBtn").gameObject.activeSelf);

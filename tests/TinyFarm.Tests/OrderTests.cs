@@ -13,21 +13,21 @@ public class OrderTests
     {
         game.Click(game.Panel<TinyFarmBtnView>(), "SellPlant");
         var content = game.Panel<OrderFormInfoPanelView>().Content;
-        game.Until(() => content.gameObject.activeSelf && content.childCount > 0 && Text(content.GetChild(0), "BG/Name") != "");
+        game.Until(() => content.gameObject.activeSelf && content.childCount > 0 && Game.Text(content.GetChild(0), "BG/Name") != "");
         return Enumerable.Range(0, content.childCount).Select(content.GetChild).ToArray();
     }
 
     [Fact]
     public void AnOrderTheWarehouseCanFillIsSoldWithItsRewardShown()
     {
-        using (var game = Hall(p => p.Backpack[1] = 3))
+        using (var game = Game.InHall(p => p.Backpack[1] = 3))
         {
             var rows = OpenOrders(game);
             Assert.Equal(5, rows.Length);
-            Assert.Equal("新手订单:小麦", Text(rows[0], "BG/Name"));
-            Assert.Equal("1/1", Text(rows[0], "BG/Slider/Progress"));
-            Assert.Equal("3/5", Text(rows[1], "BG/Slider/Progress"));
-            Assert.Equal("0.3" + R.strings.common_yuan, Text(rows[0], "BG/Reward"));
+            Assert.Equal("新手订单:小麦", Game.Text(rows[0], "BG/Name"));
+            Assert.Equal("1/1", Game.Text(rows[0], "BG/Slider/Progress"));
+            Assert.Equal("3/5", Game.Text(rows[1], "BG/Slider/Progress"));
+            Assert.Equal("0.3" + R.strings.common_yuan, Game.Text(rows[0], "BG/Reward"));
             Assert.Equal("TinyFarm/Order/xinren", rows[0].Find("BG/Tag").GetComponent<Image>().sprite.name);
             Assert.Equal("TinyFarm/Sprite/1", rows[0].Find("BG/PlantSprite").GetComponent<Image>().sprite.name);
 
@@ -39,14 +39,14 @@ public class OrderTests
             Assert.Equal(2, game.Player.Count(1));
             game.Until(() => rows[0].Find("BG/Complete").gameObject.activeSelf);
             Assert.False(rows[0].Find("BG/SellBtn").gameObject.activeSelf);
-            Assert.Equal("2/5", Text(rows[1], "BG/Slider/Progress"));
+            Assert.Equal("2/5", Game.Text(rows[1], "BG/Slider/Progress"));
         }
     }
 
     [Fact]
     public void AnOrderTheWarehouseCannotFillIsRefusedWithItsNotice()
     {
-        using (var game = Hall(p => p.Backpack[1] = 1))
+        using (var game = Game.InHall(p => p.Backpack[1] = 1))
         {
             var rows = OpenOrders(game);
             game.Click(rows[1], "BG/SellBtn");
@@ -66,10 +66,10 @@ public class OrderTests
     [Fact]
     public void AnOrderUnderReviewShowsItsRewardWithTheReviewNote()
     {
-        using (var game = Hall(p => { p.Backpack[3] = 10; p.CheckInDays = 15; }))
+        using (var game = Game.InHall(p => { p.Backpack[3] = 10; p.CheckInDays = 15; }))
         {
             var rows = OpenOrders(game);
-            Assert.Equal("需要打卡15天可提现", Text(rows[3], "BG/ShenHeNotice"));
+            Assert.Equal("需要打卡15天可提现", Game.Text(rows[3], "BG/ShenHeNotice"));
             game.Click(rows[3], "BG/SellBtn");
             var panel = game.Panel<OrderFormInfoPanelView>();
             game.Until(() => panel.RewardPanel.activeSelf);
@@ -81,7 +81,7 @@ public class OrderTests
     [Fact]
     public void TheRecordsListPastExchangesAndClosingReturnsToTheOrders()
     {
-        using (var game = Hall(p => p.Backpack[1] = 1))
+        using (var game = Game.InHall(p => p.Backpack[1] = 1))
         {
             var rows = OpenOrders(game);
             game.Click(game.Panel<OrderFormInfoPanelView>(), "OrderPanel/RecordBtn");
@@ -97,14 +97,14 @@ public class OrderTests
             game.Until(() => records.Content.gameObject.activeSelf);
             Assert.False(records.NoRecord.activeSelf);
             var row = records.Content.GetChild(0);
-            Assert.Equal(new[] { "新手订单:小麦", "0.3" + R.strings.common_yuan, "提现成功" }, new[] { "Info", "Reward", "Result" }.Select(f => Text(row, "BG/" + f)));
+            Assert.Equal(new[] { "新手订单:小麦", "0.3" + R.strings.common_yuan, "提现成功" }, new[] { "Info", "Reward", "Result" }.Select(f => Game.Text(row, "BG/" + f)));
         }
     }
 
     [Fact]
     public void TheWarehouseShowsAHarvestedCrop()
     {
-        using (var game = Hall(p => p.Plots[0].End = Game.Server.Now.AddSeconds(-1)))
+        using (var game = Game.InHall(p => p.Plots[0].End = Game.Server.Now.AddSeconds(-1)))
         {
             var hall = game.Panel<TinyFarmHallView>();
             game.Click(hall, "FarmList/Farmland1/ClickBtn");
@@ -113,7 +113,7 @@ public class OrderTests
             var warehouse = game.Panel<WarehouseInfoPanelView>();
             game.Until(() => warehouse.ItemList.gameObject.activeSelf);
             var item = warehouse.ItemList.GetChild(0);
-            Assert.Equal("1", Text(item, "Count"));
+            Assert.Equal("1", Game.Text(item, "Count"));
             Assert.Equal("TinyFarm/Sprite/1", item.GetComponent<Image>().sprite.name);
         }
     }
@@ -121,7 +121,7 @@ public class OrderTests
     [Fact]
     public void AnEmptyWarehouseShowsNoItems()
     {
-        using (var game = Hall(p => { }))
+        using (var game = Game.InHall(p => { }))
         {
             game.Click(game.Panel<TinyFarmHallView>(), "WareHouse");
             var warehouse = game.Panel<WarehouseInfoPanelView>();

@@ -5,7 +5,6 @@ using Xunit;
 
 public class PetTests
 {
-    static string Text(Game game, Component under, string path) => game.Find(under, path).GetComponent<Text>().text;
 
     static PetPanelView Open(Game game)
     {

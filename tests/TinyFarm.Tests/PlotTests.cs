@@ -9,15 +9,6 @@ using Xunit;
 
 public class PlotTests
 {
-    // Signs up with the plots set as given (the first ones unlocked), then enters the hall.
-    internal static Game Enter(Action<PlayerState> setUp = null)
-    {
-        var game = new Game();
-        PlayerState player = game.SignUp();
-        lock (Game.Server.Players) setUp?.Invoke(player);
-        game.EnterHall();
-        return game;
-    }
 
     static void Grow(PlayerState p, int id, int seconds, int? sickIn = null)
     {
@@ -31,7 +22,6 @@ public class PlotTests
 
     static bool Shows(Game game, int id, string notice) => game.Find(Plot(game, id), notice).gameObject.activeSelf;
 
-    internal static string Text(Game game, Component under, string path) => game.Find(under, path).GetComponent<Text>().text;
 
     static List<string> Sounds(Game game) =>
         game.Root.GetComponentInChildren<AudioPlayer>().GetComponentsInChildren<AudioSource>().SelectMany(s => s.oneShots).Select(c => c.name).ToList();
@@ -39,43 +29,43 @@ public class PlotTests
     [Fact]
     public void GrowingPlotsCountDownEachSecondAndTurnReadyOrSick()
     {
-        using (var game = Enter(p => { Grow(p, 1, 60); Grow(p, 2, 180, 30); }))
+        using (var game = Game.InHall(p => { Grow(p, 1, 60); Grow(p, 2, 180, 30); }))
         {
             Assert.True(Shows(game, 1, "SpreadManureNotice"));
             Assert.True(Shows(game, 3, "LockedNotice"));
-            Assert.Equal("200", Text(game, Plot(game, 3), "LockedNotice/GoldCost"));
-            string time = Text(game, Plot(game, 1), "RemainTime/Time");
+            Assert.Equal("200", Game.Text(Plot(game, 3), "LockedNotice/GoldCost"));
+            string time = Game.Text(Plot(game, 1), "RemainTime/Time");
             game.Frames(2);
-            Assert.True(string.CompareOrdinal(Text(game, Plot(game, 1), "RemainTime/Time"), time) < 0);
+            Assert.True(string.CompareOrdinal(Game.Text(Plot(game, 1), "RemainTime/Time"), time) < 0);
 
             game.Frames(30);
             Assert.True(Shows(game, 2, "SickNotice"));
             Assert.True(Shows(game, 1, "SpreadManureNotice"));
             game.Frames(30);
             Assert.True(Shows(game, 1, "HarvestNotice"));
-            Assert.Equal("00:00:00", Text(game, Plot(game, 1), "RemainTime/Time"));
+            Assert.Equal("00:00:00", Game.Text(Plot(game, 1), "RemainTime/Time"));
         }
     }
 
     [Fact]
     public void UnlockingAPlotPaysPlaysTheBuildEffectAndFetchesTheNextPlot()
     {
-        using (var game = Enter())
+        using (var game = Game.InHall())
         {
             game.Click(Plot(game, 2), "ClickBtn");
             game.Until(() => Shows(game, 2, "PlantNotice"));
             Assert.Equal(100, game.Player.Coin);
             Assert.True(game.Find(Plot(game, 2), "JianZaoZhong(Clone)").gameObject.activeSelf);
             game.Until(() => Shows(game, 3, "LockedNotice"));
-            Assert.Equal("200", Text(game, Plot(game, 3), "LockedNotice/GoldCost"));
-            game.Until(() => Text(game, game.Panel<TinyFarmBtnView>(), "CoinCount") == "100");
+            Assert.Equal("200", Game.Text(Plot(game, 3), "LockedNotice/GoldCost"));
+            game.Until(() => Game.Text(game.Panel<TinyFarmBtnView>(), "CoinCount") == "100");
         }
     }
 
     [Fact]
     public void UnlockingWithTooFewCoinsOnlyShowsANotice()
     {
-        using (var game = Enter(p => p.Coin = 99))
+        using (var game = Game.InHall(p => p.Coin = 99))
         {
             game.Click(Plot(game, 2), "ClickBtn");
             Assert.Contains(R.strings.farmland_notEnoughCoin, game.Notices());
@@ -88,11 +78,11 @@ public class PlotTests
     [Fact]
     public void PlantingForCoinsStartsTheCropWithItsSound()
     {
-        using (var game = Enter())
+        using (var game = Game.InHall())
         {
             game.Click(Plot(game, 1), "ClickBtn");
             var panel = game.Panel<PlantPlantInfoPanelView>();
-            Assert.Equal("10", Text(game, panel, "ProduceBtn/CoinCost"));
+            Assert.Equal("10", Game.Text(panel, "ProduceBtn/CoinCost"));
             game.Click(panel, "ProduceBtn");
             game.Until(() => Shows(game, 1, "SpreadManureNotice"));
             Assert.Null(game.Panel<PlantPlantInfoPanelView>());
@@ -104,7 +94,7 @@ public class PlotTests
     [Fact]
     public void PlantingThroughARewardedAdCostsNoCoins()
     {
-        using (var game = Enter())
+        using (var game = Game.InHall())
         {
             game.Click(Plot(game, 1), "ClickBtn");
             game.Click(game.Panel<PlantPlantInfoPanelView>(), "ADProduceBtn");
@@ -117,7 +107,7 @@ public class PlotTests
     [Fact]
     public void HarvestingFliesTheCropAndCoinsAndPlaysTheHarvestSound()
     {
-        using (var game = Enter(p => Grow(p, 1, -1)))
+        using (var game = Game.InHall(p => Grow(p, 1, -1)))
         {
             Assert.True(Shows(game, 1, "HarvestNotice"));
             game.Click(Plot(game, 1), "ClickBtn");
@@ -130,14 +120,14 @@ public class PlotTests
             Assert.Contains("Audio/reward", Sounds(game));
             Assert.Empty(hall.GetComponentsInChildren<Transform>().Where(t => t.name == "PlantPrefab(Clone)"));
             Assert.Equal(1, game.Player.Count(1));
-            Assert.Equal("220", Text(game, game.Panel<TinyFarmBtnView>(), "CoinCount"));
+            Assert.Equal("220", Game.Text(game.Panel<TinyFarmBtnView>(), "CoinCount"));
         }
     }
 
     [Fact]
     public void TreatingASickPlotAfterARewardedAdLetsItGrowOn()
     {
-        using (var game = Enter(p => Grow(p, 1, 50, -10)))
+        using (var game = Game.InHall(p => Grow(p, 1, 50, -10)))
         {
             Assert.True(Shows(game, 1, "SickNotice"));
             game.Click(Plot(game, 1), "ClickBtn");
@@ -151,18 +141,18 @@ public class PlotTests
     [Fact]
     public void SpeedingUpOnePlotUsesEnergyThenTheSpeedUpPanelAndAnAd()
     {
-        using (var game = Enter(p => { p.Energy = 1; Grow(p, 1, 2000); }))
+        using (var game = Game.InHall(p => { p.Energy = 1; Grow(p, 1, 2000); }))
         {
             game.Click(Plot(game, 1), "ClickBtn");
-            game.Until(() => Text(game, Plot(game, 1), "RemainTime/Time").StartsWith("00:23"));
+            game.Until(() => Game.Text(Plot(game, 1), "RemainTime/Time").StartsWith("00:23"));
             Assert.Null(game.Panel<GrowingSpeedUPInfoPanelView>());
             Assert.Equal(0, game.Player.Energy);
 
             game.Click(Plot(game, 1), "ClickBtn");
             var panel = game.Panel<GrowingSpeedUPInfoPanelView>();
-            Assert.Equal(string.Format(R.strings.speedUp_speedUpCount, 10), Text(game, panel, "RemainCount"));
+            Assert.Equal(string.Format(R.strings.speedUp_speedUpCount, 10), Game.Text(panel, "RemainCount"));
             game.Click(panel, "ConfrimSpeedUpBtn");
-            game.Until(() => Text(game, Plot(game, 1), "RemainTime/Time").StartsWith("00:13"));
+            game.Until(() => Game.Text(Plot(game, 1), "RemainTime/Time").StartsWith("00:13"));
             Assert.Null(game.Panel<GrowingSpeedUPInfoPanelView>());
             Assert.Equal(9, game.Player.SingleSpeedUps);
         }
@@ -171,14 +161,14 @@ public class PlotTests
     [Fact]
     public void TheScarecrowSpeedsUpEveryGrowingPlot()
     {
-        using (var game = Enter(p => { Grow(p, 1, 2000); Grow(p, 2, 2500); }))
+        using (var game = Game.InHall(p => { Grow(p, 1, 2000); Grow(p, 2, 2500); }))
         {
             game.Click(game.Panel<TinyFarmHallView>(), "DaoCaoRen");
             var panel = game.Panel<GlobalSpeedUPInfoPanelView>();
-            Assert.Equal(string.Format(R.strings.speedUp_globalSpeedUpCount, 5), Text(game, panel, "RemianCount"));
+            Assert.Equal(string.Format(R.strings.speedUp_globalSpeedUpCount, 5), Game.Text(panel, "RemianCount"));
             game.Click(panel, "GetRewardBtn");
-            game.Until(() => Text(game, Plot(game, 2), "RemainTime/Time").StartsWith("00:11"));
-            Assert.StartsWith("00:03", Text(game, Plot(game, 1), "RemainTime/Time"));
+            game.Until(() => Game.Text(Plot(game, 2), "RemainTime/Time").StartsWith("00:11"));
+            Assert.StartsWith("00:03", Game.Text(Plot(game, 1), "RemainTime/Time"));
             Assert.Null(game.Panel<GlobalSpeedUPInfoPanelView>());
             Assert.Equal(4, game.Player.AllSpeedUps);
         }
@@ -187,7 +177,7 @@ public class PlotTests
     [Fact]
     public void WithNoSpeedUpLeftTheAdOnlyShowsANotice()
     {
-        using (var game = Enter(p => { p.Day = Game.Server.Now.Date; p.Energy = 0; p.SingleSpeedUps = 0; p.AllSpeedUps = 0; Grow(p, 1, 2000); }))
+        using (var game = Game.InHall(p => { p.Day = Game.Server.Now.Date; p.Energy = 0; p.SingleSpeedUps = 0; p.AllSpeedUps = 0; Grow(p, 1, 2000); }))
         {
             game.Click(Plot(game, 1), "ClickBtn");
             game.Click(game.Panel<GrowingSpeedUPInfoPanelView>(), "ConfrimSpeedUpBtn");

@@ -5,7 +5,6 @@ using Xunit;
 
 public class ProfileTests
 {
-    static string Text(Component under, string path) => under.transform.Find(path).GetComponent<Text>().text;
 
     static AudioSource Source(Game game, string name) => game.Root.transform.Find("Audio/" + name).GetComponent<AudioSource>();
 
@@ -19,9 +18,9 @@ public class ProfileTests
             var player = Game.Server.Players.Find(p => p.Token == new AccountLocalStorage().accessToken);
             game.Click(game.Panel<TinyFarmBtnView>(), "IconBtn");
             var profile = game.Panel<UserInfoPanelView>();
-            Assert.Equal(player.Nickname, Text(profile, "NameText"));
-            Assert.Equal("ID:" + player.Id, Text(profile, "ID"));
-            Assert.Equal(string.Format(R.strings.userInfo_version, Application.version), Text(profile, "Version"));
+            Assert.Equal(player.Nickname, Game.Text(profile, "NameText"));
+            Assert.Equal("ID:" + player.Id, Game.Text(profile, "ID"));
+            Assert.Equal(string.Format(R.strings.userInfo_version, Application.version), Game.Text(profile, "Version"));
             game.Until(() => profile.Icon.sprite?.name == player.ImageUrl);
             Assert.Contains(Resources.Load<AudioClip>("Audio/button").name, Source(game, "Effect1").oneShots.Select(c => c.name));
 

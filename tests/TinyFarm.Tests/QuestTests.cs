@@ -6,7 +6,6 @@ using Xunit;
 // Daily quests, the fertilizer quests and the check-in calendar (issue 10).
 public class QuestTests
 {
-    internal static string Text(Transform under, string path) => under.Find(path).GetComponent<Text>().text;
 
     // Opens the daily quests from the button group; the rows once the server's list is drawn.
     static Transform[] OpenQuests(Game game)
@@ -17,29 +16,20 @@ public class QuestTests
         return Enumerable.Range(0, content.childCount).Select(content.GetChild).Where(r => r.localScale != Vector3.zero).ToArray();
     }
 
-    // A player signed up with the given state for today, in the hall.
-    internal static Game Hall(System.Action<GameServer.PlayerState> setUp)
-    {
-        var game = new Game();
-        var player = game.SignUp();
-        lock (Game.Server.Players) { player.Roll(Game.Server.Now); setUp(player); }
-        game.EnterHall();
-        return game;
-    }
 
     [Fact]
     public void TheQuestListIsSortedByStateAndTheBadgeCountsClaimableQuests()
     {
-        using (var game = Hall(p => { p.Today["harvest"] = 3; p.Today["draw"] = 1; p.QuestsTaken.Add(4); p.Today["plant"] = 1; }))
+        using (var game = Game.InHall(p => { p.Today["harvest"] = 3; p.Today["draw"] = 1; p.QuestsTaken.Add(4); p.Today["plant"] = 1; }))
         {
             var badge = game.Find(game.Panel<TinyFarmBtnView>(), "DownBtnGroup/DailyQuestBtn/CompleteDailyQuestCount");
             game.Until(() => badge.gameObject.activeSelf);
-            Assert.Equal("1", Text(badge, "Count"));
+            Assert.Equal("1", Game.Text(badge, "Count"));
 
             var rows = OpenQuests(game);
-            Assert.Equal(new[] { "收获作物", "种植作物", "观看视频", "幸运抽奖" }, rows.Select(r => Text(r, "BG/QuestInfo")));
-            Assert.Equal(new[] { R.strings.dailyQuest_takeReward, R.strings.dailyQuest_doQuest }, rows.Take(2).Select(r => Text(r, "BG/QuestState/Text")));
-            Assert.Equal("1/3", Text(rows[1], "BG/ProgressText"));
+            Assert.Equal(new[] { "收获作物", "种植作物", "观看视频", "幸运抽奖" }, rows.Select(r => Game.Text(r, "BG/QuestInfo")));
+            Assert.Equal(new[] { R.strings.dailyQuest_takeReward, R.strings.dailyQuest_doQuest }, rows.Take(2).Select(r => Game.Text(r, "BG/QuestState/Text")));
+            Assert.Equal("1/3", Game.Text(rows[1], "BG/ProgressText"));
             Assert.False(rows[3].Find("BG/QuestState/Text").gameObject.activeSelf);
         }
     }
@@ -47,16 +37,16 @@ public class QuestTests
     [Fact]
     public void AFinishedQuestIsClaimedWithFlyingCoinsAndTheRewardSound()
     {
-        using (var game = Hall(p => p.Today["plant"] = 3))
+        using (var game = Game.InHall(p => p.Today["plant"] = 3))
         {
             int coins = game.Player.Coin;
             var rows = OpenQuests(game);
             var effects = game.Root.transform.Find("Audio").GetComponentsInChildren<AudioSource>();
             game.Click(rows[0], "BG/QuestState");
-            game.Until(() => game.Player.QuestsTaken.Contains(1) && Text(rows[0], "BG/QuestInfo") == "收获作物");
+            game.Until(() => game.Player.QuestsTaken.Contains(1) && Game.Text(rows[0], "BG/QuestInfo") == "收获作物");
             Assert.Contains(game.Root.transform.Find("Canvas").GetComponentsInChildren<Transform>(), t => t.name == "CoinPrefab(Clone)");
             Assert.Contains(effects.SelectMany(s => s.oneShots), c => c.name == "Audio/reward");
-            Assert.Equal("种植作物", Text(rows[3], "BG/QuestInfo"));
+            Assert.Equal("种植作物", Game.Text(rows[3], "BG/QuestInfo"));
             game.Until(() => game.Panel<TinyFarmBtnView>().CoinCount.text == (coins + 50).ToString());
             game.Until(() => !game.Root.transform.Find("Canvas").GetComponentsInChildren<Transform>().Any(t => t.name == "CoinPrefab(Clone)"), 5);
         }
@@ -65,13 +55,13 @@ public class QuestTests
     [Fact]
     public void AnAdQuestAdvancesAfterTheRewardedAd()
     {
-        using (var game = Hall(p => { }))
+        using (var game = Game.InHall(p => { }))
         {
             var rows = OpenQuests(game);
-            Assert.Equal("观看视频", Text(rows[2], "BG/QuestInfo"));
+            Assert.Equal("观看视频", Game.Text(rows[2], "BG/QuestInfo"));
             game.Click(rows[2], "BG/QuestState");
             game.Until(() => game.Player.Done("ad3") == 1);
-            game.Until(() => Text(rows[2], "BG/ProgressText") == "1/2");
+            game.Until(() => Game.Text(rows[2], "BG/ProgressText") == "1/2");
             Assert.NotNull(game.Panel<DailyQuestInfoPanelView>());
         }
     }
@@ -79,7 +69,7 @@ public class QuestTests
     [Fact]
     public void AnUnfinishedFarmQuestIsNotClaimedButClosesThePanelToGoDoIt()
     {
-        using (var game = Hall(p => p.Today["plant"] = 2))
+        using (var game = Game.InHall(p => p.Today["plant"] = 2))
         {
             var rows = OpenQuests(game);
             game.Click(rows[0], "BG/QuestState");
@@ -93,17 +83,17 @@ public class QuestTests
     [Fact]
     public void FertilizerQuestsAreFinishedByAnAdThenClaimed()
     {
-        using (var game = Hall(p => { }))
+        using (var game = Game.InHall(p => { }))
         {
             int energy = game.Player.Energy;
             game.Click(game.Panel<TinyFarmBtnView>(), "DownBtnGroup/FertilizerBtn");
             game.Until(() => game.Panel<FertilizerInfoPanelView>()?.QuestList.childCount == 3);
             var row = game.Panel<FertilizerInfoPanelView>().QuestList.GetChild(0);
-            Assert.Equal("营养液x1", Text(row, "BG/QuestInfoSecond"));
-            Assert.Equal(R.strings.booster_doRequest, Text(row, "BG/QuestState/Text"));
+            Assert.Equal("营养液x1", Game.Text(row, "BG/QuestInfoSecond"));
+            Assert.Equal(R.strings.booster_doRequest, Game.Text(row, "BG/QuestState/Text"));
 
             game.Click(row, "BG/QuestState");
-            game.Until(() => Text(row, "BG/QuestState/Text") == R.strings.booster_takeRewardNotice);
+            game.Until(() => Game.Text(row, "BG/QuestState/Text") == R.strings.booster_takeRewardNotice);
             game.Click(row, "BG/QuestState");
             game.Until(() => game.Notices().Contains(R.strings.booster_getRewardSuccess));
             Assert.Equal(energy + 1, game.Player.Energy);
@@ -114,14 +104,14 @@ public class QuestTests
     [Fact]
     public void ACheckInRewardDueIsClaimedAndOneNotDueIsRefused()
     {
-        using (var game = Hall(p => p.CheckInDays = 3))
+        using (var game = Game.InHall(p => p.CheckInDays = 3))
         {
             game.Click(game.Panel<TinyFarmBtnView>(), "DownBtnGroup/CalenderBtn");
             var calendar = game.Panel<CalenderInfoPanelView>();
             game.Until(() => calendar.DayCount.text == "3");
             var boxes = calendar.RewardList;
-            Assert.Equal(R.strings.calender_canTakeReward, Text(boxes, "Box2/Info"));
-            Assert.Equal(string.Format(R.strings.calender_rewardInfo, 7), Text(boxes, "Box3/Info"));
+            Assert.Equal(R.strings.calender_canTakeReward, Game.Text(boxes, "Box2/Info"));
+            Assert.Equal(string.Format(R.strings.calender_rewardInfo, 7), Game.Text(boxes, "Box3/Info"));
 
             game.Click(boxes, "Box3/BG");
             Assert.Contains(string.Format(R.strings.calender_takeRewardRequire, 7), game.Notices());
@@ -130,7 +120,7 @@ public class QuestTests
             game.Click(boxes, "Box2/BG");
             game.Until(() => calendar.RewardSuccessPanel.activeSelf);
             Assert.Equal("0.5", calendar.RewardCount.text);
-            game.Until(() => Text(boxes, "Box2/Info") == R.strings.calender_alreadyTakeReward);
+            game.Until(() => Game.Text(boxes, "Box2/Info") == R.strings.calender_alreadyTakeReward);
             Assert.Contains(3, game.Player.CheckInTaken);
         }
     }

@@ -7,7 +7,6 @@ using Xunit;
 
 public class StealTests
 {
-    static string Text(Game game, Component under, string path) => game.Find(under, path).GetComponent<Text>().text;
 
     // Sells the orders and buys the plots that turn stealing on.
     static PlayerState Unlock(PlayerState player)
@@ -47,10 +46,10 @@ public class StealTests
             lock (Game.Server.Players) Unlock(game.Player);
             game.Launch();
             var view = Open(game);
-            Assert.Equal(string.Format(R.strings.steal_remainStealCount, PlayerState.DailyTickets), Text(game, view, "RemainCount"));
+            Assert.Equal(string.Format(R.strings.steal_remainStealCount, PlayerState.DailyTickets), Game.Text(view, "RemainCount"));
             for (int i = 0; i < FarmServer.TargetCount; i++)
             {
-                Assert.Equal(game.Player.Targets[i].Entry.nickname, Text(game, view, "Bottom/Target" + (i + 1) + "/Name"));
+                Assert.Equal(game.Player.Targets[i].Entry.nickname, Game.Text(view, "Bottom/Target" + (i + 1) + "/Name"));
                 Assert.True(game.Find(view, "Bottom/Target" + (i + 1) + "/StealBtn").gameObject.activeSelf);
             }
         }
@@ -79,16 +78,16 @@ public class StealTests
             Assert.Equal(3, victim.Count(2));
             Assert.Equal(game.Player.Nickname, victim.Defence.Single().nickname);
             game.Click(view, "ResultPanel/QuitBtn");
-            Assert.Equal(string.Format(R.strings.steal_remainStealCount, 1), Text(game, view, "RemainCount"));
-            Assert.Equal(R.strings.steal_actionSuccess, Text(game, view, "Bottom/Target1/Name/State"));
-            Assert.Equal("x2", Text(game, view, "Bottom/Target1/Result/Count"));
+            Assert.Equal(string.Format(R.strings.steal_remainStealCount, 1), Game.Text(view, "RemainCount"));
+            Assert.Equal(R.strings.steal_actionSuccess, Game.Text(view, "Bottom/Target1/Name/State"));
+            Assert.Equal("x2", Game.Text(view, "Bottom/Target1/Result/Count"));
 
             game.Click(view, "Bottom/Target2/StealBtn");
             game.Until(() => view.ResultPanel.activeSelf);
             Assert.Equal(R.strings.steal_failNotice, view.ResultInfo.text);
             Assert.Same(view.BigDogSprite, view.ResultSprite.sprite);
             game.Click(view, "ResultPanel/QuitBtn");
-            Assert.Equal(R.strings.steal_actionFail, Text(game, view, "Bottom/Target2/Name/State"));
+            Assert.Equal(R.strings.steal_actionFail, Game.Text(view, "Bottom/Target2/Name/State"));
 
             game.Click(view, "Bottom/Target3/StealBtn");
             Assert.Contains(R.strings.steal_noTicket, game.Notices());
@@ -105,19 +104,19 @@ public class StealTests
         {
             Stealer(game);
             var view = Open(game);
-            Assert.Equal(R.strings.steal_addCount, Text(game, view, "AddChance/Time"));
+            Assert.Equal(R.strings.steal_addCount, Game.Text(view, "AddChance/Time"));
             game.Click(view, "AddChance");
-            game.Until(() => Text(game, view, "RemainCount") == string.Format(R.strings.steal_remainStealCount, PlayerState.DailyTickets + 1));
-            Assert.Equal("30:00", Text(game, view, "AddChance/Time"));
+            game.Until(() => Game.Text(view, "RemainCount") == string.Format(R.strings.steal_remainStealCount, PlayerState.DailyTickets + 1));
+            Assert.Equal("30:00", Game.Text(view, "AddChance/Time"));
             game.Frames(65, 1);
-            Assert.Equal("28:55", Text(game, view, "AddChance/Time"));
+            Assert.Equal("28:55", Game.Text(view, "AddChance/Time"));
             game.Click(view, "AddChance");
             game.Frames(1);
             Assert.Equal(PlayerState.DailyTickets + 1, game.Player.Tickets);
 
             Game.Server.TimeShift = TimeSpan.FromSeconds(FarmServer.TicketSeconds);
             game.Frames(FarmServer.TicketSeconds - 65, 1);
-            Assert.Equal(R.strings.steal_addCount, Text(game, view, "AddChance/Time"));
+            Assert.Equal(R.strings.steal_addCount, Game.Text(view, "AddChance/Time"));
             game.Click(view, "AddChance");
             game.Until(() => game.Player.Tickets == PlayerState.DailyTickets + 2);
         }
@@ -136,7 +135,7 @@ public class StealTests
             Assert.Equal(game.Player.Targets[0].Entry.id, view.StealInfo.targetList[0].id);
             for (int i = 0; i < FarmServer.TargetCount; i++)
             {
-                Assert.Equal(game.Player.Targets[i].Entry.nickname, Text(game, view, "Bottom/Target" + (i + 1) + "/Name"));
+                Assert.Equal(game.Player.Targets[i].Entry.nickname, Game.Text(view, "Bottom/Target" + (i + 1) + "/Name"));
             }
         }
     }
@@ -169,7 +168,7 @@ public class StealTests
                 Assert.False(view.NewRecordNotice.activeSelf);
                 Assert.Equal(new[] { "李大牛", "张小花" }, view.RecordContent.GetComponentsInChildren<Transform>()
                     .Where(t => t.name == "Name").Select(t => t.GetComponent<Text>().text));
-                Assert.Equal("x2", Text(game, view, "RecordPanel/Content/Record(Clone)/Count"));
+                Assert.Equal("x2", Game.Text(view, "RecordPanel/Content/Record(Clone)/Count"));
                 game.Click(view, "RecordPanel/QuitBtn");
             }
         }
