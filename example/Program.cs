@@ -14,6 +14,7 @@ using Object = UnityEngine.Object;
 ///   click path            taps the Button or Toggle at that path (as tree prints it: Name#2 is the second of a name)
 ///   input path text       types the text into the InputField at that path
 ///   wait seconds          lets that much game time pass before the next command
+///   focus off|on          the game leaves the foreground, or comes back to it
 ///   quit                  ends
 /// </summary>
 public static class Program
@@ -69,13 +70,16 @@ public static class Program
                     break;
                 case "wait":
                     return Time.time + double.Parse(rest, System.Globalization.CultureInfo.InvariantCulture);
+                case "focus":
+                    PlayerLoop.SendApplicationFocus(rest == "on");
+                    break;
                 case "quit":
                     Application.Quit();
                     break;
                 case "":
                     break;
                 default:
-                    Console.WriteLine("commands: tree | click <path> | input <path> <text> | wait <seconds> | quit");
+                    Console.WriteLine("commands: tree | click <path> | input <path> <text> | wait <seconds> | focus off|on | quit");
                     break;
             }
         }

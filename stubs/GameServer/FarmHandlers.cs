@@ -104,9 +104,10 @@ namespace GameServer
             clientTimeMillis = Read<CsSystemKeepAlive>(data).clientTimeMillis, serverTime = new DateTimeOffset(Now).ToUnixTimeMilliseconds().ToString()
         };
 
-        object ClientReport(PlayerState _, JsonData data, List<MessageObj> extra)
+        object ClientReport(PlayerState p, JsonData data, List<MessageObj> extra)
         {
             var r = Read<CsSystemClientReport>(data);
+            p?.Reports.Add(r);
             Console.WriteLine("[GameServer] client report {0}: {1}", r.key, r.value);
             return new ScSystemClientReport { key = r.key, value = r.value, value2 = r.value2, value3 = r.value3, value4 = r.value4, value5 = r.value5 };
         }

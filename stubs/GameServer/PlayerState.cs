@@ -49,6 +49,8 @@ namespace GameServer
         public DateTime FoodUntil;
         public int Feeds;
         public Random Rng;
+        /// <summary>What the client reported (the callback info of each rewarded video).</summary>
+        public readonly List<CsSystemClientReport> Reports = new List<CsSystemClientReport>();
 
         public PlayerState(int id)
         {

@@ -1,4 +1,4 @@
-// Stand-in for the TopOn (AnyThink) ad SDK: banners. A load is ready on a later frame; a shown banner is impressed on a later frame.
+// Stand-in for the TopOn (AnyThink) ad SDK: banners. A load is ready a few seconds later; a shown banner is impressed on a later frame.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -34,7 +34,7 @@ namespace AnyThinkAds.Api
     public class ATBannerAd
     {
         public static readonly ATBannerAd Instance = new ATBannerAd();
-        readonly HashSet<string> _ready = new HashSet<string>();
+        HashSet<string> _ready { get { return ATRunner.Ready("banner"); } }
         ATBannerAdListener _listener;
 
         public void setListener(ATBannerAdListener listener) { _listener = listener; }
@@ -42,7 +42,7 @@ namespace AnyThinkAds.Api
         public void loadBannerAd(string placementId, Dictionary<string, object> extra)
         {
             Debug.LogFormat("[AnyThinkAds] banner {0}: loading", placementId);
-            ATRunner.Later(0, () =>
+            ATRunner.Later(ATRunner.LoadSeconds, () =>
             {
                 _ready.Add(placementId);
                 _listener?.onAdLoad(placementId);

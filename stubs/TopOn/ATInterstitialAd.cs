@@ -1,4 +1,5 @@
-// Stand-in for the TopOn (AnyThink) ad SDK: interstitials. A load is ready on a later frame; a show plays for a short while, ends and closes.
+// Stand-in for the TopOn (AnyThink) ad SDK: interstitials. A load is ready a few seconds later; a show takes the screen,
+// plays for a short while, ends and closes.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -21,7 +22,7 @@ namespace AnyThinkAds.Api
     public class ATInterstitialAd
     {
         public static readonly ATInterstitialAd Instance = new ATInterstitialAd();
-        readonly HashSet<string> _ready = new HashSet<string>();
+        HashSet<string> _ready { get { return ATRunner.Ready("interstitial"); } }
         ATInterstitialAdListener _listener;
 
         public void setListener(ATInterstitialAdListener listener) { _listener = listener; }
@@ -29,7 +30,7 @@ namespace AnyThinkAds.Api
         public void loadInterstitialAd(string placementId, Dictionary<string, string> extra)
         {
             Debug.LogFormat("[AnyThinkAds] interstitial {0}: loading", placementId);
-            ATRunner.Later(0, () =>
+            ATRunner.Later(ATRunner.LoadSeconds, () =>
             {
                 _ready.Add(placementId);
                 _listener?.onInterstitialAdLoad(placementId);
@@ -47,12 +48,11 @@ namespace AnyThinkAds.Api
             }
             Debug.LogFormat("[AnyThinkAds] interstitial {0}: playing", placementId);
             var info = new ATCallbackInfo(placementId);
-            ATRunner.Later(0, () =>
+            ATRunner.PlayFullScreen(() =>
             {
                 _listener?.onInterstitialAdShow(placementId, info);
                 _listener?.onInterstitialAdStartPlayingVideo(placementId, info);
-            });
-            ATRunner.Later(ATRunner.WatchSeconds, () =>
+            }, () =>
             {
                 _listener?.onInterstitialAdEndPlayingVideo(placementId, info);
                 _listener?.onInterstitialAdClose(placementId, info);

@@ -1,4 +1,4 @@
-// Stand-in for the TopOn (AnyThink) ad SDK: native ads and their layout. A load is ready on a later frame; a render is impressed on a later frame.
+// Stand-in for the TopOn (AnyThink) ad SDK: native ads and their layout. A load is ready a few seconds later; a render is impressed on a later frame.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -34,7 +34,7 @@ namespace AnyThinkAds.Api
     public class ATNativeAd
     {
         public static readonly ATNativeAd Instance = new ATNativeAd();
-        readonly HashSet<string> _ready = new HashSet<string>();
+        HashSet<string> _ready { get { return ATRunner.Ready("native"); } }
         ATNativeAdListener _listener;
 
         public void setListener(ATNativeAdListener listener) { _listener = listener; }
@@ -42,7 +42,7 @@ namespace AnyThinkAds.Api
         public void loadNativeAd(string placementId, Dictionary<string, object> extra)
         {
             Debug.LogFormat("[AnyThinkAds] native {0}: loading", placementId);
-            ATRunner.Later(0, () =>
+            ATRunner.Later(ATRunner.LoadSeconds, () =>
             {
                 _ready.Add(placementId);
                 _listener?.onAdLoaded(placementId);

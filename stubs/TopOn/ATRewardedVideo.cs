@@ -1,4 +1,5 @@
-// Stand-in for the TopOn (AnyThink) ad SDK: rewarded videos. A load is ready on a later frame; a show plays for a short while, rewards, ends and closes.
+// Stand-in for the TopOn (AnyThink) ad SDK: rewarded videos. A load is ready a few seconds later; a show takes the screen,
+// plays for a short while, rewards, ends and closes.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -19,7 +20,7 @@ namespace AnyThinkAds.Api
     public class ATRewardedVideo
     {
         public static readonly ATRewardedVideo Instance = new ATRewardedVideo();
-        readonly HashSet<string> _ready = new HashSet<string>();
+        HashSet<string> _ready { get { return ATRunner.Ready("rewarded"); } }
         ATRewardedVideoListener _listener;
 
         public void setListener(ATRewardedVideoListener listener) { _listener = listener; }
@@ -32,7 +33,7 @@ namespace AnyThinkAds.Api
         public void loadVideoAd(string placementId, Dictionary<string, string> extra)
         {
             Debug.LogFormat("[AnyThinkAds] rewarded video {0}: loading", placementId);
-            ATRunner.Later(0, () =>
+            ATRunner.Later(ATRunner.LoadSeconds, () =>
             {
                 _ready.Add(placementId);
                 _listener?.onRewardedVideoAdLoaded(placementId);
@@ -50,8 +51,7 @@ namespace AnyThinkAds.Api
             }
             Debug.LogFormat("[AnyThinkAds] rewarded video {0}: playing", placementId);
             var info = new ATCallbackInfo(placementId);
-            ATRunner.Later(0, () => _listener?.onRewardedVideoAdPlayStart(placementId, info));
-            ATRunner.Later(ATRunner.WatchSeconds, () =>
+            ATRunner.PlayFullScreen(() => _listener?.onRewardedVideoAdPlayStart(placementId, info), () =>
             {
                 _listener?.onReward(placementId, info);
                 _listener?.onRewardedVideoAdPlayEnd(placementId, info);

@@ -1,5 +1,6 @@
 // Stand-in for Unity's Android Java bridge on a player with no Java runtime: calls answer their type's default and log
-// that no bridge is here, except for a Java class that has a C# stand-in marked [AndroidJavaStandIn("java.class.Name")].
+// that no bridge is here, except, on Android, for a Java class that has a C# stand-in marked
+// [AndroidJavaStandIn("java.class.Name")].
 using System;
 using System.Reflection;
 
@@ -21,7 +22,7 @@ namespace UnityEngine
         public AndroidJavaObject(string className, params object[] args)
         {
             _className = className;
-            var type = FindStandIn(className);
+            var type = Application.platform == RuntimePlatform.Android ? FindStandIn(className) : null;
             if (type != null) _standIn = Activator.CreateInstance(type, args);
             else Debug.LogWarningFormat("[AndroidJavaObject] no Java runtime here for {0}", className);
         }

@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine's static services: Time, Debug (to standard output), Application (a Linux player),
-// Screen, SystemInfo, Input, PlayerPrefs (one file under Application.persistentDataPath), attributes and plain components.
+// Stand-in for the Unity engine's static services: Time, Debug (to standard output), Application (a Linux player, or the
+// platform that TINYFARM_PLATFORM names), Screen, SystemInfo, Input, PlayerPrefs (one file under
+// Application.persistentDataPath), attributes and plain components.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -53,7 +54,11 @@ namespace UnityEngine
 
         internal static void RaiseLog(string text, LogType type) { logMessageReceived?.Invoke(text, "", type); }
 
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+        // The platform named by TINYFARM_PLATFORM (Android: the game's phone branches run on the stand-ins), else a Linux player.
+        public static RuntimePlatform platform
+        {
+            get { return Enum.TryParse(Environment.GetEnvironmentVariable("TINYFARM_PLATFORM"), out RuntimePlatform named) ? named : RuntimePlatform.LinuxPlayer; }
+        }
         public static bool isPlaying { get { return true; } }
         public static bool isEditor { get { return false; } }
         public static string version { get { return "1.0.0"; } }

@@ -3,8 +3,8 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// Ads and analytics (issues 5 and 15). Off a phone, which this is, the TopOn manager never reaches the SDK: a rewarded
-// video or an interstitial is granted at once, and the native ad is only placed and closed on its side.
+// Ads and analytics (issues 5, 15 and 18). Off a phone the TopOn manager never reaches the SDK: a rewarded video is
+// granted at once, and the native ad is only placed and closed on its side. On Android it runs through the SDK stand-in.
 public class AdsTests
 {
     [Fact]
@@ -42,23 +42,62 @@ public class AdsTests
         }
     }
 
+    static AudioSource Music(Game game) => game.Root.transform.Find("Audio/BGM").GetComponent<AudioSource>();
+
     [Fact]
-    public void AShortAbsenceRefreshesThePlotsALongOneShowsAnInterstitial()
+    public void OnAPhoneAVideoPlaysRewardsTheJobAndReachesTheServerThenTheCooldownAndTheReloadGiveNotices()
     {
-        using (var game = new Game())
+        using (var game = Game.InHall(null, "Android"))
         {
-            game.EnterHall();
-            int refreshes = game.Log.Count(l => l.Contains("msgtype=farmland_getFarmlandList"));
+            game.Until(() => game.Logged("[TopOnAd.RVListener] onRewardedVideoAdLoaded"));
+            game.Click(game.Panel<TinyFarmHallView>(), "DaoCaoRen");
+            game.Click(game.Panel<GlobalSpeedUPInfoPanelView>(), "GetRewardBtn");
+            game.Until(() => game.Logged("[TopOnAd.RVListener] onRewardedVideoAdPlayStart"));
+            Assert.False(Music(game).isPlaying);
+            game.Until(() => game.Logged("OnAdReward 0 RewardedVideo"));
+            var steps = new[] { "onReward--", "onRewardedVideoAdPlayEnd", "onRewardedVideoAdPlayClosed------isReward:True", "OnAdReward 0 RewardedVideo", "msgtype=farmland_speedUpAll" }
+                .Select(step => game.Log.FindIndex(line => line.Contains(step))).ToList();
+            Assert.DoesNotContain(-1, steps);
+            Assert.Equal(steps.OrderBy(i => i), steps);
+            Assert.Null(game.Panel<GlobalSpeedUPInfoPanelView>());
+            Assert.True(Music(game).isPlaying);
+
+            // Inside the 5 s cooldown, then after it while the next video is still loading.
+            game.Click(game.Panel<TinyFarmHallView>(), "DaoCaoRen");
+            var panel = game.Panel<GlobalSpeedUPInfoPanelView>();
+            game.Click(panel, "GetRewardBtn");
+            Assert.Contains(string.Format(R.strings.ad_cdNotReady, 4), game.Notices());
+            game.Frames(5);
+            game.Click(panel, "GetRewardBtn");
+            Assert.Contains(R.strings.ad_loadNotReady, game.Notices());
+            Assert.Single(game.Log, line => line.Contains("rewarded video b00000000000001: playing"));
+
+            game.Until(() => game.Player.Reports.Count == 1);
+            Assert.Equal("AdsShownCallbackInfo", game.Player.Reports[0].key);
+            Assert.Contains("\"adunit_id\":\"b00000000000001\"", game.Player.Reports[0].value);
+        }
+    }
+
+    [Fact]
+    public void OnAPhoneAShortAbsenceRefreshesThePlotsALongOneShowsAnInterstitialWhoseCloseRefreshesThem()
+    {
+        using (var game = Game.InHall(null, "Android"))
+        {
+            int Refreshes() => game.Log.Count(l => l.Contains("msgtype=farmland_getFarmlandList"));
+            int before = Refreshes();
             PlayerLoop.SendApplicationFocus(false);
             PlayerLoop.SendApplicationFocus(true);
-            game.Until(() => game.Log.Count(l => l.Contains("msgtype=farmland_getFarmlandList")) > refreshes);
-            Assert.False(game.Logged("OnAdReward 0 InterstitialAd"));
+            game.Until(() => Refreshes() > before);
 
             // The script measures the absence in Unix seconds: the player is away for more than 15 of them.
             PlayerLoop.SendApplicationFocus(false);
             int lost = StringUtils.GetTimeStamp();
             while (StringUtils.GetTimeStamp() - lost <= 15) Thread.Sleep(100);
             PlayerLoop.SendApplicationFocus(true);
+            game.Until(() => game.Logged("[TopOnAd.IAListener]  onInterstitialAdClose"));
+            int closed = game.Log.FindIndex(line => line.Contains("[TopOnAd.IAListener]  onInterstitialAdClose"));
+            game.Until(() => game.Log.Skip(closed).Any(line => line.Contains("msgtype=farmland_getFarmlandList")));
+            Assert.Single(game.Log, line => line.Contains("interstitial b00000000000002: playing"));
             Assert.True(game.Logged("[TopOnAd] OnAdReward 0 InterstitialAd"));
         }
     }

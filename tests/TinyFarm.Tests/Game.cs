@@ -38,10 +38,12 @@ public sealed class Game : IDisposable
 
     public GameObject Root { get; private set; }
 
-    public Game(bool acceptTerms = true)
+    // On the platform named (Android: the game's phone branches, on the stand-ins), else on this Linux player.
+    public Game(bool acceptTerms = true, string platform = null)
     {
         Server.TimeShift = TimeSpan.Zero;
         Environment.SetEnvironmentVariable("TINYFARM_DATA", _data);
+        Environment.SetEnvironmentVariable("TINYFARM_PLATFORM", platform);
         Application.logMessageReceived += OnLog;
         if (acceptTerms) PlayerPrefs.SetInt(LoginView.FirstTimeLoginGame, 1);
         Launch();
@@ -82,9 +84,9 @@ public sealed class Game : IDisposable
     }
 
     // A guest signed up with the given state for today, in the hall.
-    public static Game InHall(Action<PlayerState> setUp = null)
+    public static Game InHall(Action<PlayerState> setUp = null, string platform = null)
     {
-        var game = new Game();
+        var game = new Game(platform: platform);
         var player = game.SignUp();
         lock (Server.Players)
         {
@@ -114,6 +116,7 @@ public sealed class Game : IDisposable
     {
         Application.logMessageReceived -= OnLog;
         PlayerLoop.Reset();
+        Environment.SetEnvironmentVariable("TINYFARM_PLATFORM", null);
         Directory.Delete(_data, true);
     }
 

@@ -48,7 +48,7 @@ public class LoginTests
     [Fact]
     public void WechatSignInEntersTheHall()
     {
-        using (var game = new Game())
+        using (var game = new Game(platform: "Android"))
         {
             StrangeIocUtils.GetContextDispatcher().Dispatch(Farm.FarmEventType.AccountLoginWechatReq);
             game.Until(() => InHall(game));

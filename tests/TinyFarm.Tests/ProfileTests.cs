@@ -11,7 +11,7 @@ public class ProfileTests
     [Fact]
     public void TheProfileShowsThePlayerAndLogoutReturnsToTheLoginPanel()
     {
-        using (var game = new Game())
+        using (var game = new Game(platform: "Android"))
         {
             StrangeIocUtils.GetContextDispatcher().Dispatch(Farm.FarmEventType.AccountLoginWechatReq);
             game.Until(() => LoginTests.InHall(game));
