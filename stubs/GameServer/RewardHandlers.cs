@@ -33,13 +33,14 @@ namespace GameServer
 
         public const int CheckInDaysForCash = 15;
 
+        /// <summary>The newcomer order is the last wheat order: the one the novice guide points at after its first harvest.</summary>
         public static readonly List<Order> Orders = new List<Order>
         {
-            new Order(101, "新手订单:", 1, 1, 0.3f, 1, 1, "", false),
             new Order(102, "初级订单:", 1, 5, 0.5f, 2, 1, "", false),
             new Order(103, "中级订单:", 2, 5, 1f, 3, 1, "", false),
             new Order(104, "高级订单:", 3, 10, 10f, 4, 0, "需要打卡15天可提现", false),
-            new Order(105, "每日福利:", 1, 3, 0.1f, 5, 1, "", true)
+            new Order(105, "每日福利:", 1, 3, 0.1f, 5, 1, "", true),
+            new Order(101, "新手订单:", 1, 1, 0.3f, 1, 1, "", false)
         };
 
         /// <summary>A check-in day is a day with CheckInGoal farm-wide speed-ups; rewards wait for a number of such days.</summary>

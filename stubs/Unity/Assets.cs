@@ -100,11 +100,35 @@ namespace UnityEngine
         // The clips started with PlayOneShot, latest last.
         public List<AudioClip> oneShots { get; } = new List<AudioClip>();
 
-        public void Play() { isPlaying = clip != null; }
-        public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
+        public void Play()
+        {
+            Report("play", clip);
+            isPlaying = clip != null;
+        }
+
+        public void Stop()
+        {
+            Report("stop", clip);
+            isPlaying = false;
+        }
+
+        public void Pause()
+        {
+            Report("pause", clip);
+            isPlaying = false;
+        }
+
         public void UnPause() { isPlaying = clip != null; }
-        public void PlayOneShot(AudioClip clip) { oneShots.Add(clip); }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { oneShots.Add(clip); }
+
+        public void PlayOneShot(AudioClip clip)
+        {
+            Report("one-shot", clip);
+            oneShots.Add(clip);
+        }
+
+        public void PlayOneShot(AudioClip clip, float volumeScale) { PlayOneShot(clip); }
+
+        // Nothing is heard here: a line tells what the source was asked to do.
+        void Report(string action, AudioClip played) { Debug.LogFormat("[AudioSource] {0}: {1} {2}", gameObject.name, action, played?.name); }
     }
 }

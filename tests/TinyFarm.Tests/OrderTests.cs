@@ -24,22 +24,22 @@ public class OrderTests
         {
             var rows = OpenOrders(game);
             Assert.Equal(5, rows.Length);
-            Assert.Equal("新手订单:小麦", Game.Text(rows[0], "BG/Name"));
-            Assert.Equal("1/1", Game.Text(rows[0], "BG/Slider/Progress"));
-            Assert.Equal("3/5", Game.Text(rows[1], "BG/Slider/Progress"));
-            Assert.Equal("0.3" + R.strings.common_yuan, Game.Text(rows[0], "BG/Reward"));
-            Assert.Equal("TinyFarm/Order/xinren", rows[0].Find("BG/Tag").GetComponent<Image>().sprite.name);
-            Assert.Equal("TinyFarm/Sprite/1", rows[0].Find("BG/PlantSprite").GetComponent<Image>().sprite.name);
+            Assert.Equal("新手订单:小麦", Game.Text(rows[4], "BG/Name"));
+            Assert.Equal("1/1", Game.Text(rows[4], "BG/Slider/Progress"));
+            Assert.Equal("3/5", Game.Text(rows[0], "BG/Slider/Progress"));
+            Assert.Equal("0.3" + R.strings.common_yuan, Game.Text(rows[4], "BG/Reward"));
+            Assert.Equal("TinyFarm/Order/xinren", rows[4].Find("BG/Tag").GetComponent<Image>().sprite.name);
+            Assert.Equal("TinyFarm/Sprite/1", rows[4].Find("BG/PlantSprite").GetComponent<Image>().sprite.name);
 
-            game.Click(rows[0], "BG/SellBtn");
+            game.Click(rows[4], "BG/SellBtn");
             var panel = game.Panel<OrderFormInfoPanelView>();
             game.Until(() => panel.RewardPanel.activeSelf);
             Assert.Equal("0.3", panel.RewardCountText.text);
             Assert.False(panel.RewardInfoText.gameObject.activeSelf);
             Assert.Equal(2, game.Player.Count(1));
-            game.Until(() => rows[0].Find("BG/Complete").gameObject.activeSelf);
-            Assert.False(rows[0].Find("BG/SellBtn").gameObject.activeSelf);
-            Assert.Equal("2/5", Game.Text(rows[1], "BG/Slider/Progress"));
+            game.Until(() => rows[4].Find("BG/Complete").gameObject.activeSelf);
+            Assert.False(rows[4].Find("BG/SellBtn").gameObject.activeSelf);
+            Assert.Equal("2/5", Game.Text(rows[0], "BG/Slider/Progress"));
         }
     }
 
@@ -49,14 +49,14 @@ public class OrderTests
         using (var game = Game.InHall(p => p.Backpack[1] = 1))
         {
             var rows = OpenOrders(game);
-            game.Click(rows[1], "BG/SellBtn");
+            game.Click(rows[0], "BG/SellBtn");
             Assert.Contains(R.strings.market_notEnoughCount, game.Notices());
             game.Frames(1.5f);
             Assert.False(game.Logged("msgtype=market_exchange"));
 
             // A row drawn before the crop left the warehouse: the server refuses the claim.
             lock (Game.Server.Players) game.Player.Backpack[1] = 0;
-            game.Click(rows[0], "BG/SellBtn");
+            game.Click(rows[4], "BG/SellBtn");
             game.Until(() => game.Notices().Contains("未达到要求数量"));
             Assert.Empty(game.Player.OrdersSold);
             Assert.False(game.Panel<OrderFormInfoPanelView>().RewardPanel.activeSelf);
@@ -69,8 +69,8 @@ public class OrderTests
         using (var game = Game.InHall(p => { p.Backpack[3] = 10; p.CheckInDays = 15; }))
         {
             var rows = OpenOrders(game);
-            Assert.Equal("需要打卡15天可提现", Game.Text(rows[3], "BG/ShenHeNotice"));
-            game.Click(rows[3], "BG/SellBtn");
+            Assert.Equal("需要打卡15天可提现", Game.Text(rows[2], "BG/ShenHeNotice"));
+            game.Click(rows[2], "BG/SellBtn");
             var panel = game.Panel<OrderFormInfoPanelView>();
             game.Until(() => panel.RewardPanel.activeSelf);
             Assert.Equal("10", panel.RewardCountText.text);
@@ -91,7 +91,7 @@ public class OrderTests
 
             game.Click(records, "QuitBtn");
             game.Until(() => game.Panel<OrderFormInfoPanelView>()?.Content.gameObject.activeSelf == true);
-            game.Click(rows[0], "BG/SellBtn");
+            game.Click(rows[4], "BG/SellBtn");
             game.Until(() => game.Player.Count(1) == 0);
             game.Click(game.Panel<OrderFormInfoPanelView>(), "OrderPanel/RecordBtn");
             game.Until(() => records.Content.gameObject.activeSelf);

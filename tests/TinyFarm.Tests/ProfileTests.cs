@@ -73,6 +73,13 @@ public class ProfileTests
             for (int i = 0; i < steps.Length; i++)
             {
                 game.Until(() => guide.transform.Find(steps[i])?.gameObject.activeInHierarchy == true);
+                if (i == 5)
+                {
+                    // Step 6 copies the wheat order that the first harvest can fill: the newcomer order.
+                    var step6 = guide.transform.Find("Step6");
+                    game.Until(() => step6.GetChild(0).Find("BG/Name") != null);
+                    Assert.Equal(new[] { "新手订单:小麦", "1/1" }, new[] { "BG/Name", "BG/Slider/Progress" }.Select(path => Game.Text(step6.GetChild(0), path)));
+                }
                 game.Click(guide, steps[i]);
                 game.Until(() => game.Player.GuideStep == saved[i]);
                 Assert.Equal(i + 1, LoginTests.Sent(game, "user_modifyNoviceStep"));
