@@ -93,8 +93,6 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
-        public bool playOnAwake { get; set; }
         public bool isPlaying { get; private set; }
 
         // The clips started with PlayOneShot, latest last.
@@ -117,8 +115,6 @@ namespace UnityEngine
             Report("pause", clip);
             isPlaying = false;
         }
-
-        public void UnPause() { isPlaying = clip != null; }
 
         public void PlayOneShot(AudioClip clip)
         {

@@ -119,8 +119,6 @@ namespace UnityEngine
             return t;
         }
 
-        public int GetSiblingIndex() { return _parent == null ? 0 : _parent._children.IndexOf(this); }
-
         public void SetSiblingIndex(int index)
         {
             if (_parent == null) return;
@@ -132,23 +130,12 @@ namespace UnityEngine
 
         public void SetAsFirstSibling() { SetSiblingIndex(0); }
 
-        public bool IsChildOf(Transform p)
-        {
-            for (var t = this; t != null; t = t._parent)
-            {
-                if (t == p) return true;
-            }
-            return false;
-        }
-
         public IEnumerator GetEnumerator() { return new List<Transform>(_children).GetEnumerator(); }
     }
 
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
-        public Vector2 anchorMin { get; set; }
-        public Vector2 anchorMax { get; set; }
         public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 offsetMin { get; set; }
         public Vector2 offsetMax { get; set; }
@@ -202,18 +189,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) { return PlayerLoop.StartCoroutine(this, routine); }
 
-        public void StopCoroutine(Coroutine routine) { routine?.Stop(); }
-
-        public void StopCoroutine(IEnumerator routine) { PlayerLoop.StopCoroutines(this, routine); }
-
-        public void StopAllCoroutines() { PlayerLoop.StopCoroutines(this, null); }
-
-        public void Invoke(string methodName, float time) { PlayerLoop.AddInvoke(this, methodName, time, -1); }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            PlayerLoop.AddInvoke(this, methodName, time, repeatRate);
-        }
+        public void Invoke(string methodName, float time) { PlayerLoop.AddInvoke(this, methodName, time); }
 
         public void CancelInvoke() { PlayerLoop.CancelInvoke(this, null); }
 

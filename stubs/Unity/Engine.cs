@@ -14,7 +14,6 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get { return PlayerLoop.frameCount; } }
-        public static float realtimeSinceStartup { get { return (float)(DateTime.Now - System.Diagnostics.Process.GetCurrentProcess().StartTime).TotalSeconds; } }
     }
 
     public enum LogType { Error, Assert, Warning, Log, Exception }
@@ -42,7 +41,7 @@ namespace UnityEngine
         public static void LogException(Exception exception) { Write(LogType.Exception, (exception.InnerException ?? exception).ToString()); }
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
+    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
 
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
@@ -60,7 +59,6 @@ namespace UnityEngine
             get { return Enum.TryParse(Environment.GetEnvironmentVariable("TINYFARM_PLATFORM"), out RuntimePlatform named) ? named : RuntimePlatform.LinuxPlayer; }
         }
         public static bool isPlaying { get { return true; } }
-        public static bool isEditor { get { return false; } }
         public static string version { get { return "1.0.0"; } }
         public static string identifier { get { return "com.example.tinyfarm"; } }
         public static string unityVersion { get { return "2019.4.0f1"; } }
@@ -92,7 +90,6 @@ namespace UnityEngine
     {
         public static int width { get { return 1080; } }
         public static int height { get { return 1920; } }
-        public static float dpi { get { return 420; } }
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
     }
 
@@ -105,7 +102,6 @@ namespace UnityEngine
     public static class SystemInfo
     {
         public static string deviceModel { get { return "Linux PC"; } }
-        public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
 
         // One id per data folder, kept in it, as a device keeps its own.
         public static string deviceUniqueIdentifier
@@ -166,20 +162,8 @@ namespace UnityEngine
 
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
 
-        public static void DeleteKey(string key)
-        {
-            if (Values.Remove(key)) Save();
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
-        }
-
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
         public static void SetInt(string key, int value) { Set(key, value.ToString()); }
-        public static void SetFloat(string key, float value) { Set(key, value.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
 
         public static string GetString(string key, string defaultValue = "")
         {
@@ -189,11 +173,6 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0)
         {
             return Values.TryGetValue(key, out var v) && int.TryParse(v, out var i) ? i : defaultValue;
-        }
-
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            return Values.TryGetValue(key, out var v) && float.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var f) ? f : defaultValue;
         }
     }
 
@@ -221,14 +200,7 @@ namespace UnityEngine
         public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
     }
 
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-
-    public class Canvas : Behaviour
-    {
-        public RenderMode renderMode { get; set; }
-        public float scaleFactor { get; set; } = 1f;
-        public Camera worldCamera { get; set; }
-    }
+    public class Canvas : Behaviour { }
 
     public class CanvasGroup : Behaviour
     {

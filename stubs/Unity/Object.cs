@@ -16,8 +16,6 @@ namespace UnityEngine
 
         public virtual string name { get { return _name; } set { _name = value; } }
 
-        public int GetInstanceID() { return _id; }
-
         public override string ToString() { return name; }
 
         public override bool Equals(object other) { return ReferenceEquals(this, other); }
@@ -61,8 +59,6 @@ namespace UnityEngine
             if (obj == null) return;
             PlayerLoop.ScheduleDestroy(obj, Time.time + t);
         }
-
-        public static void DestroyImmediate(Object obj) { PlayerLoop.DestroyNow(obj); }
 
         public static void DontDestroyOnLoad(Object target) { }
 

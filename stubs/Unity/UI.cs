@@ -49,7 +49,7 @@ namespace UnityEngine.EventSystems
         public bool IsDestroyed() { return this == null; }
     }
 
-    public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag, Drop, Scroll, UpdateSelected, Select, Deselect, Move, InitializePotentialDrag, BeginDrag, EndDrag, Submit, Cancel }
+    public enum EventTriggerType { PointerClick }
 
     public class BaseEventData
     {
@@ -99,7 +99,7 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine.UI
 {
-    public enum CanvasUpdate { Prelayout, Layout, PostLayout, PreRender, LatePreRender, MaxUpdateValue }
+    public enum CanvasUpdate { }
 
     public interface ICanvasElement
     {
@@ -122,25 +122,13 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
-
         [SerializeField] Sprite m_Sprite;
         [SerializeField] float m_FillAmount = 1f;
 
         public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
-        public Sprite overrideSprite { get { return m_Sprite; } set { m_Sprite = value; } }
         public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
-        public Type type { get; set; }
-        public bool preserveAspect { get; set; }
 
         public void SetNativeSize() { }
-    }
-
-    public class RawImage : MaskableGraphic
-    {
-        [SerializeField] Texture m_Texture;
-
-        public Texture texture { get { return m_Texture; } set { m_Texture = value; } }
     }
 
     public class Text : MaskableGraphic
@@ -148,7 +136,6 @@ namespace UnityEngine.UI
         [SerializeField] string m_Text = "";
 
         public string text { get { return m_Text; } set { m_Text = value ?? ""; } }
-        public int fontSize { get; set; } = 14;
     }
 
     public class Selectable : UIBehaviour
@@ -205,13 +192,9 @@ namespace UnityEngine.UI
         [Serializable]
         public class OnChangeEvent : UnityEvent<string> { }
 
-        [Serializable]
-        public class SubmitEvent : UnityEvent<string> { }
-
         [SerializeField] string m_Text = "";
 
         public OnChangeEvent onValueChanged = new OnChangeEvent();
-        public SubmitEvent onEndEdit = new SubmitEvent();
 
         public string text
         {
@@ -233,8 +216,5 @@ namespace UnityEngine.UI
 
     public class Outline : Shadow { }
 
-    public class CanvasScaler : UIBehaviour
-    {
-        public Vector2 referenceResolution { get; set; } = new Vector2(1080, 1920);
-    }
+    public class CanvasScaler : UIBehaviour { }
 }

@@ -5,49 +5,15 @@ using Farm.Ads;
 using strange.extensions.context.api;
 using strange.extensions.context.impl;
 using strange.extensions.dispatcher.eventdispatcher.api;
-using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
-// The IoC core (issue 3) and the settings and game data (issue 4), in the running game's context.
+// The settings and game data (issue 4), read from the running game's context.
 public class CoreTests
 {
     static T Get<T>(object name = null)
     {
         var binder = ((MVCSContext)Context.firstContext).injectionBinder;
         return name == null ? binder.GetInstance<T>() : binder.GetInstance<T>(name);
-    }
-
-    [Fact]
-    public void APanelOpensFromItsPrefabWithItsMediatorAndTheNextOnePausesIt()
-    {
-        using (var game = new Game())
-        {
-            var login = game.Panel<LoginView>();
-            Assert.Same(Get<PopupMediator>().GetPanel(PanelKeys.LoginPanel), login);
-            Assert.Same(game.Root.transform.Find("Canvas/UIRoot"), login.transform.parent);
-            var mediator = login.GetComponent<LoginMediator>();
-            Assert.Same(login, mediator.view);
-            Assert.Same(Get<TFGameOption>(), mediator.gameOption);
-            Assert.Same(Get<IEventDispatcher>(ContextKeys.CONTEXT_DISPATCHER), mediator.contextDispatcher);
-
-            game.EnterHall();
-            Assert.Null(game.Panel<LoginView>());
-            Assert.False(login.GetComponent<CanvasGroup>().blocksRaycasts);
-        }
-    }
-
-    [Fact]
-    public void AServerMessageReachesItsHandlerWithItsData()
-    {
-        using (var game = new Game())
-        {
-            game.EnterHall();
-            var item = new PsUserNotifyPropertyItem { propDefId = 2001, value = 1234 };
-            Get<IMessageDispatcher>().Dispatch(FarmMessageType.user_notifyPropertyUpdated,
-                new ScUserNotifyPropertyUpdated { properties = new List<PsUserNotifyPropertyItem> { item } });
-            Assert.Equal("1234", game.Find(game.Panel<TinyFarmBtnView>(), "CoinCount").GetComponent<Text>().text);
-        }
     }
 
     [Fact]

@@ -6,7 +6,7 @@ namespace Zalrevik
     /// Bridge to the native iOS WeChat plugin. This build has no iOS player, so the calls are only
     /// logged.
     /// </summary>
-    internal static class WechatIosBridge
+    public static class WechatIosBridge
     {
         public static void Initialize(string appId, string universalLinks)
         {
