@@ -41,12 +41,7 @@ namespace AnyThinkAds.Api
 
         public void loadBannerAd(string placementId, Dictionary<string, object> extra)
         {
-            Debug.LogFormat("[AnyThinkAds] banner {0}: loading", placementId);
-            ATRunner.Later(ATRunner.LoadSeconds, () =>
-            {
-                _ready.Add(placementId);
-                _listener?.onAdLoad(placementId);
-            });
+            ATRunner.Load("banner", placementId, () => _listener?.onAdLoad(placementId));
         }
 
         public void showBannerAd(string placementId, ATRect rect) { showBannerAd(placementId); }

@@ -29,12 +29,7 @@ namespace AnyThinkAds.Api
 
         public void loadInterstitialAd(string placementId, Dictionary<string, string> extra)
         {
-            Debug.LogFormat("[AnyThinkAds] interstitial {0}: loading", placementId);
-            ATRunner.Later(ATRunner.LoadSeconds, () =>
-            {
-                _ready.Add(placementId);
-                _listener?.onInterstitialAdLoad(placementId);
-            });
+            ATRunner.Load("interstitial", placementId, () => _listener?.onInterstitialAdLoad(placementId));
         }
 
         public bool hasInterstitialAdReady(string placementId) { return _ready.Contains(placementId); }

@@ -41,12 +41,7 @@ namespace AnyThinkAds.Api
 
         public void loadNativeAd(string placementId, Dictionary<string, object> extra)
         {
-            Debug.LogFormat("[AnyThinkAds] native {0}: loading", placementId);
-            ATRunner.Later(ATRunner.LoadSeconds, () =>
-            {
-                _ready.Add(placementId);
-                _listener?.onAdLoaded(placementId);
-            });
+            ATRunner.Load("native", placementId, () => _listener?.onAdLoaded(placementId));
         }
 
         public bool hasAdReady(string placementId) { return _ready.Contains(placementId); }

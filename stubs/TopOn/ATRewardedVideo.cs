@@ -20,7 +20,7 @@ namespace AnyThinkAds.Api
     public class ATRewardedVideo
     {
         public static readonly ATRewardedVideo Instance = new ATRewardedVideo();
-        HashSet<string> _ready { get { return ATRunner.Ready("rewarded"); } }
+        HashSet<string> _ready { get { return ATRunner.Ready("rewarded video"); } }
         ATRewardedVideoListener _listener;
 
         public void setListener(ATRewardedVideoListener listener) { _listener = listener; }
@@ -32,12 +32,7 @@ namespace AnyThinkAds.Api
 
         public void loadVideoAd(string placementId, Dictionary<string, string> extra)
         {
-            Debug.LogFormat("[AnyThinkAds] rewarded video {0}: loading", placementId);
-            ATRunner.Later(ATRunner.LoadSeconds, () =>
-            {
-                _ready.Add(placementId);
-                _listener?.onRewardedVideoAdLoaded(placementId);
-            });
+            ATRunner.Load("rewarded video", placementId, () => _listener?.onRewardedVideoAdLoaded(placementId));
         }
 
         public bool hasAdReady(string placementId) { return _ready.Contains(placementId); }

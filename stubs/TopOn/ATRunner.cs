@@ -38,6 +38,17 @@ namespace AnyThinkAds.Api
 
         internal static void Later(float seconds, Action action) { Runner.StartCoroutine(Run(seconds, action)); }
 
+        // A load of one kind of ad: ready for that placement after LoadSeconds, then the listener is told.
+        internal static void Load(string kind, string placementId, Action loaded)
+        {
+            Debug.LogFormat("[AnyThinkAds] {0} {1}: loading", kind, placementId);
+            Later(LoadSeconds, () =>
+            {
+                Ready(kind).Add(placementId);
+                loaded();
+            });
+        }
+
         // A full-screen ad takes the screen: the game loses focus while it plays, and has it back once it has closed.
         internal static void PlayFullScreen(Action shown, Action closed)
         {
