@@ -42,8 +42,6 @@ public class AdsTests
         }
     }
 
-    static AudioSource Music(Game game) => game.Root.transform.Find("Audio/BGM").GetComponent<AudioSource>();
-
     [Fact]
     public void OnAPhoneAVideoPlaysRewardsTheJobAndReachesTheServerThenTheCooldownAndTheReloadGiveNotices()
     {
@@ -53,14 +51,14 @@ public class AdsTests
             game.Click(game.Panel<TinyFarmHallView>(), "DaoCaoRen");
             game.Click(game.Panel<GlobalSpeedUPInfoPanelView>(), "GetRewardBtn");
             game.Until(() => game.Logged("[TopOnAd.RVListener] onRewardedVideoAdPlayStart"));
-            Assert.False(Music(game).isPlaying);
+            Assert.False(ProfileTests.Source(game, "BGM").isPlaying);
             game.Until(() => game.Logged("OnAdReward 0 RewardedVideo"));
             var steps = new[] { "onReward--", "onRewardedVideoAdPlayEnd", "onRewardedVideoAdPlayClosed------isReward:True", "OnAdReward 0 RewardedVideo", "msgtype=farmland_speedUpAll" }
                 .Select(step => game.Log.FindIndex(line => line.Contains(step))).ToList();
             Assert.DoesNotContain(-1, steps);
             Assert.Equal(steps.OrderBy(i => i), steps);
             Assert.Null(game.Panel<GlobalSpeedUPInfoPanelView>());
-            Assert.True(Music(game).isPlaying);
+            Assert.True(ProfileTests.Source(game, "BGM").isPlaying);
 
             // Inside the 5 s cooldown, then after it while the next video is still loading.
             game.Click(game.Panel<TinyFarmHallView>(), "DaoCaoRen");

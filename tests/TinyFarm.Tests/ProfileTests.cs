@@ -6,7 +6,7 @@ using Xunit;
 public class ProfileTests
 {
 
-    static AudioSource Source(Game game, string name) => game.Root.transform.Find("Audio/" + name).GetComponent<AudioSource>();
+    internal static AudioSource Source(Game game, string name) => game.Root.transform.Find("Audio/" + name).GetComponent<AudioSource>();
 
     [Fact]
     public void TheProfileShowsThePlayerAndLogoutReturnsToTheLoginPanel()
