@@ -106,7 +106,13 @@ public class AccountManager
 
     public void HandleSignInBySocialSuccess(ScAccountSignInSocial payload)
     {
-        // Always treated as success: no result code is checked on this path.
+        // A refused sign-in comes back without a token: the login panel opens again.
+        if (string.IsNullOrEmpty(payload.accessToken))
+        {
+            ClearAccessToken();
+            StartLogin();
+            return;
+        }
         OnSignInSuccess(payload.accessToken, payload.userId);
     }
 
@@ -165,9 +171,8 @@ public class AccountManager
         {
             _signInState = SignInState.WechatClientAuthCodeRespFailed;
 
-            // A failed or cancelled authorization immediately asks WeChat to authorize again. This
-            // repeats for as long as authorization keeps failing.
-            GetWechatClientAuthCode();
+            // A failed or cancelled authorization returns to the login panel.
+            contextDispatcher.Dispatch(FarmEventType.AccountShowLoginPanel);
         }
     }
 

@@ -41,7 +41,7 @@ public class AccountMessageHandler : EventCommand
 
         var payload = (ScAccountSignInSocial) e.data;
 
-        // Every social sign-in reply goes to the success path, whatever its content.
+        // A reply without a token is a refusal, which AccountManager turns back to the login panel.
         accountManager.HandleSignInBySocialSuccess(payload);
     }
 }

@@ -62,8 +62,11 @@ internal class AppLogSdkAndroid : AppLogSdkOperations
     /// </summary>
     private AndroidJavaObject getAndroidContext()
     {
-        AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        return unityPlayer.GetStatic<AndroidJavaObject>("currentActivity").Call<AndroidJavaObject>("getApplicationContext");
+        using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
+        {
+            return currentActivity.Call<AndroidJavaObject>("getApplicationContext");
+        }
     }
 
 }

@@ -122,6 +122,7 @@ public class GameHttpService : IGameHttpService
         
         long statusCode = httpRequest.responseCode;
         string responseText = httpRequest.downloadHandler.text;
+        httpRequest.Dispose();
         
         Debug.LogFormat("[{0}] Response: {1} -- {2}", 
             "HTTP", statusCode, responseText);

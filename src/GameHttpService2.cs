@@ -20,11 +20,6 @@ public class GameHttpService2 : IGameHttpService
     public IMessageDispatcher messageDispatcher { get; set; }
     
     private string _serviceUrl;
-    
-    /// <summary>
-    /// Only one pending message is held; a second send before the stream callback overwrites it.
-    /// </summary>
-    private MessageObj _sendBuff;
 
     public string serviceUrl
     {
@@ -73,11 +68,10 @@ public class GameHttpService2 : IGameHttpService
     
     private void SendMessage(MessageObj message)
     {
-        _sendBuff = message;
-        this.SendRequestAsync();
+        this.SendRequestAsync(message);
     }
 
-    private void SendRequestAsync()
+    private void SendRequestAsync(MessageObj message)
     {
         string accessToken = AccessTokenHolder.accessToken;
         // Unlike the other service, msgtype is not in the URL; the type travels only in the body.
@@ -85,14 +79,15 @@ public class GameHttpService2 : IGameHttpService
         HttpWebRequest postRequest = (HttpWebRequest)WebRequest.Create(fullUrl);
         postRequest.Method = "POST";
 
-        postRequest.BeginGetRequestStream(GetRequestStreamCallback, postRequest);
+        // Each request carries its own message, so a second send cannot overwrite the first.
+        postRequest.BeginGetRequestStream(asyncResult => GetRequestStreamCallback(asyncResult, message), postRequest);
     }
 
-    private void GetRequestStreamCallback(IAsyncResult asyncResult)
+    private void GetRequestStreamCallback(IAsyncResult asyncResult, MessageObj message)
     {
         HttpWebRequest postRequest = (HttpWebRequest) asyncResult.AsyncState;
         
-        object[] encodeResult = this.EncodeMessages(_sendBuff);
+        object[] encodeResult = this.EncodeMessages(message);
         string jsonRequestStr = (string)encodeResult[0];
         byte[] requestBytes = (byte[])encodeResult[1];
         
@@ -100,7 +95,17 @@ public class GameHttpService2 : IGameHttpService
         Debug.LogFormat("[{0}] Request: {1} -- {2}",
             "HTTP", postRequest.RequestUri.GetLeftPart(UriPartial.Path), jsonRequestStr);
         
-        Stream postStream = postRequest.EndGetRequestStream(asyncResult);
+        Stream postStream;
+        try
+        {
+            postStream = postRequest.EndGetRequestStream(asyncResult);
+        }
+        catch (WebException e)
+        {
+            // A network failure can already show when the request stream is opened.
+            Debug.LogWarningFormat("[{0}] Response Error. {1}", "HTTP", e.Message);
+            return;
+        }
 
         postStream.Write(requestBytes, 0, requestBytes.Length);
         postStream.Close();
@@ -112,9 +117,22 @@ public class GameHttpService2 : IGameHttpService
     private void GetResponseCallback(IAsyncResult asynchronousResult)
     {
         HttpWebRequest postRequest = (HttpWebRequest)asynchronousResult.AsyncState;
-        // EndGetResponse throws on non-success statuses, so the status check below mostly sees
-        // 2xx.
-        HttpWebResponse postResponse = (HttpWebResponse)postRequest.EndGetResponse(asynchronousResult);
+        HttpWebResponse postResponse;
+        try
+        {
+            postResponse = (HttpWebResponse)postRequest.EndGetResponse(asynchronousResult);
+        }
+        catch (WebException e)
+        {
+            // EndGetResponse throws on non-success statuses with the response attached, which the
+            // status check below reports; a network failure has none.
+            postResponse = (HttpWebResponse)e.Response;
+            if (postResponse == null)
+            {
+                Debug.LogWarningFormat("[{0}] Response Error. {1}", "HTTP", e.Message);
+                return;
+            }
+        }
         Stream streamResponse = postResponse.GetResponseStream();
         StreamReader streamRead = new StreamReader(streamResponse);
 

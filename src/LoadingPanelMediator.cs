@@ -132,7 +132,10 @@ public class LoadingPanelMediator : EventMediator
 
     private void HidePanel()
     {
-        view.LoginDownSprite.gameObject.SetActive(false);
+        if (view.LoginDownSprite != null)
+        {
+            view.LoginDownSprite.gameObject.SetActive(false);
+        }
         gameObject.SetActive(false);
     }
 

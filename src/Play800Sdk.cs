@@ -263,5 +263,6 @@ public class Play800Sdk : SdkLike
         UnityWebRequestAsyncOperation webRequestAsyncOperation = validationRequest.SendWebRequest();
         yield return webRequestAsyncOperation;
         Debug.Log("response:" + validationRequest.downloadHandler.text);
+        validationRequest.Dispose();
     }
 }

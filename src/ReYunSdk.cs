@@ -40,7 +40,7 @@ public class ReYunSdk : SdkLike
         return null;
     }
     /// <summary>
-    /// Leaves through IsRealPhonePlatform on editor and desktop, so every call below is a no-op
+    /// Leaves through IsRealPhonePlatform off Android, so every call below is a no-op
     /// there.
     /// </summary>
     public void init(string appKey, string channelId)
@@ -51,8 +51,6 @@ public class ReYunSdk : SdkLike
         }
         using (AndroidJavaClass uyClass = new AndroidJavaClass("com.reyun.tracking.sdk.Tracking"))
         {
-            // On iPhone the platform check passes but the context is null and the Java class is
-            // Android-only.
             uyClass.CallStatic("initWithKeyAndChannelId", getApplicationContext(), appKey, channelId);
         }
     }
@@ -133,10 +131,10 @@ public class ReYunSdk : SdkLike
     }
     
     /// <summary>
-    /// True for both Android and iPhone, so Android-only JNI code can still be reached on iPhone.
+    /// True on Android only: the tracking SDK is reached through its Java classes.
     /// </summary>
     private bool IsRealPhonePlatform()
     {
-        return Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer;
+        return Application.platform == RuntimePlatform.Android;
     }
 }

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using LitJson;
 using Zalrevik;
@@ -118,7 +119,7 @@ public class TipSdk
         req.pos = pos;
         req.action = "S";
         req.code = code;
-        req.cpm = cpm.ToString();
+        req.cpm = cpm.ToString(CultureInfo.InvariantCulture);
         req.tm = tm;
         
         // The signature covers only id, gtype, cpm and tm plus the key; pos, action and code are
@@ -156,5 +157,6 @@ public class TipSdk
         UnityWebRequestAsyncOperation webRequestAsyncOperation = validationRequest.SendWebRequest();
         yield return webRequestAsyncOperation;
         Debug.Log("[Tip] response:" + validationRequest.downloadHandler.text);
+        validationRequest.Dispose();
     }
 }

@@ -339,8 +339,8 @@ public class ToponAdManager : AdsServiceLike
             }
         }
         
-        // The context is registered and the start callbacks fire before readiness is checked, so
-        // listeners see a start even when the video is not ready and nothing plays.
+        // The context is registered and the start callbacks fire before readiness is checked; a
+        // video that is not ready tells the main game at once that playback has ended.
         AddAdContext(adsEventSource, AdsShowType.RewardedVideo, onSuccess);
 
         CallStartShowCallback();
@@ -353,6 +353,7 @@ public class ToponAdManager : AdsServiceLike
             if (!IsVideoReady())
             {
                 ReloadRewardedIfNecessary();
+                CallStartShowCallbackToMainGame(true);
                 // The payload is tinyfarmVideoReadyTime - Time.time, which is zero or negative
                 // here because the cooldown check already passed.
                 contextDispatcher.Dispatch(TopOnRewardVideoLoadNotReady, tinyfarmVideoReadyTime - Time.time);

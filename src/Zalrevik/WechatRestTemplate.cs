@@ -10,14 +10,14 @@ namespace Zalrevik
     /// </summary>
     class WechatRestTemplate
     {
-        private int _timeout = 10;
+        private int _timeout = 10 * 1000;
 
         public string GetForString(string url, IDictionary<string, object> uriVariables)
         {
             HttpWebRequest req = (HttpWebRequest)WebRequest.Create(url);
-            // HttpWebRequest.Timeout is in milliseconds, so this value means 10 ms.
+            // HttpWebRequest.Timeout is in milliseconds, so this value means 10 s.
             req.Timeout = _timeout;
-            req.Method = "";
+            req.Method = "GET";
             HttpWebResponse resp = (HttpWebResponse)req.GetResponse();
             System.IO.Stream stream = resp.GetResponseStream();
             byte[] buffer = new byte[2048];

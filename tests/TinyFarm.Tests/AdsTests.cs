@@ -66,8 +66,12 @@ public class AdsTests
             game.Click(panel, "GetRewardBtn");
             Assert.Contains(string.Format(R.strings.ad_cdNotReady, 4), game.Notices());
             game.Frames(5);
+            var toMainGame = new System.Collections.Generic.List<bool>();
+            ((ToponAdManager) StrangeIocUtils.GetInstance<Farm.Ads.AdsServiceLike>()).OnVideoStartShowToMainGame += toMainGame.Add;
             game.Click(panel, "GetRewardBtn");
             Assert.Contains(R.strings.ad_loadNotReady, game.Notices());
+            // The main game hears that nothing plays: the start is followed by its end.
+            Assert.Equal(new[] { false, true }, toMainGame);
             Assert.Single(game.Log, line => line.Contains("rewarded video b00000000000001: playing"));
 
             game.Until(() => game.Player.Reports.Count == 1);
@@ -114,6 +118,13 @@ public class AdsTests
             Assert.True(game.Logged("send play800 request:http://data.play800.cn/sdklog/activate_log?"));
             Assert.True(game.Logged("send play800 request:http://data.play800.cn/sdklog/login_log?"));
             Assert.True(game.Logged("[Tip] request: https://mapi.tiplog.example/api/v1/third/device ---- &info="));
+        }
+        // On an iPhone the ReYun SDK, reached through its Android classes, is left alone.
+        using (var game = new Game(platform: "IPhonePlayer"))
+        {
+            game.EnterHall();
+            Assert.True(game.Logged("[TalkingData] login"));
+            Assert.False(game.Logged("com.reyun"));
         }
     }
 }

@@ -16,6 +16,13 @@ public class LoginTests
     {
         using (var game = new Game())
         {
+            // A sign-in the server refuses comes back without a token and leaves the login panel up.
+            StrangeIocUtils.GetInstance<IMessageDispatcher>().Dispatch(FarmMessageType.account_signInSocial, new ScAccountSignInSocial());
+            game.Frames(2);
+            Assert.NotNull(game.Panel<LoginView>());
+            Assert.Null(game.Panel<TinyFarmHallView>());
+            Assert.Equal("", new AccountLocalStorage().accessToken);
+
             game.SignUp().Coin = 321;
             game.EnterHall();
             Assert.Equal("321", Header(game, "CoinCount"));
@@ -50,6 +57,13 @@ public class LoginTests
     {
         using (var game = new Game(platform: "Android"))
         {
+            // A cancelled authorization returns to the login panel without asking WeChat again.
+            var cancelled = new Zalrevik.WechatResponse(new System.Collections.Generic.Dictionary<string, object> { { "errcode", -2 } });
+            StrangeIocUtils.GetContextDispatcher().Dispatch(Farm.FarmEventType.WechatSocialAuthorizeResp, cancelled);
+            game.Frames(2);
+            Assert.NotNull(game.Panel<LoginView>());
+            Assert.Equal(0, Sent(game, "account_sign_in_social"));
+
             StrangeIocUtils.GetContextDispatcher().Dispatch(Farm.FarmEventType.AccountLoginWechatReq);
             game.Until(() => InHall(game));
             Assert.True(game.Logged("\"providerId\":\"7\""));

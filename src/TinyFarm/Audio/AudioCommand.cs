@@ -10,6 +10,8 @@ namespace TinyFarm.Audio
     {
         public override void Execute()
         {
+            // Retain keeps the command alive so the ad listener stays registered.
+            Retain();
             // Music is stopped only for rewarded video and interstitial ads, on Shown, and
             // restarted on Closed; other ad types and actions are ignored.
             dispatcher.AddListener(FarmEventType.AdsCommonEvent, OnAdsEvent);
