@@ -76,7 +76,8 @@ public abstract class MonoSingleton<T> : MonoBehaviour where T : MonoSingleton<T
 
 	void OnDestroy()
 	{
-		if (m_Instance != null)
+		// A duplicate removed in Awake leaves the kept instance alone.
+		if (m_Instance == this)
 		{
 			Destroy();
             m_Instance = null;

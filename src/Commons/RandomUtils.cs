@@ -110,7 +110,8 @@ namespace Commons
                     }
                 }
 
-                for (int i = 0; i < needListCount; i++)
+                // The top-up cannot take more than removeList holds.
+                for (int i = 0; i < needListCount && i < removeList.Count; i++)
                 {
                     randomList.Add(removeList[i]);
                 }
@@ -158,7 +159,7 @@ namespace Commons
         /// <summary>
         /// Returns alreadyExistList with duplicates dropped, plus suppleResIdCount new values from
         /// list. With list 0–7 and existing {0,3,7,11}, only 1,2,4,5,6 are free, so a count above 5
-        /// never finishes.
+        /// adds those five.
         /// </summary>
         public List<int> GenerateSupple(List<int> list, List<int> alreadyExistList, int suppleResIdCount)
         {
@@ -181,7 +182,7 @@ namespace Commons
                 }
             }
 
-            for (int i = 0; i < suppleResIdCount; i++)
+            for (int i = 0; i < suppleResIdCount && list.Exists(o => !suppleResIdList.Contains(o)); i++)
             {
                 int index = Random.Range(0, list.Count);
                 while (suppleResIdList.Contains(list[index]))

@@ -231,6 +231,10 @@ namespace Zalrevik
         /// </summary>
         public static string ToString(IDictionary o, string delimiter = ",")
         {
+            if (o == null)
+            {
+                return "null";
+            }
             StringBuilder stringBuilder = new StringBuilder();
             stringBuilder.Append("[");
             foreach (var item in o)
@@ -374,18 +378,17 @@ namespace Zalrevik
         /// </summary>
         public static int IndexOf(IEnumerable source, object target)
         {
-            // Returns the last index when nothing matches, not -1; for [a,b] with target c the
-            // result is 1, and -1 only for an empty source.
+            // Returns -1 when nothing matches.
             int i = -1;
             foreach (var item in source)
             {
                 i++;
                 if (ObjectUtils.NullSafeEquals(item, target))
                 {
-                    break;
+                    return i;
                 }
             }
-            return i;
+            return -1;
         }
 
         /// <summary>

@@ -28,13 +28,15 @@ namespace Zalrevik
             }
             var e = new EventTrigger.Entry();
             bool hasExsit = false;
-            // When several entries share the event type, the last one gets the listener.
+            // When several entries share the event type, the first one gets the listener, as
+            // RemoveListener expects.
             for (int i = 0; i < triggerEvents.Count; i++)
             {
                 if (triggerEvents[i].eventID == eventTriggerType)
                 {
                     e = triggerEvents[i];
                     hasExsit = true;
+                    break;
                 }
             }
             e.eventID = eventTriggerType;
@@ -45,8 +47,7 @@ namespace Zalrevik
         }
 
         /// <summary>
-        /// Removes only from the first entry with the event type; other entries of that type keep
-        /// the listener.
+        /// Removes only from the first entry with the event type, where AddListener puts it.
         /// </summary>
         public static void RemoveListener(this Component obj, EventTriggerType eventTriggerType, UnityAction<BaseEventData> listener)
         {

@@ -33,12 +33,12 @@ namespace Zalrevik
         }
 
         /// <summary>
-        /// The timestamp is read as UTC but then compared with local today, so near midnight the
-        /// result can differ from local expectations.
+        /// The timestamp is read as UTC and turned into local time before it is compared with local
+        /// today.
         /// </summary>
         public static bool IsToday(long timestamp)
         {
-            return IsToday(FromTimeMillis(timestamp));
+            return IsToday(FromTimeMillis(timestamp).ToLocalTime());
         }
 
         public static bool IsToday(DateTime paramDateTime)

@@ -33,7 +33,8 @@ namespace Zalrevik
             // combinations are rejected.
             if (int.TryParse(strParam, out intParam))
             {
-                if (Enum.IsDefined(typeof(T), intParam))
+                // The value is turned into T first, as IsDefined wants T's underlying type.
+                if (Enum.IsDefined(typeof(T), Enum.ToObject(typeof(T), intParam)))
                 {
                     returnVal = (T)Enum.ToObject(typeof(T), intParam);
                     return true;

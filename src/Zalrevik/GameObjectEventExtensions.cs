@@ -26,13 +26,15 @@ namespace Zalrevik
             }
             var e = new EventTrigger.Entry();
             bool hasExsit = false;
-            // When several entries share the event type, the last one gets the listener.
+            // When several entries share the event type, the first one gets the listener, as
+            // RemoveListener expects.
             for (int i = 0; i < triggerEvents.Count; i++)
             {
                 if (triggerEvents[i].eventID == eventTriggerType)
                 {
                     e = triggerEvents[i];
                     hasExsit = true;
+                    break;
                 }
             }
             e.eventID = eventTriggerType;
@@ -42,8 +44,8 @@ namespace Zalrevik
         }
 
         /// <summary>
-        /// Removes only from the first entry of this type; nothing happens when there is no trigger
-        /// or matching entry.
+        /// Removes only from the first entry of this type, where AddListener puts it; nothing
+        /// happens when there is no trigger or matching entry.
         /// </summary>
         public static void RemoveListener(this GameObject obj, EventTriggerType eventTriggerType, UnityAction<BaseEventData> listener)
         {
