@@ -140,6 +140,11 @@ public class DailyQuestInfoPanelView : CashOutUIBaseView {
     }
 
     public override void OnHide () {
+        // The shake loops stop with the panel; InitPanel starts them again when it reopens.
+        foreach (var tween in allRotateTween) {
+            tween?.Kill ();
+        }
+        allRotateTween.Clear ();
         // Asks for progress again on hide; the mediator ignores the result while the panel is
         // inactive.
         dispatcher.Dispatch (GetDailyRequestRequest);

@@ -42,7 +42,7 @@ public class FarmLandNotice
 		noticePrefab.transform.GetComponent<RectTransform> ().offsetMax = Vector2.zero;
 		noticePrefab.transform.Find ("BG/Notice").GetComponent<Text> ().text = notice;
 
-		noticePrefab.transform.Find ("BG").localPosition = Vector3.zero;
+		noticePrefab.transform.Find ("BG").localPosition = localPos;
 
 		noticePrefab.transform.Find ("BG/Notice").GetComponent<Text> ().DOColor (new Color (1, 1, 1, 1), 1f);
 

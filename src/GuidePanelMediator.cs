@@ -42,7 +42,7 @@ public class GuidePanelMediator : EventMediator
             return;
 
         // stateCode 3 shows step 3 and stateCode 6 shows step 4. stateCode 2 shows step 5, but
-        // only after SetCheckState has run.
+        // only once after SetCheckState has run.
         if (farmlandInfo.stateCode == 3)
         {
             view.GuideStep3();
@@ -54,6 +54,7 @@ public class GuidePanelMediator : EventMediator
         else if (farmlandInfo.stateCode == 2 && StartCheckHarvest)
         {
             view.GuideStep5();
+            StartCheckHarvest = false;
         }
     }
 
@@ -66,8 +67,7 @@ public class GuidePanelMediator : EventMediator
 
     private void SetCheckState()
     {
-        // This flag is never set back to false, so once enabled, every later stateCode 2 update on
-        // plot 1 calls GuideStep5.
+        // Cleared again by the stateCode 2 update on plot 1 that calls GuideStep5.
         StartCheckHarvest = true;
     }
 

@@ -202,6 +202,8 @@ public class GuidePanelView : Panel
         Btn.transform.position = ((TinyFarmHallView)popupMediator.GetPanel(PanelKeys.Hall)).ReturnXiaoMaiPlant().position;
         // The overlay slider mirrors this plot slider each frame in Update.
         CopySlider = ((TinyFarmHallView)popupMediator.GetPanel(PanelKeys.Hall)).ReturnXiaoMaiSlider();
+        // Each state-3 update shows this step again; the button keeps a single listener.
+        Btn.onClick.RemoveAllListeners();
         Btn.onClick.AddListener(() =>
         {
             eventDispatcher.Dispatch(SetGuideStep, 3);
@@ -221,6 +223,9 @@ public class GuidePanelView : Panel
         Button Btn = totalStep.Find("Button").GetComponent<Button>();
         Finger.transform.localPosition = new Vector3(80f, -260f);
         Btn.transform.position = ((TinyFarmHallView)popupMediator.GetPanel(PanelKeys.Hall)).ReturnXiaoMaiPlant().position;
+        // Shown from each state-6 update and from the grow-complete event; the button keeps a single
+        // listener.
+        Btn.onClick.RemoveAllListeners();
         Btn.onClick.AddListener(() =>
         {
             // Harvest check is restarted here because an animation already playing when the guide

@@ -20,6 +20,15 @@ public class OrderFormRecordPanelMediator : EventMediator
         dispatcher.AddListener(FarmEventType.OrderFormGetRecordSuccess, GetRecordSuccess);
     }
 
+    /// <summary>
+    /// The context listener goes with the mediator, so later record results no longer reach a
+    /// removed view.
+    /// </summary>
+    public override void OnRemove()
+    {
+        dispatcher.RemoveListener(FarmEventType.OrderFormGetRecordSuccess, GetRecordSuccess);
+    }
+
     private void PlayBtnSound()
     {
         dispatcher.Dispatch(FarmEventType.AudioPlayBtnSound);

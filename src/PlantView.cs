@@ -267,11 +267,11 @@ public class PlantView : View
     {
         TimeSpan timeSpan = TimeSpan.FromSeconds(remainingTime);
         string rString = "00:00:00";
-        // Zero or negative time shows 00:00:00. The "hh" format wraps at 24 hours, so 90000 s
-        // reads 01:00:00.
+        // Zero or negative time shows 00:00:00. The hours are counted in full, so 90000 s reads
+        // 25:00:00.
         if (remainingTime > 0)
         {
-            rString = timeSpan.ToString(@"hh\:mm\:ss");
+            rString = ((int)timeSpan.TotalHours).ToString("00") + timeSpan.ToString(@"\:mm\:ss");
         }
         return rString;
     }

@@ -88,16 +88,20 @@ public class PopupMediator
             go.SetActive(true);
         }
 
-        // The current top is paused even when the new view is not a Panel. Reopening the panel
-        // already on top pushes it a second time.
-        if (_panelStack.Count > 0)
+        // Only a Panel pauses the current top and is pushed, and the panel already on top is
+        // shown again without being paused or pushed a second time.
+        bool isOnTop = _panelStack.Count > 0 && _panelStack.Peek() == panelModule;
+        if (panelModule != null && _panelStack.Count > 0 && !isOnTop)
         {
             _panelStack.Peek().OnPause();
         }
 
         if (panelModule != null)
         {
-            _panelStack.Push(panelModule);
+            if (!isOnTop)
+            {
+                _panelStack.Push(panelModule);
+            }
             panelModule.OnShow();
         }
 

@@ -145,6 +145,7 @@ public class TinyFarmBtnView : Panel
             Sprite s = Sprite.Create(t, new Rect(0, 0, t.width, t.height), new Vector2(0.5f, 0.5f));
             _headImage.sprite = s;
         }
+        www.Dispose();
     }
 
     public override void OnPause()

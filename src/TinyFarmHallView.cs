@@ -244,13 +244,18 @@ public class TinyFarmHallView : Panel
 
     /// <summary>
     /// Restarts the truck loop from nothing: pending arrivals and departures are cancelled first,
-    /// so only one DoCarAction is ever queued.
+    /// and a truck still driving queues the next cycle itself, so only one DoCarAction is ever
+    /// queued.
     /// </summary>
     public void StartNewCar()
     {
         noNextNewCar = false;
         CancelInvoke("DoCarAction");
         CancelInvoke("CarDisapperAction");
+        if (isCarDisapperaing || ActionCar.gameObject.activeSelf)
+        {
+            return;
+        }
         Invoke("DoCarAction", defManager.gameOptions.CarFreshTime);
     }
     /// <summary>
@@ -261,7 +266,8 @@ public class TinyFarmHallView : Panel
         noNextNewCar = false;
         CancelInvoke("DoCarAction");
         //假设正在播放消失的动画，则不用管
-        if (isCarDisapperaing)
+        // The same holds while the empty truck drives in: its arrival schedules the departure.
+        if (isCarDisapperaing || ActionCar.gameObject.activeSelf)
         {
             return;
         }

@@ -59,7 +59,11 @@ public class TinyFarmInfoPanelBaseView : Panel
         contextDispatcher.Dispatch(FarmEventType.AudioPlayBtnSound);
         contextDispatcher.Dispatch(FarmEventType.HallHideNativeAD);
         gameObject.SetActive(false);
-        TinyFarmInfoPanelController.totalActiveView = null;
+        // Only this panel's own record is cleared; a panel opened after it stays recorded.
+        if (TinyFarmInfoPanelController.totalActiveView == this)
+        {
+            TinyFarmInfoPanelController.totalActiveView = null;
+        }
         Hide();
     }
 }

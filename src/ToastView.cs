@@ -32,6 +32,7 @@ public class ToastView : MonoBehaviour
             // Rewinding an unfinished toast snaps it back to the start; the new sequence then
             // restarts from zero.
             textAni.Rewind(true);
+            textAni.Kill();
         }
         var seq = DOTween.Sequence();
         // The text rises 200 units over 2 seconds and is then hidden.

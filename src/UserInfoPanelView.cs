@@ -85,6 +85,7 @@ public class UserInfoPanelView : TinyFarmInfoPanelBaseView
             Sprite newSprite = Sprite.Create(texture, new Rect(0f, 0f, (float)texture.width, (float)texture.height), new Vector2(0.5f, 0.5f));
             Icon.sprite = newSprite;
         }
+        www.Dispose();
     }
 
     public void ShowPanel()

@@ -80,6 +80,15 @@ public class ProfileTests
                     game.Until(() => step6.GetChild(0).Find("BG/Name") != null);
                     Assert.Equal(new[] { "新手订单:小麦", "1/1" }, new[] { "BG/Name", "BG/Slider/Progress" }.Select(path => Game.Text(step6.GetChild(0), path)));
                 }
+                if (i >= 2)
+                {
+                    // A refresh of the plots repeats plot 1's state while the step waits: it still takes one tap.
+                    int received = game.Log.Count(line => line.Contains("Received: farmland_getFarmlandList"));
+                    PlayerLoop.SendApplicationFocus(false);
+                    PlayerLoop.SendApplicationFocus(true);
+                    game.Until(() => game.Log.Count(line => line.Contains("Received: farmland_getFarmlandList")) > received);
+                    Assert.True(guide.transform.Find(steps[i]).gameObject.activeInHierarchy);
+                }
                 game.Click(guide, steps[i]);
                 game.Until(() => game.Player.GuideStep == saved[i]);
                 Assert.Equal(i + 1, LoginTests.Sent(game, "user_modifyNoviceStep"));

@@ -31,6 +31,14 @@ public class QuestTests
             Assert.Equal(new[] { R.strings.dailyQuest_takeReward, R.strings.dailyQuest_doQuest }, rows.Take(2).Select(r => Game.Text(r, "BG/QuestState/Text")));
             Assert.Equal("1/3", Game.Text(rows[1], "BG/ProgressText"));
             Assert.False(rows[3].Find("BG/QuestState/Text").gameObject.activeSelf);
+
+            // The claimable quest's button shakes while the panel is open, and stops once it is closed.
+            var shaking = rows[0].Find("BG/QuestState");
+            game.Until(() => shaking.localEulerAngles != Vector3.zero, 5);
+            game.Click(game.Panel<DailyQuestInfoPanelView>(), "BG/QuitBtn");
+            var angle = shaking.localEulerAngles;
+            game.Frames(5);
+            Assert.Equal(angle, shaking.localEulerAngles);
         }
     }
 
