@@ -99,7 +99,7 @@ namespace Commons
             // On Android the SDK's own device id replaces the one passed in.
             if (Application.platform == RuntimePlatform.Android)
             {
-                device = device = ThinkingAnalyticsAPI.GetDeviceId();
+                device = ThinkingAnalyticsAPI.GetDeviceId();
             }
             string deviceIdToUse = _thinkingAppCode + "@" + device;
             // The "appcode@device" value built above is overwritten here, so only the bare device

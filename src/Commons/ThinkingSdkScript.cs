@@ -14,7 +14,7 @@ namespace Commons
         protected override void Initialize()
         {
             var env = Zalrevik.Env.sharedInstance;
-            var thinkingSdk = gameObject.AddComponent<ThinkingAnalyticsAPI>() as ThinkingAnalyticsAPI;
+            var thinkingSdk = gameObject.AddComponent<ThinkingAnalyticsAPI>();
             List<ThinkingAnalyticsAPI.Token> _tokens = new List<ThinkingAnalyticsAPI.Token>();
 
             // Uses a single token: the app id and server URL from the environment, normal mode,

@@ -117,8 +117,7 @@ namespace Zalrevik
             int num = 0;
             foreach (T item in collection)
             {
-                object value = item;
-                array.SetValue(ConvertUtils.ConvertTo(value, type), num++);
+                array.SetValue(ConvertUtils.ConvertTo(item, type), num++);
             }
 
             return (T[])array;
@@ -208,7 +207,7 @@ namespace Zalrevik
             IList<O> list = new List<O>();
             foreach (var item in inputCollection)
             {
-                list.Add(transformer((I)item));
+                list.Add(transformer(item));
             }
             return list;
         }

@@ -27,9 +27,7 @@ namespace Zalrevik
         /// </summary>
         public static DateTime FromTimeMillis(long timeMillis)
         {
-            var ticksPerMillisecond = TimeSpan.TicksPerMillisecond;
-
-            return new DateTime(Jan1st1970.Ticks + timeMillis * ticksPerMillisecond, DateTimeKind.Utc);
+            return new DateTime(Jan1st1970.Ticks + timeMillis * TimeSpan.TicksPerMillisecond, DateTimeKind.Utc);
         }
 
         /// <summary>
