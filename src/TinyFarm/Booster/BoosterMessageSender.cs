@@ -12,7 +12,7 @@ namespace TinyFarm.Booster
         public void BoosterGetQuestRequest()
         {
             CsDailyQuestGetList request = new CsDailyQuestGetList();
-            request.questType = 2;
+            request.questType = (int) DailyQuestType.BoosterTutorial;
             SendMessage(request);
         }
 
@@ -20,7 +20,7 @@ namespace TinyFarm.Booster
         {
             CsDailyQuestGetReward request = new CsDailyQuestGetReward();
             request.questDefId = id;
-            request.questType = 2;
+            request.questType = (int) DailyQuestType.BoosterTutorial;
             SendMessage(request);
         }
 
@@ -28,7 +28,7 @@ namespace TinyFarm.Booster
         {
             CsDailyQuestUpdateProgress request = new CsDailyQuestUpdateProgress();
             request.questDefId = id;
-            request.questType = 2;
+            request.questType = (int) DailyQuestType.BoosterTutorial;
             SendMessage(request);
         }
     }
