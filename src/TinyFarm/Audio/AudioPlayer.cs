@@ -28,9 +28,9 @@ namespace TinyFarm.Audio
         {
             // The cached value is 1 for music on; any other stored int means off, and no key means
             // on.
-            if (PlayerPrefs.HasKey("AudioLocalCache"))
+            if (PlayerPrefs.HasKey(PlayerManager.AudioLocalCache))
             {
-                musicState = PlayerPrefs.GetInt("AudioLocalCache") == 1 ? true : false;
+                musicState = PlayerPrefs.GetInt(PlayerManager.AudioLocalCache) == 1 ? true : false;
             }
             else
             {
