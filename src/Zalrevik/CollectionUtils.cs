@@ -114,10 +114,10 @@ namespace Zalrevik
             // Every element is passed through ConvertUtils so that the array holds exactly T.
             Type type = typeof(T);
             System.Array array = System.Array.CreateInstance(type, collection.Count);
-            int num = 0;
+            int index = 0;
             foreach (T item in collection)
             {
-                array.SetValue(ConvertUtils.ConvertTo(item, type), num++);
+                array.SetValue(ConvertUtils.ConvertTo(item, type), index++);
             }
 
             return (T[])array;
@@ -133,10 +133,10 @@ namespace Zalrevik
                 return null;
             }
             Array array = System.Array.CreateInstance(elementType, collection.Count);
-            int num = 0;
+            int index = 0;
             foreach (var item in collection)
             {
-                array.SetValue(ConvertUtils.ConvertTo(item, elementType), num++);
+                array.SetValue(ConvertUtils.ConvertTo(item, elementType), index++);
             }
 
             return array;

@@ -21,19 +21,19 @@ namespace Zalrevik
             HttpWebResponse resp = (HttpWebResponse)req.GetResponse();
             System.IO.Stream stream = resp.GetResponseStream();
             byte[] buffer = new byte[2048];
-            System.IO.MemoryStream msr = new System.IO.MemoryStream();
-            int i = -1;
+            System.IO.MemoryStream memoryStream = new System.IO.MemoryStream();
+            int bytesRead = -1;
             // Copies the stream in 2048-byte chunks until Read returns 0 at the end of the body.
-            while ((i = stream.Read(buffer, 0, buffer.Length)) > 0)
+            while ((bytesRead = stream.Read(buffer, 0, buffer.Length)) > 0)
             {
-                msr.Write(buffer, 0, i);
+                memoryStream.Write(buffer, 0, bytesRead);
             }
-            byte[] msrByte = msr.ToArray();
+            byte[] body = memoryStream.ToArray();
             stream.Close();
             resp.Close();
-            msr.Close();
+            memoryStream.Close();
             req.Abort();
-            return Encoding.UTF8.GetString(msrByte);
+            return Encoding.UTF8.GetString(body);
         }
     }
 }

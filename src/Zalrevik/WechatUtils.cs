@@ -16,7 +16,7 @@ namespace Zalrevik
         public static IDictionary<string, object> DecodeValues(string text)
         {
             JsonData jsonData = JsonMapper.ToObject(text);
-            IDictionary<string, object> hashtable = new Dictionary<string, object>();
+            IDictionary<string, object> values = new Dictionary<string, object>();
             foreach (string key in jsonData.Keys)
             {
                 var value = jsonData[key];
@@ -24,10 +24,10 @@ namespace Zalrevik
                 // null for them.
                 if (value != null)
                 {
-                    hashtable.Add(key, value.ToString());
+                    values.Add(key, value.ToString());
                 }
             }
-            return hashtable;
+            return values;
         }
     }
 }
