@@ -18,10 +18,10 @@ namespace TinyFarm.System
         /// </summary>
         public void CsSystemClientReport(string key, string value)
         {
-            CsSystemClientReport cms = new CsSystemClientReport();
-            cms.key = key;
-            cms.value = value;
-            SendMessage(cms);
+            CsSystemClientReport csSystemClientReport = new CsSystemClientReport();
+            csSystemClientReport.key = key;
+            csSystemClientReport.value = value;
+            SendMessage(csSystemClientReport);
         }
     }
 }
