@@ -48,12 +48,12 @@ namespace Task
             }
         }
 
-        public void TaskProgessCheckRequest(object obj, double progress)
+        public void TaskProgessCheckRequest(object taskTag, double progress)
         {
             // Keys with no registered task are ignored, so their progress is dropped.
-            if (TaskCallBackDic.ContainsKey(obj))
+            if (TaskCallBackDic.ContainsKey(taskTag))
             {
-                foreach (var item in TaskCallBackDic[obj])
+                foreach (var item in TaskCallBackDic[taskTag])
                 {
                     item.Invoke(progress);
                 }
