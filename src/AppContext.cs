@@ -187,9 +187,9 @@ public class AppContext : MVCSContext
 
         //偷取
         injectionBinder.Bind<TimeMeter>().ToSingleton();
-        // Bound to a plain string key, not a FarmEventType value, so the dispatch must use the
-        // same string.
-        commandBinder.Bind("TimeMeterSetup").To<TimeMeterCommand>();
+        // Bound to TimeMeter's string key, not a FarmEventType value, so the dispatch must use the
+        // same key.
+        commandBinder.Bind(TimeMeter.TimeMeterSetup).To<TimeMeterCommand>();
 
         // view mediators
         mediationBinder.Bind<TimeMeterView>().To<TimeMeterMediator>();

@@ -20,11 +20,10 @@ public class SdkCommand : EventCommand
 
         dispatcher.AddListener(FarmEventType.GameStarted, OnGameStarted);
 
-        // These events come as plain strings from the ad manager, not FarmEventType constants, so
-        // the names must match exactly.
-        dispatcher.AddListener("TopOnRewardVideoCDNotReady", ShowRewardVideoCDNotReadyNotice);
+        // These events are the ad manager's own string constants, not FarmEventType values.
+        dispatcher.AddListener(ToponAdManager.TopOnRewardVideoCDNotReady, ShowRewardVideoCDNotReadyNotice);
 
-        dispatcher.AddListener("TopOnRewardVideoLoadNotReady", ShowRewardVideoLoadNotReadyNotice);
+        dispatcher.AddListener(ToponAdManager.TopOnRewardVideoLoadNotReady, ShowRewardVideoLoadNotReadyNotice);
 
         Debug.Log("[Sdk] Command Initialized.");
     }

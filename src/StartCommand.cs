@@ -16,7 +16,7 @@ public class StartCommand : EventCommand
         dispatcher.Dispatch(FarmEventType.SdkCommandSetup);
 
         //加载计时器
-        dispatcher.Dispatch("TimeMeterSetup");
+        dispatcher.Dispatch(TimeMeter.TimeMeterSetup);
 
         // Each module's command setup comes before its message handler setup, so commands exist
         // before server messages are routed to them.
