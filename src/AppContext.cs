@@ -88,9 +88,9 @@ public class AppContext : MVCSContext
         injectionBinder.Bind<TFGameOption>().ToValue(gameDefManager.gameOptions);
 
         // I18N
-        I18nCfg i18CFG = I18nCfg.Create(Locale.SIMPLIFIED_CHINESE, injectionBinder.GetInstance<GameDefManager>());
+        I18nCfg i18nCfg = I18nCfg.Create(Locale.SIMPLIFIED_CHINESE, injectionBinder.GetInstance<GameDefManager>());
         // Bound by value, so every injection of MessageSourceAccessor gets this same instance.
-        injectionBinder.Bind<MessageSourceAccessor>().ToValue(i18CFG.MessageSourceAccessor).ToSingleton();
+        injectionBinder.Bind<MessageSourceAccessor>().ToValue(i18nCfg.MessageSourceAccessor).ToSingleton();
 
         // Network
         Debug.LogFormat("[AppContext] NetworkCfg start");

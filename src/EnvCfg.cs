@@ -63,11 +63,11 @@ public class EnvCfg {
     }
 
     static AppBuildType GetBuildType() {
-        AppBuildType d = AppBuildType.release;
+        AppBuildType buildType = AppBuildType.release;
         if (Debug.isDebugBuild) {
-            d = AppBuildType.debug;
+            buildType = AppBuildType.debug;
         }
 
-        return d;
+        return buildType;
     }
 }

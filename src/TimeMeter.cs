@@ -53,14 +53,14 @@ public class TimeMeter
 		}
 
 		while (_removeRequests.Count > 0) {
-			ModifyListenerRequest request2 = _removeRequests.Dequeue();
-			EmptyCallback callback = request2.callback as EmptyCallback;
-			if (callback != null) {
-				_eventDispatcher.RemoveListener(request2.eventType, callback);
+			ModifyListenerRequest request = _removeRequests.Dequeue();
+			EmptyCallback emptyCallback = request.callback as EmptyCallback;
+			if (emptyCallback != null) {
+				_eventDispatcher.RemoveListener(request.eventType, emptyCallback);
 			} else {
-				EventCallback callback2 = request2.callback as EventCallback;
-				if (callback2 != null) {
-					_eventDispatcher.RemoveListener(request2.eventType, callback2);
+				EventCallback eventCallback = request.callback as EventCallback;
+				if (eventCallback != null) {
+					_eventDispatcher.RemoveListener(request.eventType, eventCallback);
 				}
 			}
 		}
