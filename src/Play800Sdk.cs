@@ -259,10 +259,10 @@ public class Play800Sdk : SdkLike
             url = url.Substring(0, url.Length-1);
         }
         Debug.Log("send play800 request:" + url);
-        UnityWebRequest validationRequest = UnityWebRequest.Get(url);
-        UnityWebRequestAsyncOperation webRequestAsyncOperation = validationRequest.SendWebRequest();
+        UnityWebRequest webRequest = UnityWebRequest.Get(url);
+        UnityWebRequestAsyncOperation webRequestAsyncOperation = webRequest.SendWebRequest();
         yield return webRequestAsyncOperation;
-        Debug.Log("response:" + validationRequest.downloadHandler.text);
-        validationRequest.Dispose();
+        Debug.Log("response:" + webRequest.downloadHandler.text);
+        webRequest.Dispose();
     }
 }

@@ -49,9 +49,9 @@ public class ReYunSdk : SdkLike
         {
             return;
         }
-        using (AndroidJavaClass uyClass = new AndroidJavaClass("com.reyun.tracking.sdk.Tracking"))
+        using (AndroidJavaClass trackingClass = new AndroidJavaClass("com.reyun.tracking.sdk.Tracking"))
         {
-            uyClass.CallStatic("initWithKeyAndChannelId", getApplicationContext(), appKey, channelId);
+            trackingClass.CallStatic("initWithKeyAndChannelId", getApplicationContext(), appKey, channelId);
         }
     }
     
@@ -61,9 +61,9 @@ public class ReYunSdk : SdkLike
         {
             return;
         }
-        using (AndroidJavaClass uyClass = new AndroidJavaClass("com.reyun.tracking.sdk.Tracking"))
+        using (AndroidJavaClass trackingClass = new AndroidJavaClass("com.reyun.tracking.sdk.Tracking"))
         {
-            uyClass.CallStatic("setRegisterWithAccountID", account);
+            trackingClass.CallStatic("setRegisterWithAccountID", account);
         }
     }
     public void login(string account)
@@ -72,9 +72,9 @@ public class ReYunSdk : SdkLike
         {
             return;
         }
-        using (AndroidJavaClass uyClass = new AndroidJavaClass("com.reyun.tracking.sdk.Tracking"))
+        using (AndroidJavaClass trackingClass = new AndroidJavaClass("com.reyun.tracking.sdk.Tracking"))
         {
-            uyClass.CallStatic("setLoginSuccessBusiness", account);
+            trackingClass.CallStatic("setLoginSuccessBusiness", account);
         }
     }
     public void setDD(string ryTID, string hbType, float hbAmount)
@@ -83,9 +83,9 @@ public class ReYunSdk : SdkLike
         {
             return;
         }
-        using (AndroidJavaClass uyClass = new AndroidJavaClass("com.reyun.tracking.sdk.Tracking"))
+        using (AndroidJavaClass trackingClass = new AndroidJavaClass("com.reyun.tracking.sdk.Tracking"))
         {
-            uyClass.CallStatic("setOrder", ryTID, hbType, hbAmount);
+            trackingClass.CallStatic("setOrder", ryTID, hbType, hbAmount);
         }
     }
     public void setEvent(string eventName)
@@ -94,9 +94,9 @@ public class ReYunSdk : SdkLike
         {
             return;
         }
-        using (AndroidJavaClass uyClass = new AndroidJavaClass("com.reyun.tracking.sdk.Tracking"))
+        using (AndroidJavaClass trackingClass = new AndroidJavaClass("com.reyun.tracking.sdk.Tracking"))
         {
-            uyClass.CallStatic("setEvent", eventName, null);
+            trackingClass.CallStatic("setEvent", eventName, null);
         }
     }
     
@@ -110,9 +110,9 @@ public class ReYunSdk : SdkLike
             return null;
         }
         string deviceId = "unknown";
-        using (AndroidJavaClass uyClass = new AndroidJavaClass("com.reyun.tracking.sdk.Tracking"))
+        using (AndroidJavaClass trackingClass = new AndroidJavaClass("com.reyun.tracking.sdk.Tracking"))
         {
-            deviceId = uyClass.CallStatic<string>("getDeviceId");
+            deviceId = trackingClass.CallStatic<string>("getDeviceId");
         }
         return deviceId;
     }
@@ -123,10 +123,10 @@ public class ReYunSdk : SdkLike
         {
             return;
         }
-        using (AndroidJavaClass uyClass = new AndroidJavaClass("com.reyun.tracking.sdk.Tracking"))
+        using (AndroidJavaClass trackingClass = new AndroidJavaClass("com.reyun.tracking.sdk.Tracking"))
         {
             // The native call returns a bool, which is ignored here.
-            uyClass.CallStatic<bool>("setDebugMode", print);
+            trackingClass.CallStatic<bool>("setDebugMode", print);
         }
     }
     

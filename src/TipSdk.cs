@@ -153,10 +153,10 @@ public class TipSdk
             builder.Append("&" + field.Key + "=" + field.Value);
         }
         Debug.Log($"[Tip] request: {url} ---- {builder}");
-        UnityWebRequest validationRequest = UnityWebRequest.Post(url, formFields);
-        UnityWebRequestAsyncOperation webRequestAsyncOperation = validationRequest.SendWebRequest();
+        UnityWebRequest webRequest = UnityWebRequest.Post(url, formFields);
+        UnityWebRequestAsyncOperation webRequestAsyncOperation = webRequest.SendWebRequest();
         yield return webRequestAsyncOperation;
-        Debug.Log("[Tip] response:" + validationRequest.downloadHandler.text);
-        validationRequest.Dispose();
+        Debug.Log("[Tip] response:" + webRequest.downloadHandler.text);
+        webRequest.Dispose();
     }
 }
