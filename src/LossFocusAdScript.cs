@@ -6,12 +6,12 @@ public class LossFocusAdScript : MonoBehaviour
     //=======================================================
     //- 失去焦点设置使用
 
-    private bool firstForcus = false;
+    private bool hasLostFocus = false;
     /// <summary>
     /// Seconds from StringUtils.GetTimeStamp, set when focus is lost; compared against the 15
     /// second limit below.
     /// </summary>
-    private int forcusTime = 0;
+    private int lostFocusTime = 0;
     //用失去焦点得恢复焦点时间来判断时间过程，才考虑给出提示
     private float showChaPinLimitTime = 15f; //观看插屏广告限定时间
 
@@ -71,7 +71,7 @@ public class LossFocusAdScript : MonoBehaviour
             // Example: focus lost at 1000 and regained at 1016 gives 16 > 15, so an interstitial
             // is considered. A return with no prior focus loss, or a shorter absence, only
             // refreshes the farmland.
-            if (firstForcus && (currentTime - forcusTime) > showChaPinLimitTime && !isPlayingAddOut)
+            if (hasLostFocus && (currentTime - lostFocusTime) > showChaPinLimitTime && !isPlayingAddOut)
             {
                 if (adsService.IsVideoAdPlaying())
                 {
@@ -100,13 +100,13 @@ public class LossFocusAdScript : MonoBehaviour
             }
 
             // Reset so that only a real focus loss, which sets the timestamp, can lead to an ad.
-            firstForcus = false;
+            hasLostFocus = false;
         }
         else
         {
-            firstForcus = true;
-            forcusTime = StringUtils.GetTimeStamp();
-            Debug.Log("失去焦点 " + forcusTime);
+            hasLostFocus = true;
+            lostFocusTime = StringUtils.GetTimeStamp();
+            Debug.Log("失去焦点 " + lostFocusTime);
         }
     }
 
