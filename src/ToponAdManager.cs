@@ -649,8 +649,7 @@ public class ToponAdManager : AdsServiceLike
     }
     public void ShowBannerAd(Rect bannerAdRect)
     {
-        var rect = bannerAdRect;
-        var atRect = new ATRect((int)(rect.x), (int)(rect.y), (int)(rect.width),(int)(rect.height), true);
+        var atRect = new ATRect((int)(bannerAdRect.x), (int)(bannerAdRect.y), (int)(bannerAdRect.width),(int)(bannerAdRect.height), true);
         // Only iOS shows a banner here, always a 750 by 113 box centred at the bottom of the
         // screen; on other platforms this returns without showing.
         if (Application.platform == RuntimePlatform.IPhonePlayer)
@@ -946,7 +945,7 @@ public class ToponAdManager : AdsServiceLike
                 // once when the SDK reports isReward, plus any earlier onReward increment. Only
                 // "greater than zero" matters below, so extra increments do not grant extra
                 // rewards.
-                if ( adContext.@playTime >= _adManager.recievedRewardMinTime)
+                if ( adContext.playTime >= _adManager.recievedRewardMinTime)
                 {
                     adContext.CanRewardTimes++;
                 }
@@ -957,7 +956,7 @@ public class ToponAdManager : AdsServiceLike
                 }
                 
                 Debug.Log($"[TopOnAd.RVListener] videoReadyTime:{_adManager.tinyfarmVideoReadyTime}, Time.time:{Time.time}, videoCdTime:{_adManager.tinyfarmVideoCdTime}");
-                Debug.Log($"[TopOnAd.RVListener] startTime:{adContext.startPlayTime} , playTime:{@adContext.playTime}, recievedRewardMinTime:{_adManager.recievedRewardMinTime}, CanRewardTimes:{adContext.CanRewardTimes}");
+                Debug.Log($"[TopOnAd.RVListener] startTime:{adContext.startPlayTime} , playTime:{adContext.playTime}, recievedRewardMinTime:{_adManager.recievedRewardMinTime}, CanRewardTimes:{adContext.CanRewardTimes}");
                 
                 // The cooldown starts only when a reward is granted; a video closed early without
                 // any reward leaves tinyfarmVideoReadyTime unchanged, so the next ShowRewarded is
