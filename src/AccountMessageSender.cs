@@ -11,7 +11,7 @@ public class AccountMessageSender : BasedMessageSender
     /// </summary>
     public void CsAccountSignInSocial(string providerId = null, string providerUserId = null, string code = null)
     {
-        // Always 0 here, so every request targets the server that the existing comment lists as 0.
+        // Always 0 here, so every request targets the server that the comment beside it lists as 0.
         var hbType = 0; // 设置连接登录服务器 0：测试服务器  1：预发服务器  2：线上服务器 
         var payload = new CsAccountSignInSocial();
         payload.providerId = providerId;

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Empty placeholder types. Nothing in these files uses them.
+/// Empty placeholder types; nothing uses them.
 /// </summary>
 public class SignInContext
 {
