@@ -27,8 +27,8 @@ public class AppContext : MVCSContext
     // bind before view config
     private void BeforeMapBindings()
     {
-        // Profiles are fixed to the demo channel and debug build here, so every launch reads the
-        // same environment profile whatever the package is.
+        // With customProfile false, the channel and build type given here are ignored: GetProfiles
+        // reads them from the native build.
         Env.activeProfiles = EnvCfg.GetProfiles(false, AppChannelType.demo, AppBuildType.debug);
         LitJsonUtils.RegisterCustomImporter();
     }

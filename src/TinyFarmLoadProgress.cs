@@ -10,7 +10,7 @@ using UnityEngine;
 public class TinyFarmLoadProgress
 {
     /// <summary>
-    /// These weights add up to 1.1, so the sum exceeds a 0..1 range if every step reports.
+    /// The constant weights add up to 1.
     /// </summary>
     public const float HallViewLoadComplete = 0.1f;
 
