@@ -64,12 +64,12 @@ public class OrderFormMessageHandler : EventCommand
 
         // Keeps a local count of claimed orders across sessions; a missing key starts from zero.
         int completeOrderCount = 0;
-        if (PlayerPrefs.HasKey("HallConst_CompleteOrderCount"))
+        if (PlayerPrefs.HasKey(HallConst.CompleteOrderCount))
         {
-            completeOrderCount = PlayerPrefs.GetInt("HallConst_CompleteOrderCount");
+            completeOrderCount = PlayerPrefs.GetInt(HallConst.CompleteOrderCount);
         }
         completeOrderCount++;
-        PlayerPrefs.SetInt("HallConst_CompleteOrderCount", completeOrderCount);
+        PlayerPrefs.SetInt(HallConst.CompleteOrderCount, completeOrderCount);
 
         // Refreshes the function info before announcing success.
         contextDispathcer.Dispatch(FarmEventType.SystemGetGfuncInfo);

@@ -118,8 +118,8 @@ public class PlayerCommand : EventCommand
             return;
         }
         // Missing keys read as 0, so on a fresh install the thresholds cannot be met.
-        int orderCount =PlayerPrefs.GetInt("HallConst_CompleteOrderCount");
-        int landCount = PlayerPrefs.GetInt("HallConst_UnlockFarmLandCount");
+        int orderCount =PlayerPrefs.GetInt(HallConst.CompleteOrderCount);
+        int landCount = PlayerPrefs.GetInt(HallConst.UnlockFarmLandCount);
         playerManager.CheckStealState(orderCount, landCount);
         // Checked again after the call because CheckStealState itself raises no event.
         if (playerManager.GetStealState())
