@@ -40,11 +40,12 @@ public class OrderFormMessageHandler : EventCommand
         res.name = source.title;
         res.requireCount = source.targetNumber;
         res.totalCount = source.progress;
-        // funcType 2 carries the sprite id in funcParam; any other type falls back to 3001.
+        // funcType 2 carries the sprite id in funcParam; any other type falls back to the
+        // rewarded video's.
         if (source.funcType == 2)
             res.spriteName = source.funcParam;
         else
-            res.spriteName = 3001;
+            res.spriteName = PropId.RewardVideoAd;
         // noAudit equal to 1 gives false; any other value gives true.
         res.notureRewardCount = source.noAudit != 1; //0:not jianshen; 1:not notureRewardCount (jianshen)
         res.tag = EnumUtils.Parse(source.label, OrderFormClass.OrderTag.None);

@@ -93,9 +93,8 @@ public class PlayerCommand : EventCommand
         Farmland targetFarmland = (Farmland)data.data;
         if (playerManager.player.energy > 0)
         {
-            // 2002 is the same id PlayerManager treats as energy; the local count is only a
-            // precheck, and the server reply updates it.
-            messageSender.SendSinglePlantGrowingSpeedUpRequest(targetFarmland.id, 2002);
+            // Paid with energy; the local count is only a precheck, the server reply updates it.
+            messageSender.SendSinglePlantGrowingSpeedUpRequest(targetFarmland.id, PropId.Energy);
             Debug.LogWarningFormat("当前营养液剩余-->{0}", playerManager.player.energy);
         }
         else

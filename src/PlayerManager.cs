@@ -108,10 +108,10 @@ public class PlayerManager
     public void UpdateProperties(ScUserNotifyPropertyUpdated resp) {
         int count = 0;
         foreach (var item in resp.properties) {
-            if (item.propDefId == 2001) {
+            if (item.propDefId == PropId.Coin) {
                 player.coin = item.value;
                 count++;
-            } else if (item.propDefId == 2002) {
+            } else if (item.propDefId == PropId.Energy) {
                 player.energy = item.value;
                 count++;
             }
