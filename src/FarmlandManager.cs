@@ -29,10 +29,10 @@ public class FarmlandManager
 	/// </summary>
 	public void UpdateListFromMessage(List<PsFarmland> sourceItems)
 	{
-        // Counts plots whose state code is neither 0 nor 1; the count is not read afterwards.
+        // Counts plots whose state is neither NONE nor LOCKED; the count is not read afterwards.
         var idleCount = 0;
         foreach (var source in sourceItems) {
-            if (source.stateCode != 0 && source.stateCode != 1) {
+            if (source.stateCode != (int)FarmlandState.NONE && source.stateCode != (int)FarmlandState.LOCKED) {
                 idleCount++;
             }
 			UpdateItemFromMessage (source);
