@@ -30,10 +30,10 @@ public class FarmlandManager
 	public void UpdateListFromMessage(List<PsFarmland> sourceItems)
 	{
         // Counts plots whose state is neither NONE nor LOCKED; the count is not read afterwards.
-        var idleCount = 0;
+        var unlockedCount = 0;
         foreach (var source in sourceItems) {
             if (source.stateCode != (int)FarmlandState.NONE && source.stateCode != (int)FarmlandState.LOCKED) {
-                idleCount++;
+                unlockedCount++;
             }
 			UpdateItemFromMessage (source);
 		}
