@@ -34,19 +34,19 @@ public class HallMessageHandler : EventCommand
         Debug.LogWarning("宝箱奖励获取成功");
         // The payload must be a ScRecieveBoxReward; any other type throws an InvalidCastException
         // here.
-        ScRecieveBoxReward denpendlyReward = (ScRecieveBoxReward)data.data;
+        ScRecieveBoxReward resp = (ScRecieveBoxReward)data.data;
 
-        PsGenericProp gainwatering = denpendlyReward.rewardProp;
+        PsGenericProp rewardProp = resp.rewardProp;
 
         // Builds text like "name x3": the prop definition's name, then the amount from the reply.
-        string rewardInfo = string.Format("{0}x{1}", defManager.GetPropDefById(gainwatering.id).name,
-            gainwatering.number);
-        string SpritePath = farmlandManager.GetPlantSprite(gainwatering.id);
+        string rewardInfo = string.Format("{0}x{1}", defManager.GetPropDefById(rewardProp.id).name,
+            rewardProp.number);
+        string SpritePath = farmlandManager.GetPlantSprite(rewardProp.id);
         // Three separate events go out: a daily quest progress refresh, the updated car box info,
         // and then the success event. The success payload is a two-element array that
         // ChestInfoPanelMediator reads by index, name text first and sprite path second.
         contextDispathcer.Dispatch(FarmEventType.DailyQuestGetProgressRequest);
-        contextDispathcer.Dispatch(FarmEventType.AccountUpdateCarBoxInfo, denpendlyReward.carBoxInfo);
+        contextDispathcer.Dispatch(FarmEventType.AccountUpdateCarBoxInfo, resp.carBoxInfo);
         contextDispathcer.Dispatch(FarmEventType.CarBoxRecieveChestRewardSuccess, new[] {rewardInfo, SpritePath});
     }
 
@@ -57,23 +57,23 @@ public class HallMessageHandler : EventCommand
     private void hall_getTransportCarReward(IEvent data)
     {
         Debug.LogWarning("物资车奖励获取成功");
-        ScRecieveCarReward denpendlyReward = (ScRecieveCarReward)data.data;
+        ScRecieveCarReward resp = (ScRecieveCarReward)data.data;
 
-        PsGenericProp gainwatering = denpendlyReward.rewardProp;
+        PsGenericProp rewardProp = resp.rewardProp;
 
-        string rewardInfo = string.Format("{0}x{1}", defManager.GetPropDefById(gainwatering.id).name,
-            gainwatering.number);
-        string SpritePath = farmlandManager.GetPlantSprite(gainwatering.id);
+        string rewardInfo = string.Format("{0}x{1}", defManager.GetPropDefById(rewardProp.id).name,
+            rewardProp.number);
+        string SpritePath = farmlandManager.GetPlantSprite(rewardProp.id);
         contextDispathcer.Dispatch(FarmEventType.DailyQuestGetProgressRequest);
-        contextDispathcer.Dispatch(FarmEventType.AccountUpdateCarBoxInfo, denpendlyReward.carBoxInfo);
+        contextDispathcer.Dispatch(FarmEventType.AccountUpdateCarBoxInfo, resp.carBoxInfo);
         contextDispathcer.Dispatch(FarmEventType.CarBoxRecieveCarRewardSuccess, new[] {rewardInfo, SpritePath});
     }
 
     private void guide_setGuideStep(IEvent data)
     {
-        ScGuideSetStep denpendlyReward = (ScGuideSetStep)data.data;
+        ScGuideSetStep resp = (ScGuideSetStep)data.data;
         // The server step is zero-based, so the log adds one. A noviceStep of 0 logs as step 1.
-        Debug.LogWarning(string.Format("当前教程步骤进行到第{0}步", denpendlyReward.noviceStep + 1));
+        Debug.LogWarning(string.Format("当前教程步骤进行到第{0}步", resp.noviceStep + 1));
     }
 
     public override void Execute()
