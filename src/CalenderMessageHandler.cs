@@ -25,25 +25,25 @@ public class CalenderMessageHandler : EventCommand
 
     void checkin_getReward(IEvent data)
     {
-        ScCheckInGetReward rew = (ScCheckInGetReward)data.data;
-        PsCheckInInfo info = rew.checkInInfo;
+        ScCheckInGetReward resp = (ScCheckInGetReward)data.data;
+        PsCheckInInfo info = resp.checkInInfo;
         CalenderInfo calInfo = UpdateCheckInInfo(info);
         // The claimed reward is found by matching the reply's dayNumber to requireDays. If none
         // matches, the success panel is skipped but the progress still refreshes.
-        CalenderInfo.SingleReward goodRew = calInfo.allReward.Find(p => p.requireDays == rew.dayNumber);
-        if(goodRew!=null)
+        CalenderInfo.SingleReward claimedReward = calInfo.allReward.Find(p => p.requireDays == resp.dayNumber);
+        if(claimedReward!=null)
         {
             // Success is sent before progress, so the success panel opens before the list redraws
             // with the new states.
-            contextDispathcer.Dispatch(FarmEventType.CalenderGetRewardSuccess, goodRew);
+            contextDispathcer.Dispatch(FarmEventType.CalenderGetRewardSuccess, claimedReward);
         }
         contextDispathcer.Dispatch(FarmEventType.CalenderGetCheckInProgressSuccess, calInfo);
     }
 
     void checkin_getProgress(IEvent data)
     {
-        ScCheckInGetCheckInInfo rew = (ScCheckInGetCheckInInfo)data.data;
-        PsCheckInInfo checkinInfo = rew.checkInInfo;
+        ScCheckInGetCheckInInfo resp = (ScCheckInGetCheckInInfo)data.data;
+        PsCheckInInfo checkinInfo = resp.checkInInfo;
         CalenderInfo info = UpdateCheckInInfo(checkinInfo);
         contextDispathcer.Dispatch(FarmEventType.CalenderGetCheckInProgressSuccess, info);
     }
