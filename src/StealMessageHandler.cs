@@ -39,10 +39,10 @@ public class StealMessageHandler : EventCommand
         if (message.enemyRecord != null) {
             stealingManager.haveNewStealRecord = true;
             StealVegeInfo StealInfo = ReturnStealVegeInfo(message.stealingVege);
-            StealInfoClass stealResult = ReturnStealInfoClass(message.enemyRecord);
+            StealInfoClass enemyRecord = ReturnStealInfoClass(message.enemyRecord);
             // The payload order is [record, info]; StealPanelMediator reads index 1 as
             // StealVegeInfo.
-            contextDispathcer.Dispatch(FarmEventType.StealGetNewRecord,new object[] { stealResult, StealInfo });
+            contextDispathcer.Dispatch(FarmEventType.StealGetNewRecord,new object[] { enemyRecord, StealInfo });
         }
     }
 
@@ -115,18 +115,18 @@ public class StealMessageHandler : EventCommand
         infoClass.rewardPropNumber = info.rewardPropNumber;
         infoClass.state = info.state;
         // An unknown prop id leaves the loss sprite and name null.
-        PropDef unloadProp = defManager.GetPropDefById(infoClass.lossPropId);
-        if (unloadProp != null)
+        PropDef lossProp = defManager.GetPropDefById(infoClass.lossPropId);
+        if (lossProp != null)
         {
-            infoClass.lossSpritePath = farmlandManager.GetPlantSprite(unloadProp.id);
-            infoClass.lossPropName = unloadProp.name;
+            infoClass.lossSpritePath = farmlandManager.GetPlantSprite(lossProp.id);
+            infoClass.lossPropName = lossProp.name;
         }
         // The reward sprite and name likewise stay null when the reward prop id has no definition.
-        PropDef pdef = defManager.GetPropDefById(infoClass.rewardPropId);
-        if (pdef != null)
+        PropDef rewardProp = defManager.GetPropDefById(infoClass.rewardPropId);
+        if (rewardProp != null)
         {
-            infoClass.rewardSpritePath = farmlandManager.GetPlantSprite(pdef.id);
-            infoClass.rewardPropName = pdef.name;
+            infoClass.rewardSpritePath = farmlandManager.GetPlantSprite(rewardProp.id);
+            infoClass.rewardPropName = rewardProp.name;
         }
         return infoClass;
     }
