@@ -33,13 +33,13 @@ public class LotteryMessageHandler : EventCommand
         PsLotterySlot info = sc.selectSlot;
         LotteryReward reward = RetrunReward(info);
 
-        LotteryInfo bag = ReturnInfo(sc.lotteryInfo);
+        LotteryInfo lotteryInfo = ReturnInfo(sc.lotteryInfo);
 
         // Listeners read the list positionally: index 0 is the reward or item, index 1 the
         // refreshed lottery info.
         List<object> param = new List<object>();
         param.Add(reward);
-        param.Add(bag);
+        param.Add(lotteryInfo);
 
         // A draw can advance daily quests, so progress is re-requested before the success event.
         contextDispathcer.Dispatch(FarmEventType.DailyQuestGetProgressRequest);
@@ -52,11 +52,11 @@ public class LotteryMessageHandler : EventCommand
         PsLotteryItem info = sc.exchangeItem;
         LotteryItem item = ReturnItem(info);
 
-        LotteryInfo bag = ReturnInfo(sc.lotteryInfo);
+        LotteryInfo lotteryInfo = ReturnInfo(sc.lotteryInfo);
 
         List<object> param = new List<object>();
         param.Add(item);
-        param.Add(bag);
+        param.Add(lotteryInfo);
 
         contextDispathcer.Dispatch(FarmEventType.LotteryExchangeItemSuccess, param);
     }
