@@ -22,8 +22,7 @@ public class FarmlandCommand : EventCommand
 		dispatcher.AddListener (FarmEventType.FarmlandHarvestPlantRequest, FarmlandHarvestPlantRequest);
 		dispatcher.AddListener (FarmEventType.FarmlandUnlockRequest, FarmlandUnlockPlantRequest);
 		dispatcher.AddListener (FarmEventType.FarmlandGovernPlantRequest, FarmlandGovernPlantRequest);
-		// Payload is an object array of plot id then cost; the cost goes to the sender as its
-		// priceType.
+		// Payload is an object array of plot id then price type.
 		dispatcher.AddListener (FarmEventType.FarmlandSingelPlantGrowingSpeedUpRequest, FarmlandSingelPlantGrowingSpeedUpRequest);
 		// Payload is an object array of plot id then price type.
 		dispatcher.AddListener (FarmEventType.FarmlandPlantRequest, FarmlandPlantPlantRequest);
@@ -38,10 +37,10 @@ public class FarmlandCommand : EventCommand
     void CheckFullSceneAdPlay(IEvent data)
     {
         // A payload that is not an AdsEvent throws InvalidCastException here.
-        AdsEvent data1 = (AdsEvent)data.data;
-        if (data1.ActionType == AdsActionType.Closed)
+        AdsEvent adsEvent = (AdsEvent)data.data;
+        if (adsEvent.ActionType == AdsActionType.Closed)
         {
-            if (data1.ShowType == AdsShowType.InterstitialAd || data1.ShowType == AdsShowType.NativeAd)
+            if (adsEvent.ShowType == AdsShowType.InterstitialAd || adsEvent.ShowType == AdsShowType.NativeAd)
             {
                 FarmlandFreshListInfoRequest();
             }
@@ -51,32 +50,32 @@ public class FarmlandCommand : EventCommand
 	private void FarmlandHarvestPlantRequest (IEvent data)
 	{
 		// Payload must be a boxed int plot id, or the cast throws.
-		int info = (int)data.data;
+		int plant = (int)data.data;
 
-		messageSender.SendHarvestPlantRequest (info);
+		messageSender.SendHarvestPlantRequest (plant);
 	}
 
 	private void FarmlandUnlockPlantRequest(IEvent data)
 	{
-		int info = (int)data.data;
+		int plant = (int)data.data;
 
-		messageSender.SendUnlockPlantRequest (info);
+		messageSender.SendUnlockPlantRequest (plant);
 	}
 
 	private void FarmlandGovernPlantRequest(IEvent data)
 	{
-		int info = (int)data.data;
+		int plant = (int)data.data;
 
-		messageSender.SendGovernPlantRequest (info);
+		messageSender.SendGovernPlantRequest (plant);
 	}
 
 	private void FarmlandSingelPlantGrowingSpeedUpRequest(IEvent data)
 	{
 		object[] info =  (object[])data.data;
 		int plant = (int)info [0];
-		int cost = (int)info [1];
+		int priceType = (int)info [1];
 
-		messageSender.SendSinglePlantGrowingSpeedUpRequest (plant, cost);
+		messageSender.SendSinglePlantGrowingSpeedUpRequest (plant, priceType);
 	}
 
 	private void FarmlandPlantPlantRequest (IEvent data)

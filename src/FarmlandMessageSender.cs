@@ -30,7 +30,7 @@ public class FarmlandMessageSender : BasedMessageSender
 	}
 
 	/// <summary>
-	/// The second argument is sent as priceType, even though callers pass it as a cost.
+	/// The price type is the prop paid with: energy, or a rewarded video.
 	/// </summary>
 	public void SendSinglePlantGrowingSpeedUpRequest (int plant,int priceType)
 	{
