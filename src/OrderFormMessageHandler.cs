@@ -29,8 +29,8 @@ public class OrderFormMessageHandler : EventCommand
         var originalData = data.data as ScMarketGetItemList;
 
         // A wrong message type makes originalData null, and reading its list then throws.
-        var ordreForms = CollectionUtils.Collect(originalData.marketItemList, ConvertOrderMessageToModel);
-        contextDispathcer.Dispatch(FarmEventType.OrderFormGetOrderSuccess, ordreForms);
+        var orderForms = CollectionUtils.Collect(originalData.marketItemList, ConvertOrderMessageToModel);
+        contextDispathcer.Dispatch(FarmEventType.OrderFormGetOrderSuccess, orderForms);
     }
 
     private static OrderFormClass ConvertOrderMessageToModel(PsMarketItem source)

@@ -15,12 +15,12 @@ public class OrderFormMessageSender : BasedMessageSender
     }
 
     /// <summary>
-    /// obj is the order's itemDefId, taken from the row's claim tap.
+    /// itemDefId is the order's, taken from the row's claim tap.
     /// </summary>
-    public void OrderFormGetRewardRequest(int obj)
+    public void OrderFormGetRewardRequest(int itemDefId)
     {
         var request = new CsMarketExchange();
-        request.itemDefId = obj;//id
+        request.itemDefId = itemDefId;
         SendMessage(request);
     }
 
