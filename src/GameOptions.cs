@@ -69,9 +69,9 @@ public class GameOptionAttr : Attribute
     public GameOptionAttr()
     {
     }
-    public GameOptionAttr(int n)
+    public GameOptionAttr(int id)
     {
-        this.Id = n;
+        this.Id = id;
     }
     public int Id { get; set; }
 }
