@@ -30,9 +30,8 @@ public class DailyQuestMessageHandler : EventCommand {
         var scMsg = data.data as ScDailyQuestGetList;
         var QuestList = new List<DailyQuestClass> ();
         for (int i = 0; i < scMsg.questList.Count; i++) {
-            DailyQuestClass dailyQuestInfo = new DailyQuestClass ();
             var info = scMsg.questList[i];
-            dailyQuestInfo = GetOneQuestInfo (info);
+            DailyQuestClass dailyQuestInfo = GetOneQuestInfo (info);
             QuestList.Add (dailyQuestInfo);
         }
         // A quest type other than the two handled ones produces no event.
@@ -45,9 +44,8 @@ public class DailyQuestMessageHandler : EventCommand {
 
     void dailyQuest_updateProgress (IEvent data) {
         var scMsg = data.data as ScDailyQuestUpdateProgress;
-        DailyQuestClass QuestInfo = new DailyQuestClass ();
         var info = scMsg.questInfo;
-        QuestInfo = GetOneQuestInfo (info);
+        DailyQuestClass QuestInfo = GetOneQuestInfo (info);
         if (scMsg.questType == (int) DailyQuestType.DailyQuest) {
             contextDispathcer.Dispatch (FarmEventType.DailyQuestUpdateProgressSuccess, QuestInfo);
         } else if (scMsg.questType == (int) DailyQuestType.BoosterTutorial) {
@@ -57,9 +55,8 @@ public class DailyQuestMessageHandler : EventCommand {
 
     void dailyQuest_takeReward (IEvent data) {
         var scMsg = data.data as ScDailyQuestGetReward;
-        DailyQuestClass QuestInfo = new DailyQuestClass ();
         var info = scMsg.questInfo;
-        QuestInfo = GetOneQuestInfo (info);
+        DailyQuestClass QuestInfo = GetOneQuestInfo (info);
         if (scMsg.questType == (int) DailyQuestType.DailyQuest) {
             contextDispathcer.Dispatch (FarmEventType.DailyQuestGetRewardSuccess, QuestInfo);
         } else if (scMsg.questType == (int) DailyQuestType.BoosterTutorial) {

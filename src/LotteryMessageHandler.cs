@@ -64,9 +64,8 @@ public class LotteryMessageHandler : EventCommand
     private void lottery_getRewardList(IEvent data)
     {
         ScGetLotteryInfo sc = (ScGetLotteryInfo)data.data;
-        LotteryInfo lotteryInfo = new LotteryInfo();
         PsLotteryInfo scInfo = sc.lotteryInfo;
-        lotteryInfo = ReturnInfo(scInfo);
+        LotteryInfo lotteryInfo = ReturnInfo(scInfo);
         
         contextDispathcer.Dispatch(FarmEventType.LotteryGetRewardListSuccess, lotteryInfo);
     }
