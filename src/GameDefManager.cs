@@ -236,7 +236,7 @@ public class GameDefManager
     /// </summary>
     public void UpdateRemoteProperties(IDictionary<string, string> properties)
     {
-        Debug.Log("[" + "Metadata" + "] UpdateRemoteProperties. " + ObjectUtils.NullSafeToString(properties));
+        Debug.Log("[Metadata] UpdateRemoteProperties. " + ObjectUtils.NullSafeToString(properties));
         _remoteProperties = properties;
         this.RefreshGameOptions();
         // Must run after the refresh, because the refresh may reset redGiftState from option 4001
@@ -319,8 +319,8 @@ public class GameDefManager
 
         this.UpdateGameOptionValues(_gameOptions, properties);
 
-        Debug.Log("[" + "Metadata" + "] GameOptionPairs Update: \n " + ObjectUtils.NullSafeToString(properties));
-        Debug.Log("[" + "Metadata" + "] " + string.Format("GameOption Update: \n {0}", _gameOptions));
+        Debug.Log("[Metadata] GameOptionPairs Update: \n " + ObjectUtils.NullSafeToString(properties));
+        Debug.Log("[Metadata] " + string.Format("GameOption Update: \n {0}", _gameOptions));
     }
 
     private void UpdateGameOptionValues(TFGameOption gameOptionsObj, IDictionary<string, string> properties)
@@ -361,7 +361,7 @@ public class GameDefManager
             return;
         }
         var sb = new StringBuilder();
-        sb.Append("[" + "Metadata" + "] Dump \n");
+        sb.Append("[Metadata] Dump \n");
         sb.Append("#################  GameOptions Value ################# \n");
         sb.Append(_gameOptionPairs.ToString("\n"));
         sb.Append("\n\n");

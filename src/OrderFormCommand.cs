@@ -7,7 +7,7 @@ public class OrderFormCommand : EventCommand
     public OrderFormMessageSender messageSender { get; set; }
     public override void Execute()
     {
-        Debug.Log("[" + "OrderForm" + "] OrderFormCommand start.");
+        Debug.Log("[OrderForm] OrderFormCommand start.");
         // Retain keeps the command alive so its listeners survive after Execute returns.
         Retain();
 
@@ -16,7 +16,7 @@ public class OrderFormCommand : EventCommand
         dispatcher.AddListener(FarmEventType.OrderFormGetRewardRequest, OrderFormGetRewardRequest);
         dispatcher.AddListener(FarmEventType.OrderFormGetRecordRequest, OrderFormGetRecordRequest);
 
-        Debug.Log("[" + "OrderForm" + "] OrderFormCommand Initialized.");
+        Debug.Log("[OrderForm] OrderFormCommand Initialized.");
     }
 
     private void OrderFormOrderRequest(strange.extensions.dispatcher.eventdispatcher.api.IEvent data)
