@@ -18,7 +18,7 @@ public class HallCommand : EventCommand
 
 	override public void Execute()
 	{
-		Debug.Log (string.Format("[Hall] Command start."));
+		Debug.Log ("[Hall] Command start.");
 
 		Retain ();
 
@@ -29,7 +29,7 @@ public class HallCommand : EventCommand
 		dispatcher.AddListener (FarmEventType.CarBoxGetInfoRequest, CarBoxGetInfoRequest);
         dispatcher.AddListener(FarmEventType.GuideSetGuideStep, GuideSetGuideStep);
 
-		Debug.Log (string.Format("[Hall] Command Initialized."));
+		Debug.Log ("[Hall] Command Initialized.");
 	}
 
 	/// <summary>
@@ -37,7 +37,7 @@ public class HallCommand : EventCommand
 	/// </summary>
 	void OnHallEnterReq ()
 	{
-		Debug.Log (string.Format("[Hall] OnHallEnterReq."));
+		Debug.Log ("[Hall] OnHallEnterReq.");
 		popupMediator.OpenPanel (PanelKeys.Hall);
 		popupMediator.OpenPanel (PanelKeys.HallBtnPanel);
 	}
