@@ -28,7 +28,7 @@ public class FarmlandPlantMediator : EventMediator {
         view.dispatcher.AddListener(view.OnPlantStateChangeEvent, OnPlantStateChangeRequest);
         // The one-second tick is taken with no id check, so every registered plot counts down on
         // each tick.
-        timeMeter.AddListener("OnOneSecondRunComplete", OnOneSecondRunComplete1);
+        timeMeter.AddListener(TimeMeter.OnOneSecondRunComplete, OnOneSecondRunComplete1);
         // Every farmland event arrives at every plot mediator; OnFarmlandInfoUpdated drops those
         // whose id differs from this plot's.
         dispatcher.AddListener(FarmEventType.FarmlandPlantRequestComplete, OnFarmlandInfoUpdated);
@@ -119,7 +119,7 @@ public class FarmlandPlantMediator : EventMediator {
     /// <param name="data"></param>
     public void RequestGrowingSpeedUp(IEvent data)
     {
-        dispatcher.Dispatch("TFPlayerCommand_UsingFertilizerEvent", data.data);
+        dispatcher.Dispatch(PlayerCommand.UsingFertilizerEvent, data.data);
 
     }
 

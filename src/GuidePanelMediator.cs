@@ -11,10 +11,8 @@ public class GuidePanelMediator : EventMediator
     public override void OnRegister()
     {
         view.Init();
-        // These view event names are plain strings, so they must match the strings dispatched in
-        // GuidePanelView exactly.
-        view.eventDispatcher.AddListener("GuidePanelView_StartHarvestStateCheck", SetCheckState);
-        view.eventDispatcher.AddListener("GuidePanelView_SetGuideStep", SetGuideStep);
+        view.eventDispatcher.AddListener(GuidePanelView.StartHarvestStateCheck, SetCheckState);
+        view.eventDispatcher.AddListener(GuidePanelView.SetGuideStep, SetGuideStep);
         view.eventDispatcher.AddListener(AudioType.ButtonSound, PlayBtnSound);
         dispatcher.AddListener(FarmEventType.FarmlandInfoUpdated, OnFarmlandInfoUpdated);
         dispatcher.AddListener(FarmEventType.HallGuidePanelSpecialTag, GrowComplete);

@@ -18,10 +18,10 @@ public class LoginMediator : BasedMediator
         view.eventDispatcher.AddListener(LoginView.EventType.LoginDevice, () => { this.contextDispatcher.Dispatch(FarmEventType.AccountLoginDeviceReq); });
         view.eventDispatcher.AddListener(LoginView.EventType.LoginWechat, () => { this.contextDispatcher.Dispatch(FarmEventType.AccountLoginWechatReq); });
 
-        view.eventDispatcher.AddListener("LoginView_ToYinSiZhengCePage", ToYinSiZhengCePage);
-        view.eventDispatcher.AddListener("LoginView_ToFuWuXieYiPage", ToFuWuXieYiPage);
+        view.eventDispatcher.AddListener(LoginView.ToYinSiZhengCePage, ToYinSiZhengCePage);
+        view.eventDispatcher.AddListener(LoginView.ToFuWuXieYiPage, ToFuWuXieYiPage);
 
-        view.eventDispatcher.AddListener("ViewShow", OnViewShow);
+        view.eventDispatcher.AddListener(Panel.ViewShow, OnViewShow);
         view.eventDispatcher.AddListener(AudioType.ButtonSound, PlayBtnSound);
 
         // Remote options can change the login mode while the panel is open, so the buttons are

@@ -145,7 +145,7 @@ public class PlantView : View
             dispatcher.Dispatch(FreshNextLandState);
             dispatcher.Dispatch(PlayBuildEffect);
             // Stores the id of the plot that was just unlocked under this key.
-            PlayerPrefs.SetInt("HallConst_UnlockFarmLandCount", farmland.id);
+            PlayerPrefs.SetInt(HallConst.UnlockFarmLandCount, farmland.id);
         }
         farmland = data;
         OnDataChanged();

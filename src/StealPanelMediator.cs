@@ -21,14 +21,14 @@ public class StealPanelMediator : EventMediator
 	public override void OnRegister()
 	{
 		view.Init();
-		view.eventDispatcher.AddListener("ViewShow", GetStealList);
-        view.eventDispatcher.AddListener("StealPanelView_ShowNativeAD", ShowNativeAD);
-        view.eventDispatcher.AddListener("StealPanelView_HideNativeAD", HideNativeAD);
-        view.eventDispatcher.AddListener("StealPanelView_GetRecordRequest", GetRecordRequest);
-		view.eventDispatcher.AddListener("StealPanelView_GetNewStealList", GetStealList);
-		view.eventDispatcher.AddListener("StealPanelView_AddStealCount", AddStealCount);
-		view.eventDispatcher.AddListener("StealPanelView_StealRequest", StealRequest);
-		view.eventDispatcher.AddListener("StealPanelView_FreshStealListEvent", FreshStealList);
+		view.eventDispatcher.AddListener(Panel.ViewShow, GetStealList);
+        view.eventDispatcher.AddListener(StealPanelView.ShowNativeAD, ShowNativeAD);
+        view.eventDispatcher.AddListener(StealPanelView.HideNativeAD, HideNativeAD);
+        view.eventDispatcher.AddListener(StealPanelView.GetRecordRequest, GetRecordRequest);
+		view.eventDispatcher.AddListener(StealPanelView.GetNewStealList, GetStealList);
+		view.eventDispatcher.AddListener(StealPanelView.AddStealCount, AddStealCount);
+		view.eventDispatcher.AddListener(StealPanelView.StealRequest, StealRequest);
+		view.eventDispatcher.AddListener(StealPanelView.FreshStealListEvent, FreshStealList);
 		view.eventDispatcher.AddListener(AudioType.ButtonSound, PlayBtnSound);
 		dispatcher.AddListener(FarmEventType.StealGetStealListSuccess, FreshStealInfoList);
 		dispatcher.AddListener(FarmEventType.StealGetStealResultSuccess, ShowStealResult);

@@ -160,7 +160,7 @@ public class TinyFarmBtnMediator : EventMediator
             InitOnce = false;
             // The first server player update seeds the local audio cache from the server value;
             // later updates leave it to the toggle.
-            PlayerPrefs.SetInt("AudioLocalCache", player.musicState ? 1 : 0);
+            PlayerPrefs.SetInt(PlayerManager.AudioLocalCache, player.musicState ? 1 : 0);
             dispatcher.Dispatch(FarmEventType.AudioPlayBGM);
         }
     }

@@ -115,7 +115,7 @@ public class TinyFarmBtnView : Panel
     {
         // Flips the stored state first so the cache and the icon below read the new value.
         playerManager.SetMusicState(!playerManager.GetMusicState());
-        PlayerPrefs.SetInt("AudioLocalCache", playerManager.GetMusicState() ? 1 : 0);
+        PlayerPrefs.SetInt(PlayerManager.AudioLocalCache, playerManager.GetMusicState() ? 1 : 0);
         SetAudioState();
     }
 
