@@ -29,7 +29,7 @@ public class GrowingSpeedUPInfoPanelMediator : TinyFarmInfoPanelBaseMediator
                 }
                 dispatcher.Dispatch(FarmEventType.HallHideTotalActiveInfoPanel);
                 // The payload is a two-element array: the plot id, then the fixed value 3001.
-                dispatcher.Dispatch(FarmEventType.FarmlandSingelPlantGrowingSpeedUpRequest, new object[] { farmland.id, 3001 });
+                dispatcher.Dispatch(FarmEventType.FarmlandSingelPlantGrowingSpeedUpRequest, new object[] { farmland.id, PropId.RewardVideoAd });
             });
     }
 }

@@ -186,7 +186,7 @@ public class GuidePanelView : Panel
         contextDispatcher.Dispatch(FarmEventType.HallHideTotalActiveInfoPanel);
         
         // Plot id 1 and type 2001 are fixed here, the same type the normal plant button sends.
-        contextDispatcher.Dispatch(FarmEventType.FarmlandPlantRequest, new object[]{1, 2001});
+        contextDispatcher.Dispatch(FarmEventType.FarmlandPlantRequest, new object[]{1, PropId.Coin});
     }
     //点击加速按钮
     public void GuideStep3()
@@ -212,7 +212,7 @@ public class GuidePanelView : Panel
     }
     void Step3Call()
     {
-        contextDispatcher.Dispatch(FarmEventType.FarmlandSingelPlantGrowingSpeedUpRequest, new object[] { 1, 2002 });
+        contextDispatcher.Dispatch(FarmEventType.FarmlandSingelPlantGrowingSpeedUpRequest, new object[] { 1, PropId.Energy });
     }
     //收获
     public void GuideStep4()

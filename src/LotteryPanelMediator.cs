@@ -86,7 +86,7 @@ public class LotteryPanelMediator : EventMediator
             // dispatched with 3001 only from the ad's completion callback; a free draw sends 0.
             if (view.LotteryInfo.remianFreeCount <= 0)
             {
-                serviceLike.ShowRewarded(EventSource.LotteryDraw, () => dispatcher.Dispatch(FarmEventType.LotteryPlayRequest, 3001));
+                serviceLike.ShowRewarded(EventSource.LotteryDraw, () => dispatcher.Dispatch(FarmEventType.LotteryPlayRequest, PropId.RewardVideoAd));
             }
             else
             {

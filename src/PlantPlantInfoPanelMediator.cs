@@ -23,7 +23,7 @@ public class PlantPlantInfoPanelMediator : TinyFarmInfoPanelBaseMediator
     {
         Farmland f = (Farmland) data.data;
         // Type 2001 is a normal plant, 3001 an ad-boosted plant.
-        dispatcher.Dispatch(FarmEventType.FarmlandPlantRequest, new object[] { f.id, 2001 });
+        dispatcher.Dispatch(FarmEventType.FarmlandPlantRequest, new object[] { f.id, PropId.Coin });
         dispatcher.Dispatch(FarmEventType.HallHideTotalActiveInfoPanel);
     }
 
@@ -35,7 +35,7 @@ public class PlantPlantInfoPanelMediator : TinyFarmInfoPanelBaseMediator
         adsService.ShowRewarded(EventSource.FarmLandPlant, () =>
         {
             dispatcher.Dispatch(FarmEventType.HallHideTotalActiveInfoPanel);
-            dispatcher.Dispatch(FarmEventType.FarmlandPlantRequest, new object[] { farmland.id, 3001});
+            dispatcher.Dispatch(FarmEventType.FarmlandPlantRequest, new object[] { farmland.id, PropId.RewardVideoAd});
         });
     }
 }
