@@ -41,15 +41,15 @@ public class GuidePanelMediator : EventMediator
 
         // stateCode 3 shows step 3 and stateCode 6 shows step 4. stateCode 2 shows step 5, but
         // only once after SetCheckState has run.
-        if (farmlandInfo.stateCode == 3)
+        if (farmlandInfo.stateCode == (int)FarmlandState.HEALTHY_WORKING)
         {
             view.GuideStep3();
         }
-        else if (farmlandInfo.stateCode == 6)
+        else if (farmlandInfo.stateCode == (int)FarmlandState.WORK_DONE)
         {
             view.GuideStep4();
         }
-        else if (farmlandInfo.stateCode == 2 && StartCheckHarvest)
+        else if (farmlandInfo.stateCode == (int)FarmlandState.IDLE && StartCheckHarvest)
         {
             view.GuideStep5();
             StartCheckHarvest = false;

@@ -86,7 +86,7 @@ public class GuidePanelView : Panel
                     ((TinyFarmHallView)popupMediator.GetPanel(PanelKeys.Hall)).ReturnXiaoMaiPlant().localScale = Vector3.zero;
                     
                 }
-                else if (farmland.stateCode == 6)
+                else if (farmland.stateCode == (int)FarmlandState.WORK_DONE)
                 {
                     GuideStep4(); 
                     ((TinyFarmHallView)popupMediator.GetPanel(PanelKeys.Hall)).ReturnXiaoMaiPlant().localScale = Vector3.zero;
@@ -367,7 +367,7 @@ public class GuidePanelView : Panel
     /// </summary>
     bool CheckStep12CanBePlay()
     {
-        if (farmland.stateCode != 2)
+        if (farmland.stateCode != (int)FarmlandState.IDLE)
         {
             return false;
         }
@@ -380,7 +380,7 @@ public class GuidePanelView : Panel
 
     bool CheckStep3CanBePlay()
     {
-        if (farmland.stateCode != 3)
+        if (farmland.stateCode != (int)FarmlandState.HEALTHY_WORKING)
         {
             return false;
         }
@@ -394,7 +394,7 @@ public class GuidePanelView : Panel
 
     bool CheckStep4CanBePlay()
     {
-        if (farmland.stateCode != 6)
+        if (farmland.stateCode != (int)FarmlandState.WORK_DONE)
         {
             return false;
         }

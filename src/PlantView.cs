@@ -362,7 +362,7 @@ public class PlantView : View
             TotalShowNotice.SetActive(false);
         }
         transform.Find("Ground/Ground1").GetComponent<Image>().sprite = DefaultBack;
-        // Sets stateCode to 0 locally only; a later SetData replaces it.
-        farmland.stateCode = 0;
+        // Sets stateCode to NONE locally only; a later SetData replaces it.
+        farmland.stateCode = (int)FarmlandState.NONE;
     }
 }
