@@ -53,8 +53,8 @@ public class FertilizerInfoPanelMediator : EventMediator
         DailyQuestClass quest = (DailyQuestClass)data.data;
         PlayBtnSound();
         // A quest whose reward is already taken does nothing when clicked.
-        if (quest.questState == 1) { return; }
-        if (quest.questState == 0)
+        if (quest.questState == (int)QuestState.reward) { return; }
+        if (quest.questState == (int)QuestState.pass)
         {
             // State 0 claims the reward directly, with no ad.
             dispatcher.Dispatch(FarmEventType.BoosterGetQuestRewardRequset, quest.id);
@@ -88,7 +88,7 @@ public class FertilizerInfoPanelMediator : EventMediator
         {
             if (q.questName == quest.questName)
             {
-                q.questState = 0;
+                q.questState = (int)QuestState.pass;
                 break;
             }
         }
@@ -102,7 +102,7 @@ public class FertilizerInfoPanelMediator : EventMediator
         {
             if (q.questName == quest.questName)
             {
-                q.questState = 1;
+                q.questState = (int)QuestState.reward;
                 break;
             }
         }
@@ -116,9 +116,9 @@ public class FertilizerInfoPanelMediator : EventMediator
     /// </summary>
     List<DailyQuestClass> OrderAllQuest(List<DailyQuestClass> allQuest)
     {
-        List<DailyQuestClass> q1= allQuest.FindAll(p=>p.questState==0).OrderBy(p=>p.id).ToList();
-        List<DailyQuestClass> q2 = allQuest.FindAll(p => p.questState == -1).OrderBy(p=>p.id).ToList();
-        List<DailyQuestClass> q3 = allQuest.FindAll(p=>p.questState==1).OrderBy(p=>p.id).ToList();
+        List<DailyQuestClass> q1= allQuest.FindAll(p=>p.questState==(int)QuestState.pass).OrderBy(p=>p.id).ToList();
+        List<DailyQuestClass> q2 = allQuest.FindAll(p => p.questState == (int)QuestState.not_pass).OrderBy(p=>p.id).ToList();
+        List<DailyQuestClass> q3 = allQuest.FindAll(p=>p.questState==(int)QuestState.reward).OrderBy(p=>p.id).ToList();
         allQuest = new List<DailyQuestClass>();
         allQuest.AddRange(q1);
         allQuest.AddRange(q2);

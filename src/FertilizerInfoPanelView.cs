@@ -79,19 +79,19 @@ public class FertilizerInfoPanelView : CashOutUIBaseView
     {
         switch (state)
         {
-            case -1:
+            case (int)QuestState.not_pass:
                 btn.GetComponent<Button>().interactable = true;
                 btn.GetComponent<Image>().sprite = BtnState_DoRequest;
                 btn.GetChild(0).GetComponent<Text>().text = R.strings.booster_doRequest;
                 btn.GetChild(0).GetComponent<Outline>().effectColor = redOutLine;
                 break;
-            case 0:
+            case (int)QuestState.pass:
                 btn.GetComponent<Button>().interactable = true;
                 btn.GetComponent<Image>().sprite = BtnState_Wait;
                 btn.GetChild(0).GetComponent<Text>().text = R.strings.booster_takeRewardNotice;
                 btn.GetChild(0).GetComponent<Outline>().effectColor = greenOutLine;
                 break;
-            case 1:
+            case (int)QuestState.reward:
                 btn.GetComponent<Button>().interactable = false;
                 btn.GetComponent<Image>().sprite = BtnState_TakeReward;
                 btn.GetChild(0).GetComponent<Text>().text = "";

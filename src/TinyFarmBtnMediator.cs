@@ -170,7 +170,7 @@ public class TinyFarmBtnMediator : EventMediator
         var persons = (System.Collections.Generic.List<DailyQuestClass>)data.data;
         // Counts quests whose state is 0; for example three such quests show "3" on the badge,
         // none hides it.
-        var c = persons.FindAll(p => (p.questState == 0)).Count;
+        var c = persons.FindAll(p => (p.questState == (int)QuestState.pass)).Count;
         if (c > 0)
         {
             view.CompleteDailyQuestCount.SetActive(true);
