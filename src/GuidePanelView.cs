@@ -144,7 +144,7 @@ public class GuidePanelView : Panel
         Btn.transform.position = ((TinyFarmHallView)popupMediator.GetPanel(PanelKeys.Hall)).ReturnXiaoMaiPlant().position;
         Btn.onClick.AddListener(() =>
         {
-            eventDispatcher.Dispatch(SetGuideStep, 1);
+            eventDispatcher.Dispatch(SetGuideStep, (int)HallConst.GuideStep.ClickIdlePlant);
             Step1Call();
             GuideStep2();
         });
@@ -172,7 +172,7 @@ public class GuidePanelView : Panel
         btn.GetComponent<Button>().onClick.RemoveAllListeners();
         btn.GetComponent<Button>().onClick.AddListener(() =>
         {
-            eventDispatcher.Dispatch(SetGuideStep, 2);
+            eventDispatcher.Dispatch(SetGuideStep, (int)HallConst.GuideStep.SetFirstPlantGrowing);
             eventDispatcher.Dispatch(AudioType.ButtonSound);
             Step2Call();
             // Hidden after one click so the plant request cannot be sent twice.
@@ -206,7 +206,7 @@ public class GuidePanelView : Panel
         Btn.onClick.RemoveAllListeners();
         Btn.onClick.AddListener(() =>
         {
-            eventDispatcher.Dispatch(SetGuideStep, 3);
+            eventDispatcher.Dispatch(SetGuideStep, (int)HallConst.GuideStep.UseBoosterToSpeedUp);
             Step3Call();
         });
     }
@@ -231,7 +231,7 @@ public class GuidePanelView : Panel
             // Harvest check is restarted here because an animation already playing when the guide
             // opened can prevent the check from starting.
             eventDispatcher.Dispatch(StartHarvestStateCheck);//因动画导致 进入教程是已经在播放动件 进不去检查方法 就在这里重启检查
-            eventDispatcher.Dispatch(SetGuideStep, 4);
+            eventDispatcher.Dispatch(SetGuideStep, (int)HallConst.GuideStep.HarvestFirstPlant);
             ((TinyFarmHallView)popupMediator.GetPanel(PanelKeys.Hall)).ReturnXiaoMaiPlant().localScale = Vector3.one;
             Step4Call();
         });
@@ -257,7 +257,7 @@ public class GuidePanelView : Panel
         Invoke("SetStep5BtnPostion", .1f);
         Btn.onClick.AddListener(() =>
         {
-            eventDispatcher.Dispatch(SetGuideStep, 5);
+            eventDispatcher.Dispatch(SetGuideStep, (int)HallConst.GuideStep.ClickOrderFormBtn);
             Step5Call();
             GuideStep6();
         });
@@ -299,7 +299,7 @@ public class GuidePanelView : Panel
             
             // 100 marks the guide as finished; the hall opens the guide only while the step is not
             // 100.
-            eventDispatcher.Dispatch(SetGuideStep, 100);
+            eventDispatcher.Dispatch(SetGuideStep, (int)HallConst.GuideStep.GuideComplete);
             Destroy(gameObject);
         });
     }

@@ -61,7 +61,7 @@ public class TinyFarmHallMediator : EventMediator
     {
         Debug.LogWarning("检查教程是否需要激活");
         // The guide opens only while unfinished (step not 100) and while redGiftState is 1.
-        if (playerManager.player.GuideStep != 100 && gameDefManager.gameOptions.redGiftState == 1)
+        if (playerManager.player.GuideStep != (int)HallConst.GuideStep.GuideComplete && gameDefManager.gameOptions.redGiftState == 1)
         {
             popupMediator.OpenPanel(PanelKeys.GuidePanel);
         }
