@@ -33,12 +33,10 @@ public class TransportCarInfoPanelMediator : TinyFarmInfoPanelBaseMediator
     private void GetRewardSuccess(IEvent data)
     {
         // The payload is an object array as HallMessageHandler sends it: index 0 is the info string
-        // and index 1 the sprite path, which reach ShowRewardPanel in that order whatever the local
-        // names say. Any other shape throws on the cast.
-        string spritePath = (string)((object[])data.data)[0];
-        string info = (string)((object[])data.data)[1];
-        string text = spritePath;
-        view.ShowRewardPanel(text, info);
+        // and index 1 the sprite path. Any other shape throws on the cast.
+        string info = (string)((object[])data.data)[0];
+        string spritePath = (string)((object[])data.data)[1];
+        view.ShowRewardPanel(info, spritePath);
     }
 
 
