@@ -126,13 +126,12 @@ public class FertilizerInfoPanelMediator : EventMediator
         return allQuest;
     }
     /// <summary>
-    /// Flies a booster icon from startP to the warehouse over 0.8 seconds and destroys it on
+    /// Flies a booster icon from start to the warehouse over 0.8 seconds and destroys it on
     /// arrival. The Canvas and the warehouse are cached in OnRegister, so this must not run before
     /// registration.
     /// </summary>
-    public void PlayGetRewardAnimation(Transform startP)
+    public void PlayGetRewardAnimation(Transform start)
     {
-        Transform start = startP.transform;
         GameObject item = GameObject.Instantiate(Resources.Load<GameObject>("TinyFarm/Prefab/PlantPrefab"));
         item.transform.SetParent(Canvas);
         item.transform.localScale = Vector3.one;

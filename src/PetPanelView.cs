@@ -92,7 +92,7 @@ public class PetPanelView : TinyFarmInfoPanelBaseView
         FedPet.gameObject.SetActive(true);
         // remainFoodCount is divided by 60 to compare it with the cap: 150 with a cap of 6 gives
         // 150/60/6 ≈ 0.42.
-        Slider.fillAmount = (float)(pet.remainFoodCount / 60f / pet.maxFoodCount);
+        Slider.fillAmount = pet.remainFoodCount / 60f / pet.maxFoodCount;
         string remain = ReturnRemainHalfHour(pet.remainFoodCount);
         string maxCount = pet.maxFoodCount.ToString();
 

@@ -31,10 +31,9 @@ public class PlantPlantInfoPanelView : TinyFarmInfoPanelBaseView
     public void ShowPanel(Farmland farmlandInfo)
     {
         mFarmland = farmlandInfo;
-        string mPlantInfoPath = mFarmland.plantImagePath;
         // The sprite path comes from the farmland; the hall refreshes it before the harvest
         // animation.
-        PlantInfoIamge.sprite = Resources.Load(mPlantInfoPath, typeof(Sprite)) as Sprite;
+        PlantInfoIamge.sprite = Resources.Load(mFarmland.plantImagePath, typeof(Sprite)) as Sprite;
         PlantInfoIamge.SetNativeSize();
         CoinCost.text = farmlandInfo.cost.ToString();
         Show(true);

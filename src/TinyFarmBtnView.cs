@@ -211,7 +211,7 @@ public class TinyFarmBtnView : Panel
         // With a 0.01 s wait per coin the ten spawns are staggered over about 0.1 s.
         for (int i = 0; i < 10; i++)
         {
-            GameObject g_coin = Instantiate(Resources.Load<GameObject>("TinyFarm/Prefab/CoinPrefab")) as GameObject;
+            GameObject g_coin = Instantiate(Resources.Load<GameObject>("TinyFarm/Prefab/CoinPrefab"));
             g_coin.transform.SetParent(this.transform);
             // Starting at zero scale lets each coin pop to half size with the OutBack ease.
             g_coin.transform.localScale = Vector3.zero;
