@@ -133,8 +133,8 @@ public class LotteryPanelMediator : EventMediator
         view.temp_info = info;
         view.lotteryReward = reward;
         // lotteryRewards is the list the wheel was filled from, in slot order.
-        int rewardId = view.lotteryRewards.FindIndex((p) => p.id == reward.id);
-        StartCoroutine(view.PlayLottery(rewardId));
+        int rewardIndex = view.lotteryRewards.FindIndex((p) => p.id == reward.id);
+        StartCoroutine(view.PlayLottery(rewardIndex));
     }
 
     private void LotteryExchangeItemSuccess(IEvent data)

@@ -195,10 +195,10 @@ public class LotteryPanelView : Panel
         {
             // Child 0 is always the line that just left the top, because SetAsLastSibling turns
             // the order around for the next cycle.
-            var temp = PaoMaDengBG.GetChild(0);
-            temp.SetAsLastSibling();
-            temp.GetComponent<Text>().text = GetRandomRewardNotice();
-            temp.transform.localPosition = new Vector3(0, -45, 0);
+            var topLine = PaoMaDengBG.GetChild(0);
+            topLine.SetAsLastSibling();
+            topLine.GetComponent<Text>().text = GetRandomRewardNotice();
+            topLine.transform.localPosition = new Vector3(0, -45, 0);
             PaoMaDengDG();
         });
     }
@@ -296,10 +296,10 @@ public class LotteryPanelView : Panel
     }
 
     /// <summary>
-    /// rewardID is the 0-based slot index; slots are named "1" to "8", and RewardCircle's name is
+    /// rewardIndex is the 0-based slot index; slots are named "1" to "8", and RewardCircle's name is
     /// the slot where the last spin stopped.
     /// </summary>
-    public IEnumerator PlayLottery(int rewardID)
+    public IEnumerator PlayLottery(int rewardIndex)
     {
         QuitBtn.enabled = false;
         ChouJiangBtn.enabled = false;
@@ -336,10 +336,10 @@ public class LotteryPanelView : Panel
                 yield return new WaitForSeconds(0.05f);
             }
         }
-        // Slowdown: each step takes 0.1 + 0.01*i seconds. It stops on slot rewardID+1, but only
-        // after more than 9 steps, so there is always a visible slowdown. At most rewardID+19
+        // Slowdown: each step takes 0.1 + 0.01*i seconds. It stops on slot rewardIndex+1, but only
+        // after more than 9 steps, so there is always a visible slowdown. At most rewardIndex+19
         // steps are taken, which is enough to reach any slot after step 9.
-        for (int i = 1; i < rewardID + 20; i++)
+        for (int i = 1; i < rewardIndex + 20; i++)
         {
             startIndex++;
             if (startIndex > 8)
@@ -348,7 +348,7 @@ public class LotteryPanelView : Panel
             }
             SetNewRewardCircle(LotteryRewardParent.Find(startIndex.ToString()));
             yield return new WaitForSeconds(0.1f + 0.01f * i);
-            if (startIndex == rewardID + 1 && i > 9)
+            if (startIndex == rewardIndex + 1 && i > 9)
             {
                 break;
             }
@@ -555,7 +555,7 @@ public class LotteryPanelView : Panel
     public void ShowExchangeSuccessPanel(LotteryItem item)
     {
         ExchangeSuccessPanel.gameObject.SetActive(true);
-        var Panel = ExchangeSuccessPanel.transform.Find("TakeCashSuccessPanel");
+        var successPanel = ExchangeSuccessPanel.transform.Find("TakeCashSuccessPanel");
         // This listener is added every time the panel is shown, so the quit button builds up
         // duplicate handlers. Each one only hides the panel.
         ExchangeSuccessPanel.transform.Find("TakeCashSuccessPanel/QuitBtn").GetComponent<Button>().onClick.AddListener(() =>
@@ -565,14 +565,14 @@ public class LotteryPanelView : Panel
         if (item.id == 4001)
         {
             //话费
-            Panel.Find("Count").GetComponent<Text>().text = "0.3";
-            Panel.Find("Info2").gameObject.SetActive(false);
+            successPanel.Find("Count").GetComponent<Text>().text = "0.3";
+            successPanel.Find("Info2").gameObject.SetActive(false);
         }
         else if (item.id == 4002)
         {
             //话费
-            Panel.Find("Count").GetComponent<Text>().text = "10";
-            Panel.Find("Info2").gameObject.SetActive(true);
+            successPanel.Find("Count").GetComponent<Text>().text = "10";
+            successPanel.Find("Info2").gameObject.SetActive(true);
         }
         else
         {
@@ -582,12 +582,12 @@ public class LotteryPanelView : Panel
 
     private LotteryItem ReturnItem(int id)
     {
-        var list = LotteryInfo.bag.Find((p) => p.id == id);
-        if (list == null)
+        var item = LotteryInfo.bag.Find((p) => p.id == id);
+        if (item == null)
         {
             return null;
         }
-        return list;
+        return item;
     }
 
     /// <summary>
