@@ -97,9 +97,9 @@ public class DailyQuestInfoPanelMediator : CashOutUIBaseMediator {
         var rewardQuest = data.data as DailyQuestClass;
         // The row index is read before the list is reordered, so the coin effect starts from the
         // row the player tapped.
-        var idex = view.allQuest.FindIndex (p => p.questName == rewardQuest.questName);
+        var rowIndex = view.allQuest.FindIndex (p => p.questName == rewardQuest.questName);
         dispatcher.Dispatch (FarmEventType.AudioPlayGetRewardSound);
-        StartCoroutine (CoinEffect (view.QuestContent.GetChild (idex).Find ("BG/QuestState")));
+        StartCoroutine (CoinEffect (view.QuestContent.GetChild (rowIndex).Find ("BG/QuestState")));
         // Swaps in the server copy by quest name; breaking right after the change keeps the
         // foreach from running on a modified list.
         foreach (var q in view.allQuest) {
@@ -145,13 +145,13 @@ public class DailyQuestInfoPanelMediator : CashOutUIBaseMediator {
     /// Spawns ten coins at the button, spread 10 ms apart, pops each to half scale at a random
     /// offset within 50 units, then flies them to the hall coin counter and destroys them.
     /// </summary>
-    IEnumerator CoinEffect (Transform transform) {
+    IEnumerator CoinEffect (Transform origin) {
         List<GameObject> coinList = new List<GameObject> ();
         for (int i = 0; i < 10; i++) {
             GameObject coin = GameObject.Instantiate (Resources.Load<GameObject> ("TinyFarm/Prefab/CoinPrefab"));
             coin.transform.SetParent (popupMediator.Canvas);
             coin.transform.localScale = Vector3.zero;
-            coin.transform.position = transform.position;
+            coin.transform.position = origin.position;
             coin.transform.DOScale (new Vector3 (0.5f, 0.5f, 0.5f), 0.2f).SetEase (Ease.OutBack);
             coin.transform.DOLocalMove (coin.transform.localPosition +
                 new Vector3 (UnityEngine.Random.Range (-50, 50),

@@ -116,13 +116,13 @@ public class FertilizerInfoPanelMediator : EventMediator
     /// </summary>
     List<DailyQuestClass> OrderAllQuest(List<DailyQuestClass> allQuest)
     {
-        List<DailyQuestClass> q1= allQuest.FindAll(p=>p.questState==(int)QuestState.pass).OrderBy(p=>p.id).ToList();
-        List<DailyQuestClass> q2 = allQuest.FindAll(p => p.questState == (int)QuestState.not_pass).OrderBy(p=>p.id).ToList();
-        List<DailyQuestClass> q3 = allQuest.FindAll(p=>p.questState==(int)QuestState.reward).OrderBy(p=>p.id).ToList();
+        List<DailyQuestClass> passQuest= allQuest.FindAll(p=>p.questState==(int)QuestState.pass).OrderBy(p=>p.id).ToList();
+        List<DailyQuestClass> processingQuest = allQuest.FindAll(p => p.questState == (int)QuestState.not_pass).OrderBy(p=>p.id).ToList();
+        List<DailyQuestClass> finishedQuest = allQuest.FindAll(p=>p.questState==(int)QuestState.reward).OrderBy(p=>p.id).ToList();
         allQuest = new List<DailyQuestClass>();
-        allQuest.AddRange(q1);
-        allQuest.AddRange(q2);
-        allQuest.AddRange(q3);
+        allQuest.AddRange(passQuest);
+        allQuest.AddRange(processingQuest);
+        allQuest.AddRange(finishedQuest);
         return allQuest;
     }
     /// <summary>

@@ -113,11 +113,11 @@ public class TinyFarmBtnMediator : EventMediator
         }
         else
         {
-            var co = gameDefManager.gameOptions.UnlockStealRequireOrderCount;
+            var requireOrderCount = gameDefManager.gameOptions.UnlockStealRequireOrderCount;
             // The order-count clause is left out when the required count is zero or below, so only
             // the land-count rule shows.
-            var condition2 = co > 0 ? string.Format(R.strings.hall_stealLockStep1, co) : "";
-            FarmLandNotice.ShowNotice(string.Format(R.strings.hall_stealLockStep2, condition2, gameDefManager.gameOptions.UnlockStealRequireLandCount), Vector3.zero, null);
+            var orderCondition = requireOrderCount > 0 ? string.Format(R.strings.hall_stealLockStep1, requireOrderCount) : "";
+            FarmLandNotice.ShowNotice(string.Format(R.strings.hall_stealLockStep2, orderCondition, gameDefManager.gameOptions.UnlockStealRequireLandCount), Vector3.zero, null);
         }
     }
 
@@ -167,14 +167,14 @@ public class TinyFarmBtnMediator : EventMediator
 
     private void CheckCompleteDailyQuest(IEvent data)
     {
-        var persons = (System.Collections.Generic.List<DailyQuestClass>)data.data;
+        var allQuest = (System.Collections.Generic.List<DailyQuestClass>)data.data;
         // Counts quests whose state is 0; for example three such quests show "3" on the badge,
         // none hides it.
-        var c = persons.FindAll(p => (p.questState == (int)QuestState.pass)).Count;
-        if (c > 0)
+        var passCount = allQuest.FindAll(p => (p.questState == (int)QuestState.pass)).Count;
+        if (passCount > 0)
         {
             view.CompleteDailyQuestCount.SetActive(true);
-            view.CompleteDailyQuestCount.transform.Find("Count").GetComponent<UnityEngine.UI.Text>().text = c.ToString();
+            view.CompleteDailyQuestCount.transform.Find("Count").GetComponent<UnityEngine.UI.Text>().text = passCount.ToString();
         }
         else
         {

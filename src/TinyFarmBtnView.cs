@@ -203,7 +203,7 @@ public class TinyFarmBtnView : Panel
     /// Spawns ten coins at the plant, scatters them, then flies each to the coin counter and
     /// destroys it on arrival.
     /// </summary>
-    IEnumerator CoinEffect(Transform transform)
+    IEnumerator CoinEffect(Transform origin)
     {
         List<GameObject> coinList = new List<GameObject>();
 
@@ -211,18 +211,18 @@ public class TinyFarmBtnView : Panel
         // With a 0.01 s wait per coin the ten spawns are staggered over about 0.1 s.
         for (int i = 0; i < 10; i++)
         {
-            GameObject g_coin = Instantiate(Resources.Load<GameObject>("TinyFarm/Prefab/CoinPrefab"));
-            g_coin.transform.SetParent(this.transform);
+            GameObject coin = Instantiate(Resources.Load<GameObject>("TinyFarm/Prefab/CoinPrefab"));
+            coin.transform.SetParent(this.transform);
             // Starting at zero scale lets each coin pop to half size with the OutBack ease.
-            g_coin.transform.localScale = Vector3.zero;
-            g_coin.transform.position = transform.position;
-            g_coin.transform.DOScale(new Vector3(0.5f, 0.5f, 0.5f), 0.2f).SetEase(Ease.OutBack);
+            coin.transform.localScale = Vector3.zero;
+            coin.transform.position = origin.position;
+            coin.transform.DOScale(new Vector3(0.5f, 0.5f, 0.5f), 0.2f).SetEase(Ease.OutBack);
             // Scatter offset is up to 49 units on each axis, as the int Random.Range excludes its
             // upper bound.
-            g_coin.transform.DOLocalMove(g_coin.transform.localPosition + new Vector3(Random.Range(-50, 50), Random.Range(-50, 50)), 0.2f);
+            coin.transform.DOLocalMove(coin.transform.localPosition + new Vector3(Random.Range(-50, 50), Random.Range(-50, 50)), 0.2f);
             // Coins ignore raycasts so they never block clicks on the buttons underneath.
-            g_coin.GetComponent<Image>().raycastTarget = false;
-            coinList.Add(g_coin);
+            coin.GetComponent<Image>().raycastTarget = false;
+            coinList.Add(coin);
             yield return new WaitForSeconds(0.01f);
         }
         foreach (GameObject coin in coinList)

@@ -289,11 +289,11 @@ public class TinyFarmHallView : Panel
     public void PlayHarvestrAnimation(PlantView plant)
     {
 
-        Transform targetPoint = plant.transform;
+        Transform startPoint = plant.transform;
         GameObject plantPrefab = Instantiate(Resources.Load<GameObject>("TinyFarm/Prefab/PlantPrefab"));
         plantPrefab.transform.SetParent(this.transform);
         plantPrefab.transform.localScale = Vector3.one;
-        plantPrefab.transform.position = targetPoint.position;
+        plantPrefab.transform.position = startPoint.position;
         plantPrefab.GetComponent<Image>().sprite = Resources.Load<Sprite>(plant.farmland.plantImagePath);
         plantPrefab.GetComponent<Image>().SetNativeSize();
         plantPrefab.GetComponent<Image>().raycastTarget = false;
