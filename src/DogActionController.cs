@@ -30,7 +30,7 @@ public class DogActionController : MonoBehaviour
         // so every branch below starts clean.
         DogPrefab.transform.localPosition = normalPos;
         NoDogNotice.gameObject.SetActive(false);
-        var a = DogPrefab.GetComponent<UnityArmatureComponent>();
+        var armature = DogPrefab.GetComponent<UnityArmatureComponent>();
         DogPrefab.transform.localScale = Vector3.zero;
         SleepDog.transform.localScale = Vector3.zero;
         if(dogDG !=null)
@@ -55,7 +55,7 @@ public class DogActionController : MonoBehaviour
         {
             // The dog is hidden and shown through scale, so 100 is its visible size.
             DogPrefab.transform.localScale = new Vector3(100, 100, 100);
-            a.animation.Play("walk");
+            armature.animation.Play("walk");
             // Runs on a 0.1 second delay instead of directly.
             Invoke("HideHeart", 0.1f);
             StartLoopAnimation();

@@ -89,11 +89,11 @@ public class OrderFormInfoPanelView : TinyFarmInfoPanelBaseView
             // per missing slot.
             if (i > Content.childCount - 1)
             {
-                var items = GameObject.Instantiate(GoodsPrefab);
-                items.transform.SetParent(Content);
-                items.transform.SetAsLastSibling();
-                items.transform.localScale = Vector3.one;
-                items.gameObject.SetActive(true);
+                var newItem = GameObject.Instantiate(GoodsPrefab);
+                newItem.transform.SetParent(Content);
+                newItem.transform.SetAsLastSibling();
+                newItem.transform.localScale = Vector3.one;
+                newItem.gameObject.SetActive(true);
 
             }
             var item = Content.GetChild(i).gameObject;

@@ -49,9 +49,9 @@ public class OrderFormRecordPanelView : TinyFarmInfoPanelBaseView
         {
             if (i > Content.childCount - 1)
             {
-                var items = GameObject.Instantiate(RecordPrefab);
-                items.transform.SetParent(Content);
-                items.gameObject.SetActive(true);
+                var newItem = GameObject.Instantiate(RecordPrefab);
+                newItem.transform.SetParent(Content);
+                newItem.gameObject.SetActive(true);
             }
 
             Content.GetChild(i).localScale = Vector3.one;

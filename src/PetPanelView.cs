@@ -135,10 +135,10 @@ public class PetPanelView : TinyFarmInfoPanelBaseView
     /// </summary>
     private string ReturnRemainHalfHour(int remainfoodCount)
     {
-        int result = remainfoodCount / 60;
+        int wholeHours = remainfoodCount / 60;
         float halfHours = remainfoodCount % 60;
         halfHours = halfHours > 30 ? 1 : halfHours == 0 ? 0 : 0.5f;
-        return (result + halfHours).ToString();
+        return (wholeHours + halfHours).ToString();
     }
 
     public bool ReturnTheDogIsFedEnough()

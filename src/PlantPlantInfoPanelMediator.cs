@@ -21,9 +21,9 @@ public class PlantPlantInfoPanelMediator : TinyFarmInfoPanelBaseMediator
 
     void NormalProduce(IEvent data)
     {
-        Farmland f = (Farmland) data.data;
+        Farmland farmland = (Farmland) data.data;
         // Type 2001 is a normal plant, 3001 an ad-boosted plant.
-        dispatcher.Dispatch(FarmEventType.FarmlandPlantRequest, new object[] { f.id, PropId.Coin });
+        dispatcher.Dispatch(FarmEventType.FarmlandPlantRequest, new object[] { farmland.id, PropId.Coin });
         dispatcher.Dispatch(FarmEventType.HallHideTotalActiveInfoPanel);
     }
 

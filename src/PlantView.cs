@@ -280,13 +280,13 @@ public class PlantView : View
     /// Only one notice is visible at a time: the previous one is hidden before the new one is
     /// shown.
     /// </summary>
-    public virtual void NoticeChange(GameObject obj)
+    public virtual void NoticeChange(GameObject notice)
     {
         if (TotalShowNotice != null)
         {
             TotalShowNotice.SetActive(false);
         }
-        TotalShowNotice = obj;
+        TotalShowNotice = notice;
         TotalShowNotice.gameObject.SetActive(true);
     }
 

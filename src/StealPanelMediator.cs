@@ -73,10 +73,10 @@ public class StealPanelMediator : EventMediator
         // fraction is dropped.
         int limitRemainSecond = (int)(float)data.data;
         //计算时分秒
-        int ramin = limitRemainSecond / 60;
+        int minute = limitRemainSecond / 60;
         // For example, 125 seconds gives minutes 2 and seconds 5, shown as "02:05".
         int second = limitRemainSecond % 60;
-        string m = ramin < 10 ? "0" + ramin.ToString() : ramin.ToString(); ;
+        string m = minute < 10 ? "0" + minute.ToString() : minute.ToString(); ;
         string s = second < 10 ? "0" + second.ToString() : second.ToString();
         view.RemianAddTicketTime.text = string.Format("{0}:{1}", m, s);
     }

@@ -22,9 +22,9 @@ public class ToastView : MonoBehaviour
         transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, - 99f);
     }
 
-    public void ShowText(string context)
+    public void ShowText(string content)
     {
-        text.text = context;
+        text.text = content;
         text.gameObject.SetActive(true);
         text.gameObject.transform.localPosition = Vector3.zero;
         if (textAni != null && textAni.IsPlaying())
