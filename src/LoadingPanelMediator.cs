@@ -46,13 +46,13 @@ public class LoadingPanelMediator : EventMediator
     {
         taskDic = new Dictionary<TinyFarmLoadProgress.ProgressEnum, TinyFarmLoadProgressDef>();
 
-        AddTask(TinyFarmLoadProgress.ProgressEnum.HallViewLoadComplete, 0.1f);
-        AddTask(TinyFarmLoadProgress.ProgressEnum.PetLoadComplete, 0.1f);
-        AddTask(TinyFarmLoadProgress.ProgressEnum.BtnGroupLoadComplete, 0.2f);
-        AddTask(TinyFarmLoadProgress.ProgressEnum.GetUserInfoComplete, 0.1f);
-        AddTask(TinyFarmLoadProgress.ProgressEnum.GetCarBoxInfoComplete, 0.1f);
-        AddTask(TinyFarmLoadProgress.ProgressEnum.GetFarmlandListComplete, 0.1f);
-        AddTask(TinyFarmLoadProgress.ProgressEnum.GetSpeedUpComplete, 0.1f);
+        AddTask(TinyFarmLoadProgress.ProgressEnum.HallViewLoadComplete, TinyFarmLoadProgress.HallViewLoadComplete);
+        AddTask(TinyFarmLoadProgress.ProgressEnum.PetLoadComplete, TinyFarmLoadProgress.PetLoadComplete);
+        AddTask(TinyFarmLoadProgress.ProgressEnum.BtnGroupLoadComplete, TinyFarmLoadProgress.BtnGroupLoadComplete);
+        AddTask(TinyFarmLoadProgress.ProgressEnum.GetUserInfoComplete, TinyFarmLoadProgress.GetUserInfoComplete);
+        AddTask(TinyFarmLoadProgress.ProgressEnum.GetCarBoxInfoComplete, TinyFarmLoadProgress.GetCarBoxInfoComplete);
+        AddTask(TinyFarmLoadProgress.ProgressEnum.GetFarmlandListComplete, TinyFarmLoadProgress.GetFarmlandListComplete);
+        AddTask(TinyFarmLoadProgress.ProgressEnum.GetSpeedUpComplete, TinyFarmLoadProgress.GetSpeedUpComplete);
         // 可能没有新手引导，赋予最后进度条
         AddTask(TinyFarmLoadProgress.ProgressEnum.UserEnterGameComplete, 0.2f, true, true);
     }
