@@ -139,7 +139,7 @@ public class GameHttpService : IGameHttpService
         catch (Exception e)
         {
             Debug.LogError(e);
-            Debug.LogError("[" + "HTTP" + "] " + "DecodeMessages Error. " + e.Message);
+            Debug.LogError("[HTTP] DecodeMessages Error. " + e.Message);
         }
         
         if (messages != null)

@@ -30,7 +30,7 @@ public class GameHttpService2 : IGameHttpService
         set
         {
             _serviceUrl = value;
-            Debug.LogFormat("[" + "HTTP" + "] _serviceUrl = {0}", _serviceUrl);
+            Debug.LogFormat("[HTTP] _serviceUrl = {0}", _serviceUrl);
         }
     }
     
@@ -56,7 +56,7 @@ public class GameHttpService2 : IGameHttpService
         var opCode = twoWayMessageMapping.CsMapping.GetMessageOpCode(typeOfPayload);
         if (opCode == null)
         {
-            Debug.LogWarningFormat("[" + "HTTP" + "] not found cs opCode messageClass = {0}", typeOfPayload);
+            Debug.LogWarningFormat("[HTTP] not found cs opCode messageClass = {0}", typeOfPayload);
             return;
         }
         

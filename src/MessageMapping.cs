@@ -23,12 +23,12 @@ public class MessageMapping
         // The first registration wins; a duplicate opcode or type is ignored with a warning.
         if (_opCodeKeyMap.ContainsKey(opCode))
         {
-            Debug.LogWarningFormat("[" + "MessageMapping" + "] AddMapping opCode exists: {0}", opCode);
+            Debug.LogWarningFormat("[MessageMapping] AddMapping opCode exists: {0}", opCode);
             return;
         }
         if (_classKeyMap.ContainsKey(messageType))
         {
-            Debug.LogWarningFormat("[" + "MessageMapping" + "] AddMapping messageType exists: {0}", messageType);
+            Debug.LogWarningFormat("[MessageMapping] AddMapping messageType exists: {0}", messageType);
             return;
         }
 
